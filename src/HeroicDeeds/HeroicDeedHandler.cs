@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using WildWestSaga;
 using System.Collections.Generic;
-using WildWestSaga.UI.AnimatedInfo;
 using Achievements;
 using CodeStage.AntiCheat.ObscuredTypes;
 

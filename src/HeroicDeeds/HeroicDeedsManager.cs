@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
-using WildWestSaga.Extensions;
 using UnityEngine.UI;
 using WildWestSaga.Tutorial;
 using Achievements;
-using WildWestSaga.Initialisation.UIControllers;
 using WildWestSaga.ScriptManagers;
 using HeroicDeeds;
 using WildWestSaga.WindowHandlers;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Extensions.ObjectPooling;
-using Utils.Pooling;
 
 namespace WildWestSaga
 {

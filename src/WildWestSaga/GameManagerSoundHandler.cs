@@ -2,18 +2,8 @@ using System;
 using UnityEngine;
 using WildWestSaga.Profile;
 using WildWestSaga.PopUp;
-using WildWestSaga.PopUp.PopUpTypes;
 using WildWestSaga.Cards.ShowInfo;
-using WildWestSaga.Help;
-using WildWestSaga.Utils;
-using WildWestSaga.Accounts;
-using WildWestSaga.Accounts.AuthProviders.Facebook;
-using WildWestSaga.Accounts.AuthProviders.GameCenter;
-using WildWestSaga.GiftBox;
-using WildWestSaga.Accounts.AuthProviders;
-using WildWestSaga.LocalSave;
 using CodeStage.AntiCheat.ObscuredTypes;
-using WildWestSaga.Travel.InternetConnection;
 
 namespace WildWestSaga
 {

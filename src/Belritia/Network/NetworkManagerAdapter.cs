@@ -9,7 +9,7 @@ using Belritia.Tools;
 using Belritia.Utils;
 using UnityEngine;
 using WildWestSaga;
-using WildWestSaga.Achievements;
+using Achievements;
 using WildWestSaga.PopUp;
 
 namespace Belritia.Network

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using WildWestSaga.Audio;
-using WildWestSaga.Boosters;
 using WildWestSaga.Cards;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Achievements;

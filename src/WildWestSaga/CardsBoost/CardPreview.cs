@@ -3,9 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using WildWestSaga.Cards;
-using WildWestSaga.CodeStage.AntiCheat.ObscuredTypesExtension;
 using WildWestSaga.SaveLoadData;
-using WildWestSaga.XpProgressBars;
 using Belritia.ImageDownloader;
 
 namespace WildWestSaga.CardsBoost

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System;
 using WildWestSaga.CardsBoost;
 using WildWestSaga.Cards.ShowInfo;
-using WildWestSaga.CodeStage.AntiCheat.ObscuredTypesExtension;
+using WildWestSaga.SaveLoadData;
 
 namespace WildWestSaga.CardsBoost
 {

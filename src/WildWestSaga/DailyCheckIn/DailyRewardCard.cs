@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using WildWestSaga.Tutorial;
-using Utils.Logging;
 
 namespace WildWestSaga.DailyCheckIn
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Utils.Logging;
 
 namespace WildWestSaga.DailyCheckIn
 {

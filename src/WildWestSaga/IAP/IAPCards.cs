@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using WildWestSaga.Cards;
 using WildWestSaga.Cards.ShowInfo;
-using WildWestSaga.LocalSave;
 using WildWestSaga.PopUp;
 using WildWestSaga.ScriptManagers;
 

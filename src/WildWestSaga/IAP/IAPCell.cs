@@ -3,10 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using WildWestSaga.Ads;
 using WildWestSaga.Cards;
-using WildWestSaga.Customs;
-using WildWestSaga.Purchase;
-using WildWestSaga.Main;
-using WildWestSaga.Reward;
 using Application = UnityEngine.Device.Application;
 using Belritia.Kongregate;
 

@@ -1,4 +1,3 @@
-using LeanTween = Mopsicus.Plugins.MiniTween.LeanTween;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -9,7 +8,6 @@ using UnityEngine.UI;
 using WildWestSaga.Pioneers;
 using WildWestSaga.SaveLoadData;
 using WildWestSaga.WindowHandlers;
-using Belritia.AssetBundleDownloader;
 
 namespace WildWestSaga.Map {
     /// <summary>

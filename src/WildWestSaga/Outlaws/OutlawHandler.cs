@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Belritia.Localization;
 
 namespace WildWestSaga.Outlaws
 {

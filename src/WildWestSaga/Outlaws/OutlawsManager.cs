@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Belritia.Localization;
 using WildWestSaga.ScriptManagers;
 using WildWestSaga.Tutorial.Conditions;
 

@@ -12,7 +12,6 @@ using WildWestSaga.SaveLoadData;
 using WildWestSaga.ScriptManagers;
 using WildWestSaga.Tutorial.Conditions;
 using WildWestSaga.WindowHandlers;
-using WildWestSaga.Utils;
 
 namespace WildWestSaga.Pioneers
 {

@@ -3,7 +3,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 using UnityEngine;
 using UnityEngine.UI;
-using WildWestSaga.GameConfiguration;
 using WildWestSaga.PopUp;
 using WildWestSaga.ScriptManagers;
 

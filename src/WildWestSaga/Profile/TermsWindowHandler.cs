@@ -4,9 +4,7 @@ using System;
 using Belritia.Ads;
 using UnityEngine;
 using UnityEngine.UI;
-using WildWestSaga.LoadingScripts;
 using WildWestSaga.PopUp;
-using WildWestSaga.Requests;
 using WildWestSaga.WindowHandlers;
 
 namespace WildWestSaga.Profile

@@ -1,7 +1,7 @@
 namespace WildWestSaga.Tutorial.Actions
 {
     using Belritia.Tutorial;
-    using Belritia.Tutorial.Overlay;
+    using static Belritia.Tutorial.Overlay;
     using UnityEngine;
     using UnityEngine.Serialization;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using WildWestSaga.Tutorial;
 using WildWestSaga.Upgrades.ItemTypes;
-using WildWestSaga.Upgrades.Timing;
 using WildWestSaga.Upgrades.UpgradesHandler;
 
 namespace WildWestSaga.Upgrades.TypesManager

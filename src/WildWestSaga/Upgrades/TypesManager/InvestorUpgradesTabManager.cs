@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using WildWestSaga.Pioneers;
 using WildWestSaga.Upgrades.ItemTypes;
 using WildWestSaga.Upgrades.UpgradesHandler;
-using WildWestSaga.Upgrades.UpgradesTypes;
 
 namespace WildWestSaga.Upgrades.TypesManager
 {

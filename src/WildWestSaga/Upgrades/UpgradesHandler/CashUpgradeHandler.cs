@@ -4,11 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using WildWestSaga.Businesses;
-using WildWestSaga.Firebase;
-using WildWestSaga.GamePlayGeneral;
-using WildWestSaga.Notifications;
 using WildWestSaga.Upgrades.ItemTypes;
-using WildWestSaga.Upgrades.UpgradesTypes;
 
 namespace WildWestSaga.Upgrades.UpgradesHandler
 {

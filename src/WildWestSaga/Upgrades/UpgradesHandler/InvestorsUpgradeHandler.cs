@@ -2,11 +2,7 @@ using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
-using WildWestSaga.Firebase;
-using WildWestSaga.GamePlayGeneral;
-using WildWestSaga.Notifications;
 using WildWestSaga.Upgrades.ItemTypes;
-using WildWestSaga.Upgrades.UpgradesTypes;
 
 namespace WildWestSaga.Upgrades.UpgradesHandler
 {

@@ -1,0 +1,20 @@
+// Stand-in for UnityEngine.UI.Button (no engine here): holds its onClick listeners; a tap is onClick.Invoke().
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Button : Selectable
+    {
+        private ButtonClickedEvent clicked = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return clicked; }
+            set { clicked = value; }
+        }
+
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+    }
+}
