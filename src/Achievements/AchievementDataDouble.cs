@@ -20,11 +20,11 @@ namespace Achievements
         
         public AchievementDataDouble(AchievementIds newId) : base(newId) { }
 
-        public void Setup(AchievementIds newId, string[] newTitles, string[] newDescriptions, int[] newGoldRewards, Dictionary<int, string> newTrophies, double[] newGoals)
+        public void Setup(AchievementIds id, string[] titles, string[] descriptions, int[] targets, Dictionary<int, string> trophiesTypes, double[] progressPerStage)
         {
-            Setup(newId, newTitles, newDescriptions, newGoldRewards, newTrophies);
+            Setup(id, titles, descriptions, targets, trophiesTypes);
             // Goals are expected in ascending order, one per stage.
-            StageGoals = newGoals;
+            StageGoals = progressPerStage;
         }
 
         public void LoadProgress(AchievementIds newId, int newTargetStage, int newClaimedStage, double newProgress)

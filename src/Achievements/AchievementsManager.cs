@@ -95,15 +95,14 @@ namespace Achievements
             // first Add.
             Init_Platform_Achievement_IDs();
 
-            // Enum.GetValues returns values sorted by magnitude. If two enum names ever shared a
-            // number, that value would appear twice, and the Add below would throw
-            // ArgumentException for the duplicate key.
+            // Enum.GetValues returns values sorted by magnitude. A value that two enum names share
+            // (Businesses_First) appears twice, and its second object replaces the first.
             var EnumValues = Enum.GetValues(typeof(AchievementIds));
             foreach (AchievementIds achId in EnumValues)
             {
                 // Each object is created with its own enum value. Initialise later passes an id to
                 // Setup again.
-                AchievementsDict.Add(achId, new AchievementDataDouble(achId));
+                AchievementsDict[achId] = new AchievementDataDouble(achId);
             }
 
             // One slot per dictionary entry, which means one per distinct enum value.

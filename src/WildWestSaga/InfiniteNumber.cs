@@ -120,7 +120,7 @@ namespace WildWestSaga
             return float.Parse(presentString, CultureInfo.InvariantCulture);
         }
 
-        public string ToStringMinimal(string format, bool truncate, int maxDecimals = 3)
+        public string ToStringMinimal(string format = "", bool truncate = false, int maxDecimals = 3)
         {
             // Numbers below a thousand get no suffix and no trailing space.
             if (suffixCount == 0)

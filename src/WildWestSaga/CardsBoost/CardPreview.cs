@@ -97,11 +97,10 @@ namespace WildWestSaga.CardsBoost
                     switch (i)
                     {
                         case 0:
-                            if (info.cardType == ObscuredTypes.Business.None)
+                            if (info.cardType == CardType.ALL)
                             {
-                                // Sprite 20 is the icon used when a slot has no business; other
-                                // businesses map to sprite index (enum value - 1), so
-                                // Business.None is assumed to be 0.
+                                // Sprite 20 is the icon for every business; other types map to
+                                // sprite index (enum value - 1), CardType.ALL being 0.
                                 GainBusiness[i].sprite = BusinessesIcon.Sprites[20];
                             }
                             else
@@ -110,7 +109,7 @@ namespace WildWestSaga.CardsBoost
                             }
                             break;
                         case 1:
-                            if (info.secondType == ObscuredTypes.Business.None)
+                            if (info.secondType == CardType.ALL)
                             {
                                 GainBusiness[i].sprite = BusinessesIcon.Sprites[20];
                             }
@@ -120,7 +119,7 @@ namespace WildWestSaga.CardsBoost
                             }
                             break;
                         case 2:
-                            if (info.discountType == ObscuredTypes.Business.None)
+                            if (info.discountType == CardType.ALL)
                             {
                                 GainBusiness[i].sprite = BusinessesIcon.Sprites[20];
                             }
@@ -132,9 +131,9 @@ namespace WildWestSaga.CardsBoost
                     }
                 }
 
-                // If any of the three slots has no business, every area 0 to 9 is highlighted
+                // If any of the three slots is for every business, every area 0 to 9 is highlighted
                 // instead of a merged list.
-                if (info.cardType == ObscuredTypes.Business.None || info.secondType == ObscuredTypes.Business.None || info.discountType == ObscuredTypes.Business.None)
+                if (info.cardType == CardType.ALL || info.secondType == CardType.ALL || info.discountType == CardType.ALL)
                 {
                     
                     areas = new List<int>{ 0,1,2,3,4,5,6,7,8,9};
@@ -151,9 +150,9 @@ namespace WildWestSaga.CardsBoost
             }
             else
             {
-                if (cardInfo.cardType == ObscuredTypes.Business.None)
+                if (cardInfo.cardType == CardType.ALL)
                 {
-                    // A card with no business highlights all ten areas.
+                    // A card for every business highlights all ten areas.
                     areas = new List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
                     
                 }
@@ -168,7 +167,7 @@ namespace WildWestSaga.CardsBoost
                 }
                 GainGO[0].SetActive(true);
                 GainBusiness [0].gameObject.SetActive (true);
-                if (cardInfo.cardType == ObscuredTypes.Business.None)
+                if (cardInfo.cardType == CardType.ALL)
                 {
                     GainBusiness[0].sprite = BusinessesIcon.Sprites[20];
                 }
@@ -187,7 +186,7 @@ namespace WildWestSaga.CardsBoost
         /// Recomputes the level and gain texts only; it can be called again on a card already set
         /// up with SetCardId.
         /// </summary>
-        public void RefreshData(int level, bool preview)
+        public void RefreshData(int level, bool preview = false)
         {
             //Cards card info
             bool isTripleCard = CardsBoostManager.IsTripleCard(CardId);

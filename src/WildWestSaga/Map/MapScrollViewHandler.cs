@@ -97,7 +97,7 @@ namespace WildWestSaga.Map {
         /// <summary>
         /// Initialising the map at the center of the scroll list
         /// </summary>
-        public void ShowMap(int newMapIndex, int direction) {
+        public void ShowMap(int newMapIndex, int direction = -1) {
             // Set before building so addMap and later swipes use the target index.
             currentMapIndex = newMapIndex;
             if (direction == 0) {

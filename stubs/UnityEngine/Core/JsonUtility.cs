@@ -14,5 +14,10 @@ namespace UnityEngine
             }
             return JsonConvert.DeserializeObject<T>(json, UnitySerialization.Settings);
         }
+
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
+            JsonConvert.PopulateObject(json, objectToOverwrite, UnitySerialization.Settings);
+        }
     }
 }
