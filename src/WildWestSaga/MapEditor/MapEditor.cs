@@ -28,7 +28,7 @@ namespace WildWestSaga.MapEditor {
 		public ImageDownloader mapImgsHandler;
 		public InputField server;
 
-		private string serverUrl = "http://203.0.113.10/WildWest/frontend/web/";
+		[SerializeField] private string serverUrl = "http://203.0.113.10/WildWest/frontend/web/";
 		private NetworkManager netManager;
 		private string currentMap;
 		private List<DraggableItem> cells;
