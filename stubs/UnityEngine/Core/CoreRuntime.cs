@@ -55,7 +55,7 @@ namespace UnityEngine
         // Active in the hierarchy, in the scene and not destroyed: gets messages and frames.
         internal static bool IsLive(GameObject go)
         {
-            return go != null && go.activeInHierarchy && !IsPrefabPart(go);
+            return (object)go != null && !go.destroyed && go.activeInHierarchy && !IsPrefabPart(go);
         }
 
         internal static List<GameObject> SceneGameObjects()

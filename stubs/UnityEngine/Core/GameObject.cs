@@ -61,7 +61,7 @@ namespace UnityEngine
             get
             {
                 Transform t = rectTransform;
-                while (t != null)
+                while ((object)t != null)
                 {
                     if (!t.gameObject.activeSelfFlag)
                     {

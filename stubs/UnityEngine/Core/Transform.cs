@@ -34,7 +34,7 @@ namespace UnityEngine
             get
             {
                 Transform t = this;
-                while (t.parentTransform != null)
+                while ((object)t.parentTransform != null)
                 {
                     t = t.parentTransform;
                 }
