@@ -10,8 +10,9 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// Loads "Logo" and runs frames at 30 a second of real time. Typed commands, one a line, run in
-    /// order between frames; the end of input is "quit".
+    /// Loads "Logo" (or the scene named by the first argument) and runs frames at 30 a second of
+    /// real time. Typed commands, one a line, run in order between frames; the end of input is
+    /// "quit".
     /// </summary>
     public static class Program
     {
@@ -19,11 +20,11 @@ namespace Example
 
         private static readonly ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
 
-        public static void Main()
+        public static void Main(string[] args)
         {
             using (GameServer.Server server = Start.Prepare())
             {
-                SceneManager.LoadScene("Logo");
+                SceneManager.LoadScene(args.Length > 0 ? args[0] : "Logo");
                 Thread reader = new Thread(ReadInput);
                 reader.IsBackground = true;
                 reader.Start();
@@ -123,6 +124,29 @@ namespace Example
             {
                 Console.WriteLine(text.gameObject.name + ": " + text.text);
             }
+            // The cash counter draws no Text: each strip stands at local Y 50 + 100 * its digit.
+            foreach (WildWestSaga.CashMachine.CashMachine cash in go.GetComponentsInChildren<WildWestSaga.CashMachine.CashMachine>())
+            {
+                Console.WriteLine(cash.gameObject.name + ": " + Counter(cash));
+            }
+        }
+
+        /// <summary>
+        /// What the cash counter shows, e.g. "012.34 k".
+        /// </summary>
+        public static string Counter(WildWestSaga.CashMachine.CashMachine cash)
+        {
+            return Digits(cash.ints) + "." + Digits(cash.decs) + " " + cash.suffix.suffix.text;
+        }
+
+        private static string Digits(WildWestSaga.CashMachine.NumberLine[] strips)
+        {
+            string digits = "";
+            foreach (WildWestSaga.CashMachine.NumberLine strip in strips)
+            {
+                digits += (int)Math.Round((strip.transform.localPosition.y - 50f) / 100f);
+            }
+            return digits;
         }
     }
 }

@@ -44,6 +44,13 @@ namespace Example.Scenes
                 rows[i].gameObject.AddComponent<AudioSource>();
                 rows[i].Set("shootAudio", Audio("ShootAudio", rows[i].gameObject));
                 Widgets(rows[i], "componentsRefs");
+                // The locked, ready-to-unlock and unlocked panels hold their own texts, so a
+                // hidden panel hides them; the level-up button holds its labels.
+                Nest(rows[i], "CollectorLockedGO", "LockedName", "LockedPrice");
+                Nest(rows[i], "CollectorReadyToUnlockGO", "ToUnlockName", "ToUnlockPrice");
+                Nest(rows[i], "LevelUpBtn", "LevelsSetText", "LevelsCostText", "CostSuffixText");
+                Nest(rows[i], "CollectorGO", "LevelUpBtn", "TimeText", "LevelsCountText", "ProfitText", "ProfitTextSeperator", "ProfitTextPerSec");
+                Object.Destroy(rows[i].transform.Find("CollectorGO/LevelUpBtn/Text").gameObject);
                 rows[i].GetComponentInChildren<ClickyHandler>().gameObject.AddComponent<Animator>();
                 SliderHandler slider = rows[i].GetComponentInChildren<SliderHandler>();
                 slider.Set("colors", colors).Set("strips", new Image[] { Add<Image>("Strip", slider.gameObject) });
@@ -74,7 +81,12 @@ namespace Example.Scenes
                 .Set("ricochets", new RandomAudio[] { Audio("Ricochet0", bonusAnim.gameObject), Audio("Ricochet1", bonusAnim.gameObject), Audio("Ricochet2", bonusAnim.gameObject) });
 
             WildWestSaga.PopUp.PopUpBusinessLevelsHandler levelsPopUp = Window<WildWestSaga.PopUp.PopUpBusinessLevelsHandler>("BusinessLevelsPopUp", canvas);
-            levelsPopUp.Set("businessNames", businessNames).Set("businessSprites", Sprites(AllBusinesses + 1));
+            Image[] levelsIcons = new Image[Businesses];
+            for (int i = 0; i < Businesses; i++)
+            {
+                levelsIcons[i] = Add<Image>("Icon" + i, levelsPopUp.gameObject);
+            }
+            levelsPopUp.Set("businessNames", businessNames).Set("businessSprites", Sprites(AllBusinesses + 1)).Set("allBusinessesImgs", levelsIcons);
             WildWestSaga.PopUp.PopUpBusinessLevelsBeltHandler beltPopUp = Window<WildWestSaga.PopUp.PopUpBusinessLevelsBeltHandler>("BeltLevelsPopUp", canvas);
             BusinessSlotBeltHandler[] slots = new BusinessSlotBeltHandler[Businesses];
             for (int i = 0; i < Businesses; i++)
@@ -98,20 +110,40 @@ namespace Example.Scenes
                 .Set("businesses", rows)
                 .Set("bonusAnimHandler", bonusAnim);
 
+            // The stats window: one frame per business id, the active area's first.
+            WildWestSaga.businessStats.BusinessStatsHandler stats = Window<WildWestSaga.businessStats.BusinessStatsHandler>("BusinessStatsWindow");
+            WildWestSaga.businessStats.BusinessStatsFrame[] frames = new WildWestSaga.businessStats.BusinessStatsFrame[AllBusinesses];
+            for (int i = 0; i < AllBusinesses; i++)
+            {
+                frames[i] = Add<WildWestSaga.businessStats.BusinessStatsFrame>("Stats" + i, stats.gameObject);
+            }
+            stats.Set("frames", frames).Set("businessNames", businessNames).Set("businessSprites", Sprites(AllBusinesses)).Set("colsMan", businessesMan);
+
             WildWestSaga.CashMachine.CashMachine cash = Add<WildWestSaga.CashMachine.CashMachine>("CashMachine", canvas);
+            // Each digit strip starts at 0, local Y 50 (NumberLine rolls digit d to 50 + 100 d).
             cash.ints = new WildWestSaga.CashMachine.NumberLine[3];
             for (int i = 0; i < 3; i++)
             {
                 cash.ints[i] = Add<WildWestSaga.CashMachine.NumberLine>("Int" + i, cash.gameObject);
+                cash.ints[i].transform.localPosition = new Vector3(0f, 50f, 0f);
             }
             cash.decs = new WildWestSaga.CashMachine.NumberLine[2];
             for (int i = 0; i < 2; i++)
             {
                 cash.decs[i] = Add<WildWestSaga.CashMachine.NumberLine>("Dec" + i, cash.gameObject);
+                cash.decs[i].transform.localPosition = new Vector3(0f, 50f, 0f);
             }
             cash.suffix = Add<WildWestSaga.CashMachine.SuffixLabel>("Suffix", cash.gameObject);
             moneyHandler = Add<MoneyHandler>("MoneyHandler", scripts);
             moneyHandler.Set("cashMashine", cash).Set("collectorsManager", businessesMan);
+        }
+
+        private static void Nest(Component row, string panel, params string[] parts)
+        {
+            foreach (string part in parts)
+            {
+                row.transform.Find(part).SetParent(row.transform.Find(panel), false);
+            }
         }
 
         private static RandomAudio Audio(string name, GameObject parent)
@@ -158,6 +190,8 @@ namespace Example.Scenes
             }
             QuickBuyHandler cashQuickBuy = Add<QuickBuyHandler>("QuickBuy", cashTab.gameObject);
             Widgets(cashQuickBuy, "componentsRefs");
+            // Quick buy starts locked: the Quick_Buy outlaw unlocks it.
+            cashQuickBuy.Interactable(false);
             cashTab.Set("upgradeBtns", cashButtons)
                 .Set("upgradesList", Scenes.Build.Asset<CashUpgradeTypes>("CashUpgrades"))
                 .Set("quickBuy", cashQuickBuy)
@@ -173,6 +207,7 @@ namespace Example.Scenes
             }
             QuickBuyHandler pioneersQuickBuy = Add<QuickBuyHandler>("QuickBuy", pioneersTab.gameObject);
             Widgets(pioneersQuickBuy, "componentsRefs");
+            pioneersQuickBuy.Interactable(false);
             pioneersTab.Set("upgradeBtns", pioneerButtons)
                 .Set("upgradesList", Scenes.Build.Asset<PioneerUpgradeTypes>("PioneerUpgrades"))
                 .Set("quickBuy", pioneersQuickBuy)
@@ -184,14 +219,13 @@ namespace Example.Scenes
                 .Set("tabManager", Tabs("UpgradesTabs", upgradesWindow.gameObject, cashTab.gameObject, pioneersTab.gameObject))
                 .Set("window", upgradesWindow);
 
-            // Pioneers and the city map.
+            // Pioneers and the city map, which is the pioneers window's page.
             GameObjectWindowHandler pioneersWindow = Window("PioneersWindow");
-            GameObjectWindowHandler mapWindow = Window("MapWindow");
-            GameObject travelWindow = Window("AreasWindow", mapWindow.gameObject).gameObject;
+            GameObject travelWindow = Window("AreasWindow", pioneersWindow.gameObject).gameObject;
             AreasTravelHandler travel = travelWindow.AddComponent<AreasTravelHandler>();
             travel.Set("areaPrefab", Scenes.Build.Prefab("AreaChoice")).Set("choicesParentT", Scenes.Build.Object("Choices", travelWindow).transform);
-            MapScrollViewHandler map = Add<MapScrollViewHandler>("Map", mapWindow.gameObject);
-            map.Set("window", mapWindow).Set("mapPrefab", MapPrefab()).Set("areasTravelHandler", travel).Set("canvasScaler", canvas.GetComponent<CanvasScaler>());
+            MapScrollViewHandler map = Add<MapScrollViewHandler>("Map", pioneersWindow.gameObject);
+            map.Set("window", pioneersWindow).Set("mapPrefab", MapPrefab()).Set("areasTravelHandler", travel).Set("canvasScaler", canvas.GetComponent<CanvasScaler>());
 
             pioneersMan = Add<PioneersManager>("PioneersManager", scripts);
             pioneersMan.Set("window", pioneersWindow)
@@ -235,6 +269,7 @@ namespace Example.Scenes
             for (int i = 0; i < pages.Length; i++)
             {
                 buttons[i] = LabelledButton("Tab" + i, tabs.gameObject);
+                buttons[i].gameObject.AddComponent<Image>();
             }
             tabs.Set("tabBtns", buttons).Set("tabGameObjects", pages);
             return tabs;

@@ -89,9 +89,10 @@ namespace Example.Scenes
             cardInfo.Set("window", cardInfo.GetComponent<GameObjectWindowHandler>()).Set("card", infoCard);
 
             GameObject slot = Scenes.Build.Prefab("CardSlot");
-            Card("Card", slot);
+            slot.AddComponent<CardShowcaseHandler>();
+            Face(slot.AddComponent<CardPreview>());
             CardsShowcaseHandler showcase = Add<CardsShowcaseHandler>("Showcase", cardsWindow.gameObject);
-            showcase.Set("cardSlotPrefab", slot).Set("showInfoHandler", cardInfo);
+            showcase.Set("cardSlotPrefab", slot).Set("showInfoHandler", cardInfo).Set("grids", CardGrids(showcase.gameObject));
 
             cardsEarned = Window<CardsEarnedManager>("EarnedCardsWindow");
             GameObject[] frames = new GameObject[5];
@@ -103,7 +104,7 @@ namespace Example.Scenes
 
             cardsMan = Add<CardsManager>("CardsManager", scripts);
             cardsMan.Set("window", cardsWindow)
-                .Set("tabMan", Tabs("CardsTabs", cardsWindow.gameObject, showcase.gameObject))
+                .Set("tabMan", CardTabs(cardsMan, showcase))
                 .Set("showcaseHandler", showcase)
                 .Set("cardsEarnedMan", cardsEarned);
             cardInfo.Set("cardsMan", cardsMan);
@@ -118,6 +119,7 @@ namespace Example.Scenes
             // The free card pack window and its button.
             CardsBoostWindowManager boostWindow = Window<CardsBoostWindowManager>("CardsBoostWindow");
             CardsBoostPackHandler[] packs = new CardsBoostPackHandler[5];
+            IntegerList[] packChances = Chances("PackChancesBasic", "PackChancesSilver", "PackChancesGold", "PackChancesPlatinum", "PackChancesLegendary");
             for (int i = 0; i < packs.Length; i++)
             {
                 packs[i] = Add<CardsBoostPackHandler>("Pack" + i, boostWindow.gameObject);
@@ -125,7 +127,7 @@ namespace Example.Scenes
                 packs[i].Set("packType", (PackTypes)i)
                     .Set("buyHandler", Add<CardsBoostBuyButtonHandler>("Buy", packs[i].gameObject))
                     .Set("names", Scenes.Build.Asset<NameList>("PackNames"))
-                    .Set("chances", Scenes.Build.Asset<IntegerList>("BoostPackChances"));
+                    .Set("chances", packChances[i]);
             }
             boostWindow.Set("packHandlers", packs)
                 .Set("costs", Scenes.Build.Asset<IntegerList>("BoostCosts"))
@@ -140,7 +142,7 @@ namespace Example.Scenes
                 .Set("showMoreCardsData", Item("ShowMoreFreeCards", 50))
                 .Set("getRarerCardsData", Item("GetRarerFreeCards", 50));
             CardBoostButtonHandler boostButton = Add<CardBoostButtonHandler>("CardsBoostButton", canvas);
-            boostButton.gameObject.AddComponent<Button>();
+            boostButton.gameObject.AddComponent<Button>().onClick.AddListener(boostWindow.GetComponent<GameObjectWindowHandler>().Show);
             boostButton.Set("minutesForReclaim", 240);
 
             // Cards from watched ads.
@@ -151,6 +153,7 @@ namespace Example.Scenes
                 .Set("cardInfoWindow", cardInfo);
             adCards.Set("window", adCards.GetComponent<GameObjectWindowHandler>())
                 .Set("shopWindow", shopWindow)
+                .Set("shopMan", shopMan)
                 .Set("showAdPopUp", Window<CardsAdShowAdPopUp>("CardsAdShowAdPopUp", adCards.gameObject))
                 .Set("claimInfoPopUp", Window<CardsAdClaimPopUp>("CardsAdClaimPopUp", adCards.gameObject))
                 .Set("showCardsPopUp", adShow)
@@ -160,7 +163,9 @@ namespace Example.Scenes
                 .Set("imgBuyPopUp", PopUp<PopUpImageHandler>("CardsAdBuyPopUp", adCards.gameObject))
                 .Set("goldCost", (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)20);
             CardsAdButtonHandler adButton = Add<CardsAdButtonHandler>("CardsAdButton", canvas);
-            adButton.Set("cardsAdManager", adCards).Set("hoursInterval", 4).Set("maxClaims", 3);
+            Button adCardsButton = adButton.gameObject.AddComponent<Button>();
+            adCardsButton.onClick.AddListener(adCards.Show);
+            adButton.Set("cardsAdManager", adCards).Set("hoursInterval", 4).Set("maxClaims", 3).Set("adCardsBtn", adCardsButton);
 
             GmRef("cardsBoostWindow", boostWindow);
             GmRef("cardsBoostBtnHandler", boostButton);
@@ -173,8 +178,13 @@ namespace Example.Scenes
         /// </summary>
         private static CardPreview Card(string name, GameObject parent)
         {
-            CardPreview card = Add<CardPreview>(name, parent);
-            card.Set("BacksOfCards", Textures(5))
+            return Face(Add<CardPreview>(name, parent));
+        }
+
+        private static CardPreview Face(CardPreview card)
+        {
+            card.Set("CardDim", Scenes.Build.Object("Dim", card.gameObject, false))
+                .Set("BacksOfCards", Textures(5))
                 .Set("FrontsOfCards", Sprites(4))
                 .Set("BusinessesIcon", Sprites(AllBusinesses + 1))
                 .Set("AreaHighlights", Objects("Area", card.gameObject, Businesses))
@@ -216,6 +226,7 @@ namespace Example.Scenes
             Cell(cell.AddComponent<IAPCell>());
             GameObject patent = Scenes.Build.Prefab("PatentCell");
             Cell(patent.AddComponent<IAPPatent>());
+            patent.AddComponent<PatentTileName>();
 
             patents = Add<IAPCards>("Patents", shopWindow.gameObject);
             patents.PatentsShop = Scenes.Build.Asset<ShopItemList>("PatentsShop");
@@ -234,7 +245,9 @@ namespace Example.Scenes
                 .Set("itemPrefab", cell);
 
             StarterPackManager starterPack = scripts.AddComponent<StarterPackManager>();
-            ShopItemData offer = Item("StarterPack", 0);
+            // A gold pack the store sells, at an offer price.
+            ShopItemData offer = Item("gold_550", 550);
+            offer.title = offer.description = "Starter Pack";
             offer.type = IAPManager.ItemType.Gold;
             offer.cost = "$1.99";
             starterPack.Set("iapManager", iapManager)
@@ -248,6 +261,7 @@ namespace Example.Scenes
             ShopItemData[] rainItems = { Item("MakeItRain", 20), Item("MakeItRain", 90) };
             rainItems[0].AdditionalValue = 4;
             rainItems[1].AdditionalValue = 24;
+            rainItems[0].DescriptionExtended = rainItems[1].DescriptionExtended = "Collect {x} right now.";
             MakeItRainBoosterHandler[] rainButtons = new MakeItRainBoosterHandler[rainItems.Length];
             for (int i = 0; i < rainButtons.Length; i++)
             {
@@ -258,7 +272,7 @@ namespace Example.Scenes
 
             ProfitBoosterHandler piano = Add<ProfitBoosterHandler>("Piano", canvas);
             piano.gameObject.AddComponent<Animator>();
-            piano.Set("cooldownMinutesDuration", 30).Set("boosterDurationInSeconds", 120).Set("boosterMultiplier", 3).Set("secondsEarnedWithClick", 5);
+            piano.Set("cooldownMinutesDuration", 30).Set("boosterDurationInSeconds", 120).Set("boosterMultiplier", 2).Set("secondsEarnedWithClick", 5);
 
             AdsPanelHandler ads = Add<AdsPanelHandler>("AdsPanel", canvas);
             GameObjectWindowHandler adsPopUp = Window("AdsPopUp", ads.gameObject);
@@ -273,7 +287,7 @@ namespace Example.Scenes
             Add<Button>("SackButton", sack.gameObject);
             sack.Set("sackGo", sack.transform.Find("SackButton").gameObject)
                 .Set("duration", 10).Set("minFreq", 60).Set("maxFreq", 180)
-                .Set("boostBonusDuration", new[] { 60, 300 }).Set("boostBonusMultiplier", 2)
+                .Set("boostBonusDuration", new[] { 60, 300 }).Set("boostBonusMultiplier", 5)
                 .Set("goldBonusAmount", new[] { 1, 5 }).Set("profitsDivisor", new[] { 100, 20 }).Set("goldCost", 5);
 
             GmRef("makeItRainBoosterManager", rain);
@@ -325,7 +339,7 @@ namespace Example.Scenes
                 .Set("news", news)
                 .Set("parentCon", parent)
                 .Set("helpCon", help)
-                .Set("tabMan", Tabs("ProfileTabs", profileWindow.gameObject, settings.gameObject, statistics.gameObject, news.gameObject, parent.gameObject, help.gameObject));
+                .Set("tabMan", Tabs("ProfileTabs", profileWindow.gameObject, settings.gameObject, statistics.gameObject, news.gameObject, parent.gameObject, Scenes.Build.Object("TrophiesTab", profileWindow.gameObject), help.gameObject));
             settings.Set("notificationsBtnStates", new[] { Resources.Load<Sprite>("On"), Resources.Load<Sprite>("Off") })
                 .Set("fullscreenBtnStates", new[] { Resources.Load<Sprite>("On"), Resources.Load<Sprite>("Off") });
 
@@ -443,7 +457,7 @@ namespace Example.Scenes
             GmRef("loadingOverlayNetwork", Add<Belritia.Tools.LoadingOverlay>("NetworkOverlay", overlays));
             GmRef("loadingOverlayAds", Add<Belritia.Tools.LoadingOverlay>("AdsOverlay", overlays));
             GmRef("levelUpSets", levelUpSets);
-            GmRef("backgroundHandler", Add<BackgroundHandler>("Background", canvas));
+            GmRef("backgroundHandler", Add<Image>("Background", canvas).gameObject.AddComponent<BackgroundHandler>());
             GmRef("imageDownloader", Add<Belritia.ImageDownloader.ImageDownloader>("ImageDownloader", scripts));
             GmRef("analytics", Add<WildWestSaga.Analytics.AnalyticsController>("Analytics", scripts));
             GmRef("cardsPackChances", Chances("PackChancesBasic", "PackChancesSilver", "PackChancesGold", "PackChancesPlatinum", "PackChancesLegendary"));

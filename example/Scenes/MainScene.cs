@@ -26,12 +26,16 @@ namespace Example.Scenes
             BuildCore();
             BuildBusinesses();
             BuildManagers();
+            BuildProgress();
             BuildWindows();
             BuildCards();
             BuildShop();
+            BuildStore();
             BuildProfile();
             BuildTutorial();
             WireGameManager();
+            BuildSave();
+            BuildProfileParts();
         }
 
         private static T Add<T>(string name, GameObject parent, bool active = true) where T : Component
@@ -81,7 +85,8 @@ namespace Example.Scenes
         {
             GameObjectWindowHandler window = Window(name, parent);
             T popUp = window.gameObject.AddComponent<T>();
-            Add<FadeHandler>("Fade", window.gameObject);
+            // The pop-up looks its fade up among active children, but is filled while hidden.
+            popUp.Set("fadeHandler", Add<FadeHandler>("Fade", window.gameObject));
             if (popUp is WildWestSaga.PopUp.PopUpHandler)
             {
                 popUp.Set("yesBtn", LabelledButton("YesButton", window.gameObject));

@@ -508,7 +508,7 @@ namespace WildWestSaga
                 int adBonus = 2;
                 long temp = adsHandler.Data.AdExpirationTs;
 
-                // Same stepped x2, x3 and so on, every 20 hours, as the offline calculation, but
+                // Same stepped x2, x3 and so on, every 2 hours, as the offline calculation, but
                 // projected forward and capped at the reminder's end time instead of now.
                 while (temp > DateTime.UtcNow.Ticks && adBonus <= AdsPanelHandler.MAX_AD_BONUS)
                 {
@@ -522,7 +522,7 @@ namespace WildWestSaga
                     }
 
                     ++adBonus;
-                    temp -= TimeSpan.TicksPerHour * 20;
+                    temp -= TimeSpan.TicksPerHour * 2;
                 }
             }
 
@@ -755,7 +755,7 @@ namespace WildWestSaga
 
                     PopUp.PopUpManager.Instance.CloseChangeUsernamePopUp();
 
-                    if (ranksMan.username != null)
+                    if (!string.IsNullOrEmpty(ranksMan.username))
                     {
                         ranksMan.ResetRanks();
                     }
@@ -1560,7 +1560,7 @@ namespace WildWestSaga
 
             int[] levelBonuses = colMan.GetLevelBonusesCount();
 
-            profMan.UpdateUnlocksEarned(levelBonuses[1]);
+            profMan.UpdateUnlocksEarned(levelBonuses[0]);
         }
 
         /// <summary>
@@ -1689,11 +1689,12 @@ namespace WildWestSaga
             {
                 int adBonus = 2;
 
-                // Rebuilds the stepped ad bonus. Each step moves 20 hours earlier and raises the
-                // multiplier by one, starting at x2 and never exceeding MAX_AD_BONUS. For example,
-                // an expiry 50 h after lastTs gives steps at expiry, expiry-20h and expiry-40h
-                // with x2, x3 and x4. Any step later than now is capped at now.
-                for (long temp = progress.AdsData.AdExpirationTs; temp > lastTs && adBonus <= AdsPanelHandler.MAX_AD_BONUS; ++adBonus, temp -= TimeSpan.TicksPerHour * 20)
+                // Rebuilds the stepped ad bonus, as AdsPanelHandler's 2 hour tiers. Each step moves
+                // 2 hours earlier and raises the multiplier by one, starting at x2 and never
+                // exceeding MAX_AD_BONUS. For example, an expiry 5 h after lastTs gives steps at
+                // expiry, expiry-2h and expiry-4h with x2, x3 and x4. Any step later than now is
+                // capped at now.
+                for (long temp = progress.AdsData.AdExpirationTs; temp > lastTs && adBonus <= AdsPanelHandler.MAX_AD_BONUS; ++adBonus, temp -= TimeSpan.TicksPerHour * 2)
                 {
                     if (temp < (long)(DateTime.UtcNow.Ticks))
                     {
@@ -2214,8 +2215,9 @@ namespace WildWestSaga
             const long maxTolerance = TimeSpan.TicksPerSecond * tolerance;
 
             // The tolerance is negative because only backward time travel counts. A gap of -30 s
-            // or more is allowed, which absorbs small clock corrections.
-            if (timeDiff.Ticks < -maxTolerance)
+            // or more is allowed, which absorbs small clock corrections. While a rollback's pop-up
+            // is up, the snapshot it reloads and saves is not checked again.
+            if (timeDiff.Ticks < -maxTolerance && !showCheatPopUp)
             {
                 showCheatPopUp = true;
 
@@ -2370,6 +2372,9 @@ namespace WildWestSaga
 
                 if (newData.AchievementsHelper != null)
                 {
+                    // A save from fewer businesses is grown to the full list, so UnlockBusiness finds every id.
+                    Array.Resize(ref newData.AchievementsHelper.BusinessesUnlocked, Math.Max(newData.AchievementsHelper.BusinessesUnlocked.Length,
+                        Achievements.AchievementsManager.Instance.AchievementsHelper.BusinessesUnlocked.Length));
                     Achievements.AchievementsManager.Instance.AchievementsHelper = newData.AchievementsHelper;
                 }
 

@@ -57,8 +57,8 @@ namespace WildWestSaga {
                 this.changeButtonNormalColor(this.tabBtns[changeToTab], this.selectedColor);
                 if (this.normalSprite != null && this.selectedSprite != null)
                 {
-                    this.changeButtonNormalSprite(this.tabGameObjects[ActiveTab], this.normalSprite);
-                    this.changeButtonNormalSprite(this.tabGameObjects[changeToTab], this.selectedSprite);
+                    this.changeButtonNormalSprite(this.tabBtns[ActiveTab].gameObject, this.normalSprite);
+                    this.changeButtonNormalSprite(this.tabBtns[changeToTab].gameObject, this.selectedSprite);
                 }
                 if(functionScale) {
                     changeScale(tabBtns[changeToTab].gameObject, tabBtns[ActiveTab].gameObject, instant);

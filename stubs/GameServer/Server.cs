@@ -60,6 +60,16 @@ namespace GameServer
         /// </summary>
         public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
 
+        /// <summary>
+        /// The oldest game version served as current; replies to an older one also carry
+        /// getLatestVersion. Kept in the state file ("minVersion"), so it can be raised there.
+        /// </summary>
+        public int MinVersion
+        {
+            get { return (int?)state["minVersion"] ?? 0; }
+            set { state["minVersion"] = value; }
+        }
+
         public static Server Start(string stateFolder)
         {
             Server s = new Server();
@@ -158,6 +168,7 @@ namespace GameServer
             }
             JObject q = JObject.Parse(Crypt.Decrypt(form["crypt"], secret));
             JObject reply = handler(q, player(q));
+            if ((int?)q["version"] < MinVersion) reply["getLatestVersion"] = true;
             if (reply["refused"] != null)
             {
                 return refuse((string)reply["error"]);
@@ -250,6 +261,8 @@ namespace GameServer
                         ["cards"] = cards(),
                         ["familySize"] = children(p).Count(),
                         ["cardsThumbVersion"] = state["cardsThumbVersion"],
+                        ["dailyCards"] = dailyCards(),
+                        ["cardsCosts"] = "{\"leader\":30,\"normal\":10,\"precious\":20,\"rare\":40}",
                     };
                     if (p["deleteOn"] != null) r["deleteAccount"] = p["deleteOn"];
                     if ((string)p["username"] != "") r["username"] = p["username"];
@@ -535,6 +548,23 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The day's four shop offers: a Leader, an Iron, a Silver and a Diamond card, of
+        /// businesses that turn with the day.
+        /// </summary>
+        JObject dailyCards()
+        {
+            int d = Clock().DayOfYear;
+            JObject cards = new JObject();
+            string[] keys = { "leader", "normal", "precious", "rare" };
+            int[] qualities = { 0, 1, 4, 6 };
+            for (int i = 0; i < keys.Length; i++)
+            {
+                cards[keys[i]] = (8 * ((d + 5 * i) % 20) + qualities[i] + 1).ToString();
+            }
+            return new JObject { ["day"] = today, ["cards"] = cards };
+        }
+
+        /// <summary>
         /// One card per id the game knows: 168 single cards, then the triple cards up to 378.
         /// </summary>
         static JArray cards()
@@ -594,7 +624,8 @@ namespace GameServer
             {
                 cities[c.Name] = new JObject { ["id"] = c.Name, ["x"] = c.Value["Position"]["x"], ["y"] = c.Value["Position"]["y"], ["tint"] = c.Value["Tint"] };
             }
-            return new JObject { ["success"] = true, ["map"] = new JObject { ["img"] = map["img"], ["name"] = map["name"], ["cities"] = cities } };
+            // The map editor downloads the image from the address as given, so it is a full one.
+            return new JObject { ["success"] = true, ["map"] = new JObject { ["img"] = AssetsUrl + map["img"], ["name"] = map["name"], ["cities"] = cities } };
         }
 
         JObject saveMapInfo(string number, string data)

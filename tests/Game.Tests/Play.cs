@@ -5,6 +5,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using WildWestSaga;
+using WildWestSaga.Businesses;
 using Xunit;
 
 // The engine stand-in is one static world, so tests run one at a time.
@@ -23,6 +24,16 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory("game-tests").FullName);
             Host.Reset();
             Host.LogEnabled = false;
+            // The boosters' profit multipliers are static: they outlive a scene, not a process.
+            BusinessHandler.SetAdProfitMultiplier(1);
+            BusinessHandler.SetProfitBoosterMultiplier(1);
+            BusinessHandler.SetRandomBonusMultiplier(1);
+            // So are the card levels and the day's card purchases.
+            WildWestSaga.Cards.CardsBoostManager.manager.ResetAllCards();
+            WildWestSaga.Cards.CardsBoostManager.manager.ResetAllTripleCards();
+            WildWestSaga.Cards.ShopPack.ResetDailyPurchases();
+            // So is the stack of open windows (a window left open by a destroyed scene never closes).
+            typeof(WildWestSaga.WindowHandlers.WindowHandlerBase).GetField("windowsList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         /// <summary>
@@ -38,6 +49,19 @@ namespace Game.Tests
             SceneManager.LoadScene("Main");
             Until(() => GameManager.Instance != null && GameManager.Instance.progressData != null);
             Host.Run(3f);
+            Until(NetworkIdle);
+        }
+
+        /// <summary>
+        /// The game's request queue is empty and no reply is awaited (frames run faster than the
+        /// server answers).
+        /// </summary>
+        public static bool NetworkIdle()
+        {
+            object net = GameManager.Instance.netReqs.NetMan;
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            return !(bool)net.GetType().GetField("sendingRequest", flags).GetValue(net)
+                && ((System.Collections.ICollection)net.GetType().GetField("RequestList", flags).GetValue(net)).Count == 0;
         }
 
         public static void Until(Func<bool> done, float seconds = 10f)

@@ -6,7 +6,7 @@ namespace Achievements.ProfileWindow
 {
 	/// <summary>
 	/// Keeps one desk per five earned trophies under parentT and rebuilds the shelf each time the
-	/// object is enabled.
+	/// object is enabled and each time a stage is claimed while it is shown.
 	/// </summary>
 	public class TrophiesController : MonoBehaviour
 	{
@@ -22,10 +22,16 @@ namespace Achievements.ProfileWindow
 
 		private void OnEnable()
 		{
+			AchievementsManager.Instance.StageClaimedEvent += onEarnedTrophy;
 			UpdateTrophies();
 		}
 
-		private void onEarnedTrophy(string achId, double achProgress)
+		private void OnDisable()
+		{
+			AchievementsManager.Instance.StageClaimedEvent -= onEarnedTrophy;
+		}
+
+		private void onEarnedTrophy(IAchievementData achD)
 		{
 			UpdateTrophies();
 		}

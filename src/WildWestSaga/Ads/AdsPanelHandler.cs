@@ -249,19 +249,18 @@ namespace WildWestSaga.Ads
 		/// </summary>
 		public void CalculateAdBonus()
 		{
-			// Uses the Hours part of the remaining time. 6 h or more gives x5, 4 to 6 h gives x4,
-			// 2 to 4 h gives x3, under 2 h gives x2, and an expired boost gives x1. For example, 5
-			// h 30 m left gives x4.
+			// 6 h or more of remaining time gives x5, 4 to 6 h gives x4, 2 to 4 h gives x3, under
+			// 2 h gives x2, and an expired boost gives x1. For example, 5 h 30 m left gives x4.
 			TimeSpan adTimeSpan = new TimeSpan(data.AdExpirationTs - DateTime.UtcNow.Ticks);
-			if (adTimeSpan.Hours >= 6)
+			if (adTimeSpan.TotalHours >= 6)
 			{
 				AdBonus = 5;
 			}
-			else if (adTimeSpan.Hours >= 4)
+			else if (adTimeSpan.TotalHours >= 4)
 			{
 				AdBonus = 4;
 			}
-			else if (adTimeSpan.Hours >= 2)
+			else if (adTimeSpan.TotalHours >= 2)
 			{
 				AdBonus = 3;
 			}
@@ -529,7 +528,7 @@ namespace WildWestSaga.Ads
 			if (data.AdExpirationTs > DateTime.UtcNow.Ticks)
 			{
 				TimeSpan timeSpan = getExpirationTimespan();
-				string dateApiData = string.Format("{0:00}:{1:00}:{2:00}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
+				string dateApiData = string.Format("{0:00}:{1:00}:{2:00}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
 				componentsRefs.TimeFrameText.text = dateApiData;
 				componentsRefs.TimePopUpText.text = dateApiData + " out of 08:00:00";
 				// Fraction of the 8 h maximum: 6 h left gives 0.75.

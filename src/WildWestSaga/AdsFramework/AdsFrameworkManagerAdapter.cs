@@ -157,6 +157,7 @@ namespace WildWestSaga.AdsFramework
 
 		private void onNotAvailableAd()
 		{
+			NotAvailableAd?.Invoke();
 		}
 
 		/// <summary>

@@ -912,7 +912,7 @@ namespace WildWestSaga.Businesses
             if (lvlBonus == null)
             {// has all the unlocks
                 double cardsDiscount = CardsBoostManager.manager.GetDiscount(BusinessesManager.GetCardTypeFromBusinessId(BusinessId + 1));
-                targetCost = getCostForLevel(1, cardsDiscount);
+                targetCost = getCostForLevel(LevelCount, cardsDiscount);
                 levelsEarnedBySet = 1;
                 setCurrentCost(targetCost);
                 updateLevelsText();

@@ -125,7 +125,7 @@ namespace WildWestSaga.CardsAd
 
         private void onTakeCard()
         {
-            if (cardsKeptToShowIndex < cardsKeptToShow.Length)
+            if (cardsKeptToShowIndex++ < cardsKeptToShow.Length)
             {
                 closeGo.SetActive(true);
             }
@@ -200,9 +200,9 @@ namespace WildWestSaga.CardsAd
                 chancesSum += chance;
             }
 
-            bool exoticChanceActive = false;
             for (byte i = 0; i < cardsPreview.Length; i++)
             {
+                bool exoticChanceActive = false;
                 // The upper bound is exclusive, so the roll covers 0 to chancesSum inclusive. For
                 // example, weights {50,30,20} give a roll in 0..100, and 0..50 picks the first
                 // quality.
@@ -216,8 +216,6 @@ namespace WildWestSaga.CardsAd
 
                     if (randomChance <= sumTotal)
                     {
-                        // Once one card rolls Exotic, the flag stays set and every later card in
-                        // this row is also exotic.
                         if(j == (byte)CardQualityType.Exotic)
                         {
                             exoticChanceActive = true;

@@ -179,7 +179,7 @@ namespace WildWestSaga.CardsBoost
                 CardsFrameGo[i].SetActive(true);
                 CardsFrameGo[i].transform.SetParent(CardContainer, false);
                 CardsFrameGo[i].transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
-                cardsPreview[i].SetCardId(cardId, -1, true,false,false);
+                cardsPreview[i].SetCardId(cardId, -1, true,false,Mystery);
             }
             //hide the other cards
             for (; i < CardsFrameGo.Length; i++)

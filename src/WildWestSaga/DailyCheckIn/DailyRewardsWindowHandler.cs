@@ -74,9 +74,9 @@ namespace WildWestSaga.DailyCheckIn
         public Sprite PianoSpriteFull;
         private void Awake()
         {
-            // Both arrays hold four slots, so RewardType values must stay between 0 and 3.
-            int[] prevTypesCount = new int[4];
-            int[] prevTypesFramesIndex = new int[4];
+            // One slot per RewardType value.
+            int[] prevTypesCount = new int[5];
+            int[] prevTypesFramesIndex = new int[5];
 
             // Rewards must have at least as many entries as there are frames.
             for (int i = 0; i < frames.Length; i++)
@@ -112,7 +112,7 @@ namespace WildWestSaga.DailyCheckIn
                 frames[i].ChangeHighlight(false);
             }
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < prevTypesFramesIndex.Length; i++)
             {
                 // Sprite 8 marks the top level for each type, replacing the normal one on its last
                 // day.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using WildWestSaga.Network;
 using WildWestSaga.PopUp;
 using WildWestSaga.ScriptManagers;
@@ -190,11 +191,21 @@ namespace WildWestSaga.IAP
         }
 
         /// <summary>
-        /// No platform store is reachable from the game, so the order is finalized unpaid.
+        /// The platform store charges the order's product; the order is finalized with its answer,
+        /// and a paid purchase is registered with its transaction.
         /// </summary>
         private void onOrderRequested(JObject response)
         {
-            storeRequests.RequestPlayerPurchaseFinalize(onOrderFinalized, response["orderId"].ToObject<string>(), "0");
+            string orderId = response["orderId"].ToObject<string>();
+            string productId = buyItem.id;
+            Store.Purchase(productId, (paid, transactionId) =>
+            {
+                storeRequests.RequestPlayerPurchaseFinalize(onOrderFinalized, orderId, paid ? "1" : "0");
+                if (paid)
+                {
+                    storeRequests.RegisterPlayerPurchase(null, productId, transactionId);
+                }
+            });
         }
 
         /// <summary>

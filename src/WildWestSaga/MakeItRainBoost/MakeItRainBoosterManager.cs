@@ -82,10 +82,9 @@ namespace WildWestSaga.MakeItRainBoost
                 return;
             }
 
-            // The cost is parsed from its string form. The actual purchase is left to the event
-            // subscribers.
+            // The actual purchase is left to the event subscribers.
             if(ItemBoughtEvent != null)
-                ItemBoughtEvent(buyItem, int.Parse(buyItem.cost));
+                ItemBoughtEvent(buyItem, buyItem.gold);
         }
     }
 }

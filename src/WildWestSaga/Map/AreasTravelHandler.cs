@@ -19,9 +19,10 @@ namespace WildWestSaga.Map
         {
             int areaCount = maxMap / 4;
             
-            while (transform.childCount > areaCount + 1)
+            // Spare choices go from the end; Destroy waits for the frame's end, so no count loop.
+            for (int i = choicesParentT.childCount - 1; i > areaCount; --i)
             {
-                Destroy(transform.GetChild(0));
+                Destroy(choicesParentT.GetChild(i).gameObject);
             }
 
             for (int i = 0; i < areaCount + 1; ++i)

@@ -83,8 +83,8 @@ namespace WildWestSaga.Pioneers
         {
             // The city list must be loaded into GameDataHandler before GetCityInfo is used below.
             GameDataHandler.Instance.InitialiseFromCityPioneersList(cityPioneerData);
-            mapHandler.Initialise(this);
             currentData.Initialise();
+            mapHandler.Initialise(this);
 			nextCalculationTS = Time.time;
             currentData.BonusPerPioneer = currentData.InitialBonusPerPioneer;
             currentData.CityIndex = 0;

@@ -79,14 +79,15 @@ namespace WildWestSaga.PopUp
             fadeHandler.RegisterCloseCallback(noAction);
         }
 
+        // Labels change while the pop-up is hidden too (before it shows, after it closes).
         public void ChangeYesText(string newStr)
         {
-            yesBtn.GetComponentInChildren<Text>().text = newStr;
+            yesBtn.GetComponentInChildren<Text>(true).text = newStr;
         }
 
         public virtual void ChangeNoText(string newStr)
         {
-            noBtn.GetComponentInChildren<Text>().text = newStr;
+            noBtn.GetComponentInChildren<Text>(true).text = newStr;
         }
 
         public override void Show()

@@ -93,9 +93,6 @@ namespace WildWestSaga.Profile
             uniqueIdInputTxt.gameObject.SetActive(false);
             copyToClipboardGO.SetActive(true);
             inviteGO.SetActive(true);
-            // Shows only the first 25 characters of the long invite link, followed by "...", and
-            // needs the link to be at least 25 characters long.
-            linkLabel.text = DeepLinksHandler.Instance.CreateAndDisplayLongLink(getInviteParams()).AbsoluteUri.Substring(0,25) + "...";
         }
 
         private void OnEnable()
@@ -114,6 +111,9 @@ namespace WildWestSaga.Profile
                 int familySize = GameManager.Instance.progressData.familySize;
                 label.text = "Your Unique Family ID is:";
                 uniqueIdTxt.text = uniqueIdInputTxt.text = uid;
+                // Shows the first 25 characters of the invite link, built now that the id is set.
+                string link = DeepLinksHandler.Instance.CreateAndDisplayLongLink(getInviteParams()).AbsoluteUri;
+                linkLabel.text = link.Substring(0, Mathf.Min(25, link.Length)) + "...";
                 familySizeText.text = (familySize).ToString();
                 // A stored parent replaces the input with the cancel button, so a second parent
                 // cannot be submitted while one exists.

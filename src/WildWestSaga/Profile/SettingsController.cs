@@ -53,6 +53,9 @@ namespace WildWestSaga.Profile
         [SerializeField]
         private bool isFullScreen = false;
 
+        [SerializeField]
+        private WindowHandlerBase termsWindow;
+
         public const string IS_FULLSCREEN_PREF = "WINDOW_FULLSCREEN";
 
         public const string USER_WARNED_CROSSPLATFORM_PREF = "USER_WARNED_CROSSPLATFORM";
@@ -256,12 +259,7 @@ namespace WildWestSaga.Profile
 
         public void OpenTermsPopUp()
         {
-            PopUpManager.Instance.ShowVoucherPopUp(
-                () =>
-                {
-                    SubmitVoucher();
-                },
-                "Voucher Code");
+            termsWindow.Show();
         }
 
         /// <summary>

@@ -440,7 +440,7 @@ namespace WildWestSaga.SackBonus
 		void notAvailableAd ()
 		{
 			removeAdListeners ();
-			grantBonuses (0);
+			dontWatchAd ();
 		}
 
 		/// <summary>

@@ -159,6 +159,9 @@ namespace WildWestSaga.SaveLoadData
 			investorUpgrades = new int[0];
 			managers = new int[0];
 			CardAmounts = new int[0];
+			CardBoosterShowAmount = CardsBoost.CardsBoostWindowManager.INIT_CARDS_SHOWN;
+			CardBoosterGetAmount = CardsBoost.CardsBoostWindowManager.INIT_CARDS_KEPT;
+			CardAdsKept = CardsAd.CardsAdManager.INIT_CARDS_KEPT;
 			AdsData = new AdsHandlerData();
 			ProfitBooster = new ProfitBoosterData();
 			DailyPurchases = new int[4];

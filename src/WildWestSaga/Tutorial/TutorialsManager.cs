@@ -43,25 +43,19 @@ namespace WildWestSaga.Tutorial
         private TutorialCollection[] tutorials;
 
         /// <summary>
-        /// The setter only assigns while no step is active, so a new step never replaces a running
-        /// one; clear the field first.
+        /// The setter removes the old step's end-condition listeners and adds the new step's.
         /// </summary>
         public TutorialState TutorialActive
         {
             get { return tutorialActive; }
             set
             {
-                // Because this branch needs the field to be null, the StopListening call below
-                // never runs.
-                if (tutorialActive == null)
-                {
-                    if (tutorialActive != null)
-                        tutorialActive.StopListening();
-                    tutorialActive = value;
-                    if (tutorialActive != null)
-                        tutorialActive.StartListening();
-                    checkActiveTutorial();
-                }
+                if (tutorialActive != null)
+                    tutorialActive.StopListening();
+                tutorialActive = value;
+                if (tutorialActive != null)
+                    tutorialActive.StartListening();
+                checkActiveTutorial();
             }
         }
 
@@ -162,7 +156,7 @@ namespace WildWestSaga.Tutorial
                     {
                         TutOverlay.Deactivate();
                         tutorialActive.Hide();
-                        tutorialActive = null;
+                        TutorialActive = null;
                     }
                     else if (!tutorialActive.IsShown)
                     {
@@ -192,7 +186,7 @@ namespace WildWestSaga.Tutorial
                 TutOverlay.Deactivate();
                 tutorials[lastActiveCollection].ResetProgress();
                 tutorialActive.Hide();
-                tutorialActive = null;
+                TutorialActive = null;
             }
         }
 

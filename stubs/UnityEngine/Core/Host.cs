@@ -125,7 +125,8 @@ namespace UnityEngine
 
         // Calls method on the named scene object (a '/' path works too; active objects first, then inactive ones) as
         // Unity's SendMessage: on every component that has it, private and base-class methods too. arg is converted
-        // to the method's parameter type (int, float, double, long, bool, string or enum). Returns the last return value.
+        // to the method's parameter type (int, float, double, long, bool, string, enum, or a drag's PointerEventData
+        // from "x y"). Returns the last return value.
         public static object SendMessage(string gameObjectName, string method, string arg)
         {
             GameObject go = CoreRuntime.FindGameObject(gameObjectName, false) ?? CoreRuntime.FindGameObject(gameObjectName, true);
@@ -176,6 +177,12 @@ namespace UnityEngine
             if (type.IsEnum)
             {
                 return Enum.Parse(type, arg, true);
+            }
+            if (type == typeof(EventSystems.PointerEventData))
+            {
+                // A drag to the screen point "x y".
+                string[] xy = arg.Split(' ');
+                return new EventSystems.PointerEventData { position = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)) };
             }
             return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         }

@@ -98,6 +98,7 @@ namespace WildWestSaga.Upgrades.TypesManager
             for (; i < display.Count; ++i)
             {
                 CashUpgrade upgrade = list[display[i]];
+                upgradeBtns[i].gameObject.SetActive(true);
                 upgradeBtns[i].SetUpgrade(upgrade, GetSprite(upgrade), display[i]);
             }
             // Slots with no unbought upgrade left are hidden.
@@ -196,6 +197,7 @@ namespace WildWestSaga.Upgrades.TypesManager
             InfiniteNumber costSum = new InfiniteNumber();
             bool nextToBuyCanBeBought = false;
             bool thereIsSomethingToBeBought = false;
+            bool summing = true;
             for (int i = 0; i < upgradeBtns.Length; ++i)
             {
                 // Skips slots past the end of the list and slots whose upgrade is already owned;
@@ -219,10 +221,12 @@ namespace WildWestSaga.Upgrades.TypesManager
                     }
 
 
-                    // Adds slot costs in order while the running sum fits the budget, skipping any
-                    // that don't, e.g. budget 100 with costs 60, 50, 30 sums 60 + 30 = 90.
-                    if (quickBuy.btn.interactable && (costSum.Amount + upgradeBtns[i].Cost <= budget))
+                    // Adds slot costs in order up to the first that doesn't fit, as BuyAllAvailable
+                    // buys, e.g. budget 100 with costs 60, 50, 30 sums 60.
+                    if (summing && quickBuy.btn.interactable && (costSum.Amount + upgradeBtns[i].Cost <= budget))
                         costSum.AddAmount(upgradeBtns[i].Cost);
+                    else
+                        summing = false;
                 }
             }
 

@@ -187,6 +187,7 @@ namespace WildWestSaga.Upgrades.TypesManager
             .Types[GameProgressStatics.UpgradeTypeIndex]
             .Areas[(int)GameProgressStatics.CurrentArea]
             .Upgrades[activeUpgrades[i]];
+        this.upgradeBtns[i].gameObject.SetActive(true);
         this.upgradeBtns[i].SetUpgrade(upgrade, this.GetSprite(upgrade), activeUpgrades[i]);
       }
 
@@ -312,6 +313,7 @@ namespace WildWestSaga.Upgrades.TypesManager
       InfiniteNumber estimateSum = new InfiniteNumber();
       bool cheapestCanBeBought = false;
       bool canBeBoughtArr = false;
+      bool summing = true;
       for(int i = 0; i < this.upgradeBtns.Length; i++){
         // Loops over button slots; the bounds check uses the first shown index plus the slot
         // number.
@@ -338,15 +340,18 @@ namespace WildWestSaga.Upgrades.TypesManager
                 this.notificationGo.SetActive(true);
               }
             }
-            if(this.quickBuy.btn.interactable){
-              // An upgrade is added only if the new total still fits the pioneers and is safe to
-              // spend. Example: with 100 pioneers and costs 40, 50, 30, it takes 40 and 50 (total
-              // 90) and skips 30, since 120 is more than 100.
+            if(summing && this.quickBuy.btn.interactable){
+              // Upgrades are added in order while the new total still fits the pioneers and is
+              // safe to spend, up to the first that isn't, as BuyAllAvailable buys.
               var tempSum = (ObscuredDouble)((double)estimateSum.Amount + (double)this.upgradeBtns[i].Cost);
               if(tempSum <= invMan.CurrentData.CurrentPioneers.Amount &&
                   invMan.IsSafeToSpend(tempSum))
               {
                 estimateSum.AddAmount(this.upgradeBtns[i].Cost);
+              }
+              else
+              {
+                summing = false;
               }
             }
           }

@@ -13,6 +13,15 @@ namespace UnityEngine.UI
             set { clicked = value; }
         }
 
+        // As Unity's own private Press: a tap, which typed input reaches by SendMessage ("YesButton Press").
+        private void Press()
+        {
+            if (isActiveAndEnabled && IsInteractable())
+            {
+                clicked.Invoke();
+            }
+        }
+
         public class ButtonClickedEvent : UnityEvent
         {
         }

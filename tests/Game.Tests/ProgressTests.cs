@@ -1,0 +1,318 @@
+using System.Linq;
+using Example.Scenes;
+using UnityEngine;
+using UnityEngine.UI;
+using WildWestSaga;
+using WildWestSaga.Cards;
+using WildWestSaga.Outlaws;
+using WildWestSaga.Pioneers;
+using WildWestSaga.Upgrades;
+using WildWestSaga.Upgrades.ItemTypes;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Upgrades, pioneers, moving on to the next city, areas, the map and the map editor.
+    /// </summary>
+    public class ProgressTests
+    {
+        private static GameManager Game
+        {
+            get { return GameManager.Instance; }
+        }
+
+        private static PioneersManager Pioneers
+        {
+            get { return Game.GetMoneyHandler().InvestorsManager; }
+        }
+
+        private static double Cash
+        {
+            get { return Game.GetMoneyHandler().Cash.Amount; }
+        }
+
+        private static T Manager<T>() where T : Component
+        {
+            return GameObject.Find("Scripts/" + typeof(T).Name).GetComponent<T>();
+        }
+
+        private static void Send(string target, string method, string arg = null)
+        {
+            Host.SendMessage(target, method, arg);
+            Host.Run(0.1f);
+        }
+
+        /// <summary>
+        /// The text at a path under the Canvas, or null while it is hidden.
+        /// </summary>
+        private static string Shown(string path)
+        {
+            GameObject go = GameObject.Find("Canvas/" + path);
+            return go == null ? null : go.GetComponent<Text>().text;
+        }
+
+        private static void AssertNoErrors()
+        {
+            Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+        }
+
+        /// <summary>
+        /// A started game whose area earned enough to claim pioneers above the first target.
+        /// </summary>
+        private static void Earn(double cash)
+        {
+            Game.ChooseTerms(true);
+            Game.GetMoneyHandler().AddCash(cash);
+            Host.Run(0.6f);
+        }
+
+        [Fact]
+        public void CashUpgradeIsPaidAppliedAndLeavesTheList()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Earn(3999 - Cash);
+                Send("UpgradesWindow", "Show");
+                Assert.Equal("Lemonade Stall x3", Shown("UpgradesWindow/CashUpgrades/CashUpgrade0/NameText"));
+                Send("CashUpgrade0", "onBuyClicked");
+                Assert.Equal(3999, Cash);
+                Assert.Equal("1", Shown("Business0/CollectorGO/ProfitText"));
+
+                Game.GetMoneyHandler().AddCash(1);
+                Send("CashUpgrade0", "onBuyClicked");
+                Assert.Equal(0, Cash);
+                Assert.Equal("3", Shown("Business0/CollectorGO/ProfitText"));
+                Assert.Equal("Shoe Shine x3", Shown("UpgradesWindow/CashUpgrades/CashUpgrade0/NameText"));
+                AssertNoErrors();
+            }
+        }
+
+        [Fact]
+        public void PioneerUpgradeIsPaidInPioneersAskingAboveTheWarning()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Earn(0);
+                Pioneers.AddToPioneers(100);
+                Send("UpgradesWindow", "Show");
+                Send("UpgradesTabs", "ActivateTabIndex", "1");
+                Assert.Equal("3", Shown("Business0/CollectorGO/ProfitText"));
+                Send("PioneerUpgrade0", "onBuyClicked");
+                Assert.Equal(90, Pioneers.CurrentData.CurrentPioneers.Amount);
+                Assert.Equal("8", Shown("Business0/CollectorGO/ProfitText"));
+
+                // 40 of 90 is above the 20% warning: asked first, paid on yes.
+                Send("PioneerUpgrade0", "onBuyClicked");
+                Assert.Equal(90, Pioneers.CurrentData.CurrentPioneers.Amount);
+                Assert.Contains("40", Shown("PopUps/PopUp/onlyDescriptionText"));
+                Send("Canvas/PopUps/PopUp/YesButton", "Press");
+                Assert.Equal(50, Pioneers.CurrentData.CurrentPioneers.Amount);
+
+                // 160 is more than 50: nothing happens.
+                Send("PioneerUpgrade0", "onBuyClicked");
+                Assert.Equal(50, Pioneers.CurrentData.CurrentPioneers.Amount);
+                Assert.Equal("Barber x3", Shown("UpgradesWindow/PioneerUpgrades/PioneerUpgrade0/NameText"));
+                AssertNoErrors();
+            }
+        }
+
+        [Fact]
+        public void QuickBuyBuysWhatItsTotalShows()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Earn(10000 - Cash);
+                Send("Outlaw11", "buyRequest");
+                Send("UpgradesWindow", "Show");
+                CashUpgrade[] list = GameObject.Find("Canvas/UpgradesWindow/CashUpgrades").GetComponent<WildWestSaga.Upgrades.TypesManager.CashUpgradesTabManager>()
+                    .Get<CashUpgradeTypes>("upgradesList").Types[0].Areas[0].Upgrades;
+                list[0].Cost = 60;
+                list[1].Cost = 50;
+                list[2].Cost = 30;
+                Game.GetMoneyHandler().SetCash(100);
+                Host.Run(0.1f);
+                Assert.Equal("60", Shown("UpgradesWindow/CashUpgrades/QuickBuy/CostText"));
+                Send("UpgradesManager", "QuickBuy", "0");
+                Assert.Equal(40, Cash);
+
+                // 100000 pioneers: the upgrades up to 10240 stay under the 20% warning.
+                Pioneers.AddToPioneers(100000);
+                Send("UpgradesTabs", "ActivateTabIndex", "1");
+                Assert.Equal("13.65 k", Shown("UpgradesWindow/PioneerUpgrades/QuickBuy/CostText"));
+                Send("UpgradesManager", "QuickBuy", "1");
+                Assert.Equal(100000 - 13650, Pioneers.CurrentData.CurrentPioneers.Amount);
+                AssertNoErrors();
+            }
+        }
+
+        [Fact]
+        public void PioneersGrowWithTheAreaAndRaiseEveryProfit()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Earn(0);
+                Send("PioneersWindow", "Show");
+                Assert.Equal("0", Shown("PioneersWindow/claimPioneersTxt"));
+                Earn(1e9);
+                Assert.Equal("19", Shown("PioneersWindow/claimPioneersTxt"));
+                Pioneers.AddToPioneers(50);
+                Assert.Equal("50 x 2%", Shown("PioneersWindow/totalPioneersTxt"));
+                Assert.Equal("0 x 1%", Shown("PioneersWindow/totalSupportersTxt"));
+                Assert.StartsWith("/ ", Shown("PioneersWindow/targetPioneersTxt"));
+                Assert.Equal("2", Shown("Business0/CollectorGO/ProfitText"));
+                AssertNoErrors();
+            }
+        }
+
+        [Fact]
+        public void FreeResetMovesOnToTheNextCity()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Earn(1e9);
+                PioneerData data = Pioneers.CurrentData;
+                Assert.Equal(19, data.ClaimPioneers.Amount);
+                Assert.True(data.TargetPioneers.Amount < 19);
+                int earned = Pioneers.CalculateCardsEarnedForReset();
+                Send("UpgradesWindow", "Show");
+                for (int i = 0; i < 11; i++)
+                {
+                    Send("CashUpgrade0", "onBuyClicked");
+                }
+                Send("Outlaw0", "buyRequest");
+                Send("ResetPopUp", "Show");
+                Assert.Equal("+" + earned, Shown("PopUps/ResetPopUp/CardsProgress/amountTxt"));
+                Assert.Equal("18.00", Shown("PopUps/ResetPopUp/PioneersProgress/nextAmountTxt"));
+                Assert.Equal("1.00", Shown("PopUps/ResetPopUp/SupportersProgress/nextAmountTxt"));
+                int cards = Manager<CardsManager>().CardAmounts.Sum(n => (int)n);
+
+                Send("GameManager", "RequestFreeReset");
+                Play.Until(() => data.CityIndex == 1);
+                Host.Run(1f);
+                Assert.Equal(18, data.CurrentPioneers.Amount);
+                Assert.Equal(1, data.Settlers.Amount);
+                Assert.Equal(90, data.TargetPioneers.Amount);
+                Assert.Equal(1, Game.progressData.cityIndex);
+                Assert.Equal(0, Cash);
+                Assert.Equal(1, (int)Game.GetCollectorsManager().Businesses[0].LevelCount);
+                Assert.DoesNotContain(true, Manager<UpgradesManager>().GetListBought(UpgradesManager.Tabs.Cash));
+                Assert.DoesNotContain(true, Manager<OutlawsManager>().ListBought);
+                Assert.Equal(cards + earned, Manager<CardsManager>().CardAmounts.Sum(n => (int)n));
+                Assert.Equal(8, Enumerable.Range(0, 8).Count(i => GameObject.Find("Canvas/UpgradesWindow/CashUpgrades/CashUpgrade" + i) != null));
+                AssertNoErrors();
+            }
+        }
+
+        [Fact]
+        public void GoldResetNeedsAClaimAboveTheTargetAndTheGold()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Earn(0);
+                Send("GameManager", "RequestFreeReset");
+                Host.Run(1f);
+                Assert.Equal(0, Pioneers.CurrentData.CityIndex);
+
+                Earn(1e9);
+                Send("GameManager", "RequestGoldReset");
+                Host.Run(1f);
+                Assert.Equal("Not enough gold!", Shown("PopUps/PopUp/titleText"));
+                Assert.Equal(0, Pioneers.CurrentData.CityIndex);
+
+                int gold = Game.GetMoneyHandler().GetGoldAvailable();
+                Game.GetShopManager().GrantFreeGold(1400);
+                Send("GameManager", "RequestGoldReset");
+                Play.Until(() => Pioneers.CurrentData.CityIndex == 1);
+                Assert.Equal(gold, Game.GetMoneyHandler().GetGoldAvailable());
+                AssertNoErrors();
+            }
+        }
+
+        [Fact]
+        public void SixtiethCityTravelsToTheNextArea()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Pioneers.SetCityData(59, 2, 0, new CodeStage.AntiCheat.ObscuredTypes.ObscuredDouble[60]);
+                Earn(1e9);
+                Send("GameManager", "RequestFreeReset");
+                Play.Until(() => Pioneers.CurrentData.CityIndex == 60);
+                Assert.Equal(1, (int)GameProgressStatics.CurrentArea);
+                Assert.Equal(0, Pioneers.CurrentData.CurrentPioneers.Amount);
+                Assert.Equal(10, Game.GetCollectorsManager().Businesses[0].BusinessId);
+                Send("UpgradesWindow", "Show");
+                Assert.Equal("Fish Market x3", Shown("UpgradesWindow/CashUpgrades/CashUpgrade0/NameText"));
+                AssertNoErrors();
+            }
+        }
+
+        private static WildWestSaga.Map.CityController City(int i)
+        {
+            return GameObject.Find("Canvas/PioneersWindow/Map").GetComponentsInChildren<WildWestSaga.Map.CityController>().Single(c => c.name == "City" + i);
+        }
+
+        [Fact]
+        public void MapShowsCitiesSettlersAndTravels()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Earn(0);
+                CodeStage.AntiCheat.ObscuredTypes.ObscuredDouble[] settlers = new CodeStage.AntiCheat.ObscuredTypes.ObscuredDouble[30];
+                settlers[3] = 7;
+                Pioneers.SetCityData(16, 2, 7, settlers);
+                Send("PioneersWindow", "Show");
+                Host.Run(1f);
+                Assert.True(City(0).Get<Text>("currentCityNameTxt").gameObject.activeInHierarchy);
+                Send("Map", "SwipeLeft");
+                Host.Run(1f);
+                Send("City3", "OnClicked");
+                Assert.Equal("7.0", City(3).Get<Text>("supportersValue").text);
+                Assert.True(City(3).Get<Text>("supportersValue").gameObject.activeInHierarchy);
+
+                Send("Map", "TravelClicked");
+                Assert.Equal("Area #0", GameObject.Find("Canvas/PioneersWindow/AreasWindow").GetComponentInChildren<WildWestSaga.Map.AreaController>().Get<Text>("label").text);
+                Send("AreaChoice(Clone)", "ClickedArea");
+                Assert.Null(GameObject.Find("Canvas/PioneersWindow/AreasWindow"));
+                AssertNoErrors();
+            }
+        }
+
+        [Fact]
+        public void MapEditorSavesAMovedCity()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                UnityEngine.SceneManagement.SceneManager.LoadScene("MapEditor");
+                Play.Until(() => GameObject.Find("MapItem(Clone)") != null);
+                Send("MapItem(Clone)", "OnDrag", "123 -45");
+                Send("MapEditor", "SaveToServer");
+                Host.Run(1f);
+                Send("mapNumber", "set_text", "2");
+                Host.Run(1f);
+                Send("mapNumber", "set_text", "1");
+                Host.Run(1f);
+                WildWestSaga.MapEditor.DraggableItem city = UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Single(c => c.cityId == "1");
+                Assert.Equal(new Vector2(123, -45), city.GetComponent<RectTransform>().anchoredPosition);
+                AssertNoErrors();
+            }
+        }
+    }
+}
