@@ -142,12 +142,12 @@ namespace Game.Tests
                 Send("UpgradesManager", "QuickBuy", "0");
                 Assert.Equal(40, Cash);
 
-                // 100000 pioneers: the upgrades up to 10240 stay under the 20% warning.
-                Pioneers.AddToPioneers(100000);
+                // 230 pioneers: 10, then 40 of the 220 left, stay under the 20% warning; 160 does not.
+                Pioneers.AddToPioneers(230);
                 Send("UpgradesTabs", "ActivateTabIndex", "1");
-                Assert.Equal("13.65 k", Shown("UpgradesWindow/PioneerUpgrades/QuickBuy/CostText"));
+                Assert.Equal("50", Shown("UpgradesWindow/PioneerUpgrades/QuickBuy/CostText"));
                 Send("UpgradesManager", "QuickBuy", "1");
-                Assert.Equal(100000 - 13650, Pioneers.CurrentData.CurrentPioneers.Amount);
+                Assert.Equal(230 - 50, Pioneers.CurrentData.CurrentPioneers.Amount);
                 AssertNoErrors();
             }
         }

@@ -341,11 +341,11 @@ namespace WildWestSaga.Upgrades.TypesManager
               }
             }
             if(summing && this.quickBuy.btn.interactable){
-              // Upgrades are added in order while the new total still fits the pioneers and is
-              // safe to spend, up to the first that isn't, as BuyAllAvailable buys.
-              var tempSum = (ObscuredDouble)((double)estimateSum.Amount + (double)this.upgradeBtns[i].Cost);
-              if(tempSum <= invMan.CurrentData.CurrentPioneers.Amount &&
-                  invMan.IsSafeToSpend(tempSum))
+              // Upgrades are added in order while each fits the pioneers left and is safe to
+              // spend from them, up to the first that isn't, as BuyAllAvailable buys.
+              double left = (double)invMan.CurrentData.CurrentPioneers.Amount - (double)estimateSum.Amount;
+              double cost = (double)this.upgradeBtns[i].Cost;
+              if(cost <= left && cost * 100 / left < invMan.InvestorsPercentageSpendWarning)
               {
                 estimateSum.AddAmount(this.upgradeBtns[i].Cost);
               }
