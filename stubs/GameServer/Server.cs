@@ -288,8 +288,6 @@ namespace GameServer
                 {
                     if (p["save"] != null && (string)p["device"] != (string)q["id"] && (string)q["force"] != "1")
                     {
-                        // Asked once: whichever side the player keeps, this device is the latest.
-                        p["device"] = q["id"];
                         return new JObject { ["promptSync"] = true, ["latestSave"] = p["save"] };
                     }
                     store(q, p);
