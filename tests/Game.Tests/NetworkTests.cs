@@ -28,6 +28,14 @@ namespace Game.Tests
                 Assert.Equal(1, (int)response["maps"][0]["id"]);
                 Assert.Equal(8, ((string)response["uid"]).Length);
                 Assert.Equal((string)response["uid"], ObscuredPrefs.GetString("uid"));
+
+                // A request waiting in the queue keeps its own fields when the next call is made.
+                JObject voucher = null;
+                requests.RequestsPlayer.Login((reply) => { });
+                requests.RequestsPlayer.ClaimVoucher((reply) => voucher = reply, "WELCOME50");
+                requests.RequestsPlayer.Collect((reply) => { });
+                Play.Until(() => voucher != null);
+                Assert.Equal(50, (int)voucher["voucherReward"]);
             }
         }
     }

@@ -72,7 +72,7 @@ namespace Game.Tests
                 Host.Frame(1f / 30f);
                 Thread.Sleep(2);
             }
-            Assert.True(done(), "condition not reached in " + seconds + " s");
+            Assert.True(done(), "condition not reached in " + seconds + " s\n" + string.Join("\n", Host.LogErrors));
         }
     }
 }

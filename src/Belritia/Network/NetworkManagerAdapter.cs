@@ -86,7 +86,9 @@ namespace Belritia.Network
         {
             if (Application.internetReachability != NetworkReachability.NotReachable)
             {
-                aRequest newRequest = new aRequest(url, data, onComplete);
+                // A copy: the request sets reuse one dictionary, so a later call would change the
+                // fields of a request still waiting in the queue.
+                aRequest newRequest = new aRequest(url, new Dictionary<string, string>(data), onComplete);
                 bool requestExists = RequestList.Any(o => o.url == newRequest.url);
 
                 if (!requestExists)
