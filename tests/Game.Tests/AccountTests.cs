@@ -22,12 +22,6 @@ namespace Game.Tests
             return SceneManager.GetActiveScene().name;
         }
 
-        internal static string TextOf(string name)
-        {
-            GameObject go = GameObject.Find(name);
-            return go == null ? null : go.GetComponent<Text>().text;
-        }
-
         static ShopManager Shop()
         {
             return GameManager.Instance.GetShopManager();
@@ -86,7 +80,7 @@ namespace Game.Tests
                 SceneManager.LoadScene("Logo");
                 Host.Run(6.1f);
                 Assert.Equal("Loading", Scene());
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -107,14 +101,14 @@ namespace Game.Tests
                 Host.SendMessage("emailForgotPasswordField", "set_text", "bob@example.com");
                 Host.SendMessage("LoginScene", "ForgotPassword", null);
                 Play.Until(() => GameObject.Find("belritiaForgotPasswordMessageText") != null);
-                Assert.Equal("No account is registered with this e-mail.", TextOf("belritiaForgotPasswordMessageText"));
+                Assert.Equal("No account is registered with this e-mail.", Play.TextOf("belritiaForgotPasswordMessageText"));
 
                 Host.SendMessage("LoginScene", "Selection_LoginBelritia", null);
                 Host.SendMessage("usernameField", "set_text", "ada@example.com");
                 Host.SendMessage("passwordField", "set_text", "wrong!");
                 Host.SendMessage("LoginScene", "ValidateLogin", null);
                 Play.Until(() => GameObject.Find("belritiaPanelFailText") != null);
-                Assert.Equal("Wrong e-mail or password.", TextOf("belritiaPanelFailText"));
+                Assert.Equal("Wrong e-mail or password.", Play.TextOf("belritiaPanelFailText"));
                 Assert.False(BelritiaUserController.Instance.userIsLoggedIn);
 
                 Host.SendMessage("passwordField", "set_text", "secret1");
@@ -136,9 +130,9 @@ namespace Game.Tests
                 GameManager.AssetBundleCardHandler = null;
                 SceneManager.LoadScene("Loading");
                 Host.Run(0.1f);
-                Assert.NotEqual("", TextOf("quoteText"));
+                Assert.NotEqual("", Play.TextOf("quoteText"));
                 Play.Until(() => Scene() == "Main" && GameManager.AssetBundleMapHandler.Loaded && GameManager.AssetBundleCardHandler.Loaded);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -158,7 +152,7 @@ namespace Game.Tests
 
                 // Logging out sends the save first.
                 Host.SendMessage("CrossPlatformPopUp", "Logout", null);
-                Assert.Equal("Logged out", TextOf("Canvas/PopUps/PopUp/titleText"));
+                Assert.Equal("Logged out", Play.TextOf("Canvas/PopUps/PopUp/titleText"));
                 Play.Until(() => (int?)ServerState()?["players"][SystemInfo.deviceUniqueIdentifier]["save"]?["gold"] == 500);
 
                 // A taken e-mail shows the server's error.
@@ -166,8 +160,8 @@ namespace Game.Tests
                 Host.SendMessage("emailRegisterField", "set_text", "ada@example.com");
                 Host.SendMessage("passwordRegisterField", "set_text", "secret2");
                 Host.SendMessage("CrossPlatformPopUp", "ValidateRegister", null);
-                Play.Until(() => TextOf("Canvas/PopUps/PopUp/descriptionText") == "This e-mail is already registered.");
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.Until(() => Play.TextOf("Canvas/PopUps/PopUp/descriptionText") == "This e-mail is already registered.");
+                Play.NoErrors();
 
                 // Another device, the same server.
                 Play.Fresh();
@@ -177,7 +171,7 @@ namespace Game.Tests
                 Host.SendMessage("usernameLoginField", "set_text", "ada@example.com");
                 Host.SendMessage("passwordLoginField", "set_text", "secret1");
                 Host.SendMessage("CrossPlatformPopUp", "ValidateLogin", null);
-                Play.Until(() => TextOf("Canvas/PopUps/PopUp/titleText") == "Account Linked");
+                Play.Until(() => Play.TextOf("Canvas/PopUps/PopUp/titleText") == "Account Linked");
                 Host.SendMessage("CrossPlatformPopUp", "FBlogin", null);
                 Play.Until(() => (int)Shop().CurrentGold == 500);
                 Assert.True(ObscuredPrefs.HasKey("facebookId"));
@@ -197,7 +191,7 @@ namespace Game.Tests
                 Play.Fresh();
                 StartAs("PlayFacebook");
                 Assert.Equal("facebook", GameManager.Instance.progressData.Platform);
-                Assert.Equal("250", TextOf("canvasGoldText"));
+                Assert.Equal("250", Play.TextOf("canvasGoldText"));
                 Assert.Equal("fb-" + SystemInfo.deviceUniqueIdentifier, ObscuredPrefs.GetString("facebookId"));
                 Host.Quit();
 
@@ -205,7 +199,7 @@ namespace Game.Tests
                 Host.Reset();
                 StartAs(null);
                 Assert.Equal(250, (int)Shop().CurrentGold);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 

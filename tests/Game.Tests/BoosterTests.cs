@@ -60,7 +60,7 @@ namespace Game.Tests
                 Host.Run(0.2f);
                 Assert.StartsWith("07:59:5", GameObject.Find("TimeFrameText").GetComponent<Text>().text);
                 Assert.True(ads.Data.AdExpirationTs - DateTime.UtcNow.Ticks <= TimeSpan.TicksPerHour * 8);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -126,7 +126,7 @@ namespace Game.Tests
                 Assert.InRange((before - TimeSpan.Parse(countdown.text)).TotalSeconds, 5, 6);
                 Host.SendMessage("Piano", "ButtonPressed", null);
                 Assert.False(piano.IsBoosterActive);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -184,7 +184,7 @@ namespace Game.Tests
                 Assert.True(sack.IsActiveBonus);
                 Assert.Equal(profit * 5, Business0.GetProfitPerCycle());
                 Assert.InRange(sack.ActiveBonusEndTs - DateTime.UtcNow.Ticks, TimeSpan.TicksPerSecond * 59, TimeSpan.TicksPerSecond * 60);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -253,7 +253,7 @@ namespace Game.Tests
                 Assert.Equal("Not enough gold!", PopUp.Get<Text>("titleText").text);
                 Assert.Equal(cash + perHour * 4, Cash, 3);
                 Assert.Equal(5, (int)Shop.CurrentGold);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -307,7 +307,7 @@ namespace Game.Tests
                 Host.SendMessage("OfflineProfitWindow", "ShowAd", null);
                 Play.Until(() => Cash - cash >= 2 * earned);
                 Assert.Equal(2 * earned, Cash - cash, 3);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -381,7 +381,7 @@ namespace Game.Tests
                     Assert.True(booster.Value(), booster.Key);
                     Assert.Equal(gold - cell.Item.gold, (int)Shop.CurrentGold);
                 }
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 

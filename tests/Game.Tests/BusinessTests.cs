@@ -27,8 +27,7 @@ namespace Game.Tests
         /// </summary>
         private static string Shown(string path)
         {
-            GameObject go = GameObject.Find("Canvas/" + path);
-            return go == null ? null : go.GetComponent<Text>().text;
+            return Play.TextOf("Canvas/" + path);
         }
 
         private static string Counter()
@@ -54,7 +53,7 @@ namespace Game.Tests
                 Assert.Null(Shown("Business0/CollectorLockedGO/LockedName"));
                 Assert.Equal("Shoe Shine", Shown("Business1/CollectorLockedGO/LockedName"));
                 Assert.Null(Shown("Business1/CollectorGO/LevelsCountText"));
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -130,7 +129,7 @@ namespace Game.Tests
                 Assert.True(Business(1).Unlocked);
                 Assert.Equal(10, (int)Business(1).LevelCount);
                 Assert.Equal("10", Shown("Business1/CollectorGO/LevelsCountText"));
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -165,7 +164,7 @@ namespace Game.Tests
                 // Statistics count the bonuses earned: ten businesses and the shared one.
                 WildWestSaga.Profile.StatisticsController statistics = Object.FindObjectOfType<WildWestSaga.ScriptManagers.ProfileManager>().Get<WildWestSaga.Profile.StatisticsController>("statistics");
                 Assert.Equal("11", statistics.Get<Text>("unlocksEarnedText").text);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
             [Fact]
@@ -194,7 +193,7 @@ namespace Game.Tests
                 Money.AddCash(10000);
                 Send("Outlaw11", "buyRequest");
                 Assert.True(quickBuy.btn.interactable);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -232,7 +231,7 @@ namespace Game.Tests
                 Play.StartMain();
                 Assert.Equal(330f, Business(0).GetProfitDuration());
                 Assert.Equal("1.00", Shown("Business0/CollectorGO/LevelUpBtn/LevelsCostText"));
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 

@@ -57,10 +57,6 @@ namespace Game.Tests
             return GameObject.Find(name) != null;
         }
 
-        private static void AssertNoErrors()
-        {
-            Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
-        }
 
         [Fact]
         public void CardsRaiseIncomeCutCostsAndShowTheirLevel()
@@ -93,7 +89,7 @@ namespace Game.Tests
                 Send("CardsTabs", "ActivateTabIndex", "3");
                 Assert.Equal("2", Shown("Canvas/CardsWindow/Showcase/Unique")["levelTxt"]);
                 Assert.Equal("150%", Shown("Canvas/CardsWindow/Showcase/Unique")["GainText0"]);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -121,7 +117,7 @@ namespace Game.Tests
                 Assert.False(GameObject.Find("CardsBoostButton").GetComponent<Button>().interactable);
                 Send("CardsBoostButton", "Press");
                 Assert.False(Visible("CardsBoostWindow"));
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -145,7 +141,7 @@ namespace Game.Tests
                 Send("YesButton", "Press");
                 Assert.Equal(5, (int)Shop.CurrentGold);
                 Assert.Equal(3, GameObject.Find("EarnedCardsWindow").GetComponentsInChildren<CardPreview>().Length);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -182,7 +178,7 @@ namespace Game.Tests
                 Assert.Equal(4, Gm.progressData.CardBoosterShowAmount);
                 Assert.Equal(2, Gm.progressData.CardBoosterGetAmount);
                 Assert.Equal(1, Gm.progressData.CardBoosterFree);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -209,7 +205,7 @@ namespace Game.Tests
                     Assert.False(Visible("CardsAdWindow"));
                 }
                 Assert.False(GameObject.Find("CardsAdButton").GetComponent<Button>().interactable);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -244,7 +240,7 @@ namespace Game.Tests
                     Send(card, "CardClicked");
                 }
                 Assert.Equal(2, Owned);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -274,7 +270,7 @@ namespace Game.Tests
                 Assert.Equal(0, (int)Shop.CurrentGold);
                 Assert.Equal("19", Shown("Patent1")["Cost"]);
                 Assert.Equal("15", Shown("Patent4")["Cost"]);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -296,7 +292,7 @@ namespace Game.Tests
                 Assert.Equal(5, Owned);
                 Assert.Equal(0, (int)Shop.CurrentGold);
                 Assert.Equal(5, GameObject.Find("ShowcaseWindow").GetComponentsInChildren<CardPreview>().Length);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -320,7 +316,7 @@ namespace Game.Tests
                         .Select(card => card.Get<Text>("cardTitleTxt").text + " " + card.Get<Text>("levelTxt").text);
                     Assert.Equal(tabs[tab], listed);
                 }
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -342,7 +338,7 @@ namespace Game.Tests
                 Assert.Equal(earned, Owned);
                 Play.Until(() => Visible("ShowcaseWindow"), 20f);
                 Assert.Equal(earned, GameObject.Find("ShowcaseWindow").GetComponentsInChildren<CardPreview>().Length);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
     }

@@ -32,6 +32,8 @@ namespace Game.Tests
             WildWestSaga.Cards.CardsBoostManager.manager.ResetAllCards();
             WildWestSaga.Cards.CardsBoostManager.manager.ResetAllTripleCards();
             WildWestSaga.Cards.ShopPack.ResetDailyPurchases();
+            // And the chosen style.
+            typeof(WildWestSaga.Profile.StyleController).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             // So is the stack of open windows (a window left open by a destroyed scene never closes).
             typeof(WildWestSaga.WindowHandlers.WindowHandlerBase).GetField("windowsList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
@@ -62,6 +64,20 @@ namespace Game.Tests
             System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
             return !(bool)net.GetType().GetField("sendingRequest", flags).GetValue(net)
                 && ((System.Collections.ICollection)net.GetType().GetField("RequestList", flags).GetValue(net)).Count == 0;
+        }
+
+        public static void NoErrors()
+        {
+            Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+        }
+
+        /// <summary>
+        /// The text of the Text on the named object, or null while it is hidden.
+        /// </summary>
+        public static string TextOf(string name)
+        {
+            GameObject go = GameObject.Find(name);
+            return go == null ? null : go.GetComponent<UnityEngine.UI.Text>().text;
         }
 
         public static void Until(Func<bool> done, float seconds = 10f)

@@ -42,7 +42,7 @@ namespace Game.Tests
         /// What the stand-ins log while the action runs (the social, share, clipboard and
         /// analytics stand-ins only log).
         /// </summary>
-        private static string Log(Action action)
+        private static string Log(Action action, string until = null)
         {
             TextWriter console = Console.Out;
             StringWriter log = new StringWriter();
@@ -51,6 +51,11 @@ namespace Game.Tests
             try
             {
                 action();
+                if (until != null)
+                {
+                    // The share runs in a task continuation, off the frame thread.
+                    Play.Until(() => log.ToString().Contains(until));
+                }
             }
             finally
             {
@@ -72,10 +77,6 @@ namespace Game.Tests
             return (int)GameManager.Instance.GetShopManager().CurrentGold;
         }
 
-        private static void NoErrors()
-        {
-            Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
-        }
 
         [Fact]
         public void DeedStageShowsTheBannerReportsItsTrophyAndIsSaved()
@@ -90,7 +91,7 @@ namespace Game.Tests
                 GameManager.Instance.saveCurrentState();
                 string saved = GameManager.Instance.progressData.ToJsonStr();
                 Assert.Contains("12100", saved);
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -112,7 +113,7 @@ namespace Game.Tests
                 Assert.Equal(gold + 3, Gold());
                 Assert.False(GameObject.Find("Deed13").transform.Find("claimBtn").GetComponent<Button>().interactable);
                 Assert.Equal("1/20", Text("Deed13/stageTxt"));
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -132,7 +133,7 @@ namespace Game.Tests
                 Assert.Equal(1, shelf.childCount);
                 Assert.Equal(1, shelf.GetChild(0).GetComponentsInChildren<Achievements.ProfileWindow.TrophyDesk>().Length);
                 Assert.Equal("Bronze", shelf.GetChild(0).GetComponentInChildren<Image>().sprite.name);
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -146,7 +147,7 @@ namespace Game.Tests
                 Send("StyleButton", "ChangeStyleState");
                 Assert.Equal("Female", GameObject.Find("Character").GetComponent<Image>().sprite.name);
                 Assert.Equal((int)Styles.Female, GameManager.Instance.progressData.style);
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -170,7 +171,7 @@ namespace Game.Tests
                 Belritia.Ads.AdsFrameworkManager.Instance.ShowVideoAd();
                 Assert.Equal(0f, music.volume);
                 Play.Until(() => music.volume == 0.25f);
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -185,7 +186,7 @@ namespace Game.Tests
                 Send("NotificationsWindow", "Hide");
                 Assert.Equal(new[] { true, false, true, true }, GameManager.Instance.progressData.notificationsEnabled);
                 Assert.DoesNotContain(UTNotifications.Manager.Instance.Scheduled, n => n.Id == (int)NotificationType.AdReady);
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -211,7 +212,7 @@ namespace Game.Tests
                 Send("TermsWindow", "ResetAccount");
                 Play.Until(() => GameObject.Find("PopUp") != null && Text("PopUp/onlyDescriptionText") == "Progress erased successfully!");
                 Assert.True(GameManager.Instance.GetMoneyHandler().Cash.Amount < 1000);
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -233,7 +234,7 @@ namespace Game.Tests
                     Send("PopUps", "ClosePopUp");
                 }
                 Assert.Equal(gold + 50, Gold());
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -255,7 +256,7 @@ namespace Game.Tests
                 Send("Settings", "ChangeUsername");
                 Play.Until(() => GameObject.Find("PopUp") != null);
                 Assert.Equal("Dusty", Text("usernameTextField"));
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -277,7 +278,7 @@ namespace Game.Tests
                 string uid = Text("uniqueIdTxt");
                 Assert.NotEqual(parentId, uid);
                 Assert.Equal("https://y424h.app.goo.gl/...", Text("linkLabel"));
-                string shared = Log(() => { Send("Family", "CopyInviteToClipboard"); Send("Family", "ShareParentId"); Host.Run(0.5f); });
+                string shared = Log(() => { Send("Family", "CopyInviteToClipboard"); Send("Family", "ShareParentId"); }, "NativeShare");
                 Assert.Contains("UniPasteBoard copied: https://y424h.app.goo.gl/?", shared);
                 Assert.Contains("parent%3D" + uid, shared.Split("NativeShare")[1]);
 
@@ -291,7 +292,7 @@ namespace Game.Tests
                 Send("Family", "CancelParent");
                 Play.Until(() => GameObject.Find("submitParentBtn") != null);
                 Assert.Equal(gold + 100, Gold());
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -311,7 +312,7 @@ namespace Game.Tests
 
                 Send("DeedsHelp", "ShowHelp");
                 Assert.StartsWith("Heroic deeds", Text("SimplePopUp/onlyDescriptionText"));
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -326,7 +327,7 @@ namespace Game.Tests
                 Assert.StartsWith("Howdy, Pioneer", GameObject.Find("News").GetComponentInChildren<Text>().text);
                 Assert.Equal("1.23 k", Text("cashText"));
                 Assert.Equal("1,234", Text("scoreText"));
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -342,7 +343,7 @@ namespace Game.Tests
                 Send("RanksWindow", "SwitchCurrentRankMode");
                 Assert.Equal("YOUR RANK", Text("TopTenText"));
                 Play.Until(() => Text("RankRow(Clone)/nameTxt").StartsWith("1. "));
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -364,7 +365,7 @@ namespace Game.Tests
                 Host.Pause(false);
                 Host.Run(0.5f);
                 Assert.Equal(gold + 50, Gold());
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -387,7 +388,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { 0, 1 }, GameManager.Instance.progressData.TutorialsCompleted);
                 Host.Run(1f);
                 Assert.Null(TutorialsManager.Instance.TutorialActive);
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -410,7 +411,7 @@ namespace Game.Tests
                 Assert.Equal("Confirm Exit", Text("PopUp/titleText"));
                 GameObject.Find("PopUp").transform.Find("YesButton").GetComponent<Button>().onClick.Invoke();
                 Assert.True(Host.QuitRequested);
-                NoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -429,7 +430,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("4-PAY00030", log);
                 Assert.Equal(1, log.Split("tokens bought 10 ").Length - 1);
                 Assert.Contains("tokens spent", log);
-                NoErrors();
+                Play.NoErrors();
             }
         }
     }

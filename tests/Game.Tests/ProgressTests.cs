@@ -48,14 +48,9 @@ namespace Game.Tests
         /// </summary>
         private static string Shown(string path)
         {
-            GameObject go = GameObject.Find("Canvas/" + path);
-            return go == null ? null : go.GetComponent<Text>().text;
+            return Play.TextOf("Canvas/" + path);
         }
 
-        private static void AssertNoErrors()
-        {
-            Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
-        }
 
         /// <summary>
         /// A started game whose area earned enough to claim pioneers above the first target.
@@ -86,7 +81,7 @@ namespace Game.Tests
                 Assert.Equal(0, Cash);
                 Assert.Equal("3", Shown("Business0/CollectorGO/ProfitText"));
                 Assert.Equal("Shoe Shine x3", Shown("UpgradesWindow/CashUpgrades/CashUpgrade0/NameText"));
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -117,7 +112,7 @@ namespace Game.Tests
                 Send("PioneerUpgrade0", "onBuyClicked");
                 Assert.Equal(50, Pioneers.CurrentData.CurrentPioneers.Amount);
                 Assert.Equal("Barber x3", Shown("UpgradesWindow/PioneerUpgrades/PioneerUpgrade0/NameText"));
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -148,7 +143,7 @@ namespace Game.Tests
                 Assert.Equal("50", Shown("UpgradesWindow/PioneerUpgrades/QuickBuy/CostText"));
                 Send("UpgradesManager", "QuickBuy", "1");
                 Assert.Equal(230 - 50, Pioneers.CurrentData.CurrentPioneers.Amount);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -169,7 +164,7 @@ namespace Game.Tests
                 Assert.Equal("0 x 1%", Shown("PioneersWindow/totalSupportersTxt"));
                 Assert.StartsWith("/ ", Shown("PioneersWindow/targetPioneersTxt"));
                 Assert.Equal("2", Shown("Business0/CollectorGO/ProfitText"));
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -210,7 +205,7 @@ namespace Game.Tests
                 Assert.DoesNotContain(true, Manager<OutlawsManager>().ListBought);
                 Assert.Equal(cards + earned, Manager<CardsManager>().CardAmounts.Sum(n => (int)n));
                 Assert.Equal(8, Enumerable.Range(0, 8).Count(i => GameObject.Find("Canvas/UpgradesWindow/CashUpgrades/CashUpgrade" + i) != null));
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -237,7 +232,7 @@ namespace Game.Tests
                 Send("GameManager", "RequestGoldReset");
                 Play.Until(() => Pioneers.CurrentData.CityIndex == 1);
                 Assert.Equal(gold, Game.GetMoneyHandler().GetGoldAvailable());
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -257,7 +252,7 @@ namespace Game.Tests
                 Assert.Equal(10, Game.GetCollectorsManager().Businesses[0].BusinessId);
                 Send("UpgradesWindow", "Show");
                 Assert.Equal("Fish Market x3", Shown("UpgradesWindow/CashUpgrades/CashUpgrade0/NameText"));
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -290,7 +285,7 @@ namespace Game.Tests
                 Assert.Equal("Area #0", GameObject.Find("Canvas/PioneersWindow/AreasWindow").GetComponentInChildren<WildWestSaga.Map.AreaController>().Get<Text>("label").text);
                 Send("AreaChoice(Clone)", "ClickedArea");
                 Assert.Null(GameObject.Find("Canvas/PioneersWindow/AreasWindow"));
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
 
@@ -311,7 +306,7 @@ namespace Game.Tests
                 Host.Run(1f);
                 WildWestSaga.MapEditor.DraggableItem city = UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Single(c => c.cityId == "1");
                 Assert.Equal(new Vector2(123, -45), city.GetComponent<RectTransform>().anchoredPosition);
-                AssertNoErrors();
+                Play.NoErrors();
             }
         }
     }

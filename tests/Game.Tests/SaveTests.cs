@@ -81,7 +81,7 @@ namespace Game.Tests
                 Assert.Equal(25, (int)after["gold"]);
                 Assert.Equal(1, (int)after["managers"][0]);
                 Assert.False((bool)after["notificationsEnabled"][1]);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -142,7 +142,7 @@ namespace Game.Tests
                 Host.SendMessage("SyncPanel", "KeepCloud", null);
                 Assert.Equal(55, (int)gm.GetShopManager().CurrentGold);
                 Assert.Equal(55, (int)saved("dfjaldfj")["gold"]);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -213,7 +213,7 @@ namespace Game.Tests
                 gm.progressData.dailyRewardsDays = 7;
                 business.CalculateCostAndProfit();
                 Assert.Equal(profit * 1.5, business.GetProfitPerCycle());
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -263,7 +263,7 @@ namespace Game.Tests
                 gm.ChooseTerms(true);
                 Assert.True((bool)saved("dfjaldfj")["hasPersonalizedAds"]);
                 Assert.True(ObscuredPrefs.GetBool("hasPersonalizedAds", false));
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 

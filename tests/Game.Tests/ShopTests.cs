@@ -22,11 +22,6 @@ namespace Game.Tests
             return GameManager.Instance.GetShopManager();
         }
 
-        static string TextOf(string name)
-        {
-            return AccountTests.TextOf(name);
-        }
-
         [Fact]
         public void GoldSpentAndGrantedIsShownKeptAndSaved()
         {
@@ -38,26 +33,26 @@ namespace Game.Tests
                 Host.SendMessage("ShopManager", "OpenShop", null);
                 Assert.True(GameObject.Find("ShopWindow").GetComponent<WindowHandlerBase>().IsVisible);
                 Host.SendMessage("ShopManager", "GrantFreeGold", "50");
-                Assert.Equal("50", TextOf("canvasGoldText"));
+                Assert.Equal("50", Play.TextOf("canvasGoldText"));
 
                 // Too little gold spends nothing.
                 Host.SendMessage("Shop_GetAnExtra", "OnBuy", null);
                 Host.SendMessage("Canvas/PopUps/ImagePopUp/YesButton", "Press", null);
-                Assert.Equal("You need 10 more gold to buy this item.", TextOf("Canvas/PopUps/PopUp/onlyDescriptionText"));
-                Assert.Equal("50", TextOf("canvasGoldText"));
+                Assert.Equal("You need 10 more gold to buy this item.", Play.TextOf("Canvas/PopUps/PopUp/onlyDescriptionText"));
+                Assert.Equal("50", Play.TextOf("canvasGoldText"));
                 Host.SendMessage("PopUps", "ClosePopUp", null);
 
                 Host.SendMessage("Shop_TuneThePiano", "OnBuy", null);
                 Host.SendMessage("Canvas/PopUps/ImagePopUp/YesButton", "Press", null);
-                Assert.Equal("40", TextOf("canvasGoldText"));
+                Assert.Equal("40", Play.TextOf("canvasGoldText"));
                 Host.Quit();
 
                 Host.Reset();
                 Host.LogEnabled = false;
                 Play.StartMain();
-                Assert.Equal("40", TextOf("canvasGoldText"));
+                Assert.Equal("40", Play.TextOf("canvasGoldText"));
                 Assert.Equal(10, Shop().TotalSpentGold);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -69,7 +64,7 @@ namespace Game.Tests
             {
                 Play.StartMain();
                 Host.SendMessage("Shop_gold_100", "OnBuy", null);
-                Play.Until(() => TextOf("Canvas/PopUps/PopUp/onlyDescriptionText") == "The purchase was not completed.");
+                Play.Until(() => Play.TextOf("Canvas/PopUps/PopUp/onlyDescriptionText") == "The purchase was not completed.");
                 Assert.Equal(0, (int)Shop().CurrentGold);
                 Host.SendMessage("PopUps", "ClosePopUp", null);
 
@@ -85,7 +80,7 @@ namespace Game.Tests
                 Assert.Equal("gold_550", (string)orders[2]["productId"]);
                 Assert.StartsWith("T-", (string)orders[2]["transactionId"]);
                 Assert.NotNull(AccountTests.ServerState()["players"][SystemInfo.deviceUniqueIdentifier]["save"]);
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
 
@@ -118,7 +113,7 @@ namespace Game.Tests
             {
                 Play.StartMain();
                 Host.SendMessage("ExitPopUp", "Show", null);
-                string name = TextOf("Canvas/ExitPopUp/Game1/Name");
+                string name = Play.TextOf("Canvas/ExitPopUp/Game1/Name");
                 Assert.Contains(name, new[] { "Cactus Farm", "River Ferry", "Mine Cart" });
                 Host.SendMessage("ExitPopUp", "OnClickedGame", "1");
                 Assert.Equal("https://store.example/" + name.ToLowerInvariant().Replace(' ', '-'), Host.OpenedUrls.Last());

@@ -14,7 +14,7 @@ namespace Game.Tests
             using (GameServer.Server server = Example.Start.Prepare())
             {
                 Play.StartMain();
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
 
                 BusinessHandler[] businesses = GameManager.Instance.GetCollectorsManager().Businesses;
                 Assert.True(businesses[0].Unlocked);
@@ -40,7 +40,7 @@ namespace Game.Tests
                 Host.Run(0.5f);
                 double cash = GameManager.Instance.GetMoneyHandler().Cash.Amount;
                 Host.Quit();
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
 
                 Host.Reset();
                 Host.LogEnabled = false;
@@ -49,7 +49,7 @@ namespace Game.Tests
                 Assert.Equal(2, (int)GameManager.Instance.GetCollectorsManager().Businesses[0].LevelCount);
                 Assert.Equal(cash, GameManager.Instance.GetMoneyHandler().Cash.Amount, 0);
                 Assert.Null(GameObject.Find("TermsPopUp"));
-                Assert.True(Host.LogErrors.Count == 0, string.Join("\n", Host.LogErrors));
+                Play.NoErrors();
             }
         }
     }
