@@ -48,6 +48,7 @@ namespace GameServer
         static readonly byte[] blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
 
         HttpListener listener;
+        Thread thread;
         string file;
         JObject state;
         Dictionary<string, Func<JObject, JObject, JObject>> handlers;
@@ -92,13 +93,18 @@ namespace GameServer
             s.listener = new HttpListener();
             s.listener.Prefixes.Add(s.Url);
             s.listener.Start();
-            new Thread(s.serve) { IsBackground = true }.Start();
+            s.thread = new Thread(s.serve) { IsBackground = true };
+            s.thread.Start();
             return s;
         }
 
+        /// <summary>
+        /// Stops listening; a request that is being answered is answered and its state written.
+        /// </summary>
         public void Dispose()
         {
             listener.Close();
+            thread.Join();
         }
 
         void serve()
@@ -128,7 +134,10 @@ namespace GameServer
                     {
                         string form = new StreamReader(context.Request.InputStream).ReadToEnd();
                         body = Encoding.UTF8.GetBytes(answer(path, System.Web.HttpUtility.ParseQueryString(form), context.Request.QueryString).ToString());
-                        File.WriteAllText(file, state.ToString());
+                        // Written beside the file, then moved into place: an end cut short leaves
+                        // the old state, never a broken file.
+                        File.WriteAllText(file + ".tmp", state.ToString());
+                        File.Move(file + ".tmp", file, true);
                     }
                 }
                 catch (Exception e)
@@ -235,12 +244,27 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Stores a save and the device it came from.
+        /// Stores a save; the device it came from holds it.
         /// </summary>
         void store(JObject q, JObject p)
         {
             p["save"] = JObject.Parse((string)q["save"]);
-            p["device"] = q["id"];
+            p["holders"] = new JArray(q["id"]);
+        }
+
+        /// <summary>
+        /// Whether the device holds the player's latest save: it stored it, or was sent it since
+        /// (a load or a sync prompt). A save from any other device is a conflict.
+        /// </summary>
+        static bool holds(JObject q, JObject p)
+        {
+            return p["holders"] is JArray holders && holders.Any(d => (string)d == (string)q["id"]);
+        }
+
+        static void hold(JObject q, JObject p)
+        {
+            if (!(p["holders"] is JArray holders)) p["holders"] = holders = new JArray();
+            if (!holds(q, p)) holders.Add(q["id"]);
         }
 
         Dictionary<string, Func<JObject, JObject, JObject>> makeHandlers()
@@ -286,8 +310,9 @@ namespace GameServer
                 },
                 ["player/save"] = (q, p) =>
                 {
-                    if (p["save"] != null && (string)p["device"] != (string)q["id"] && (string)q["force"] != "1")
+                    if (p["save"] != null && !holds(q, p) && (string)q["force"] != "1")
                     {
+                        hold(q, p);
                         return new JObject { ["promptSync"] = true, ["latestSave"] = p["save"] };
                     }
                     store(q, p);
@@ -296,7 +321,7 @@ namespace GameServer
                 ["player/load"] = (q, p) =>
                 {
                     if (p["save"] == null) return new JObject();
-                    p["device"] = q["id"];
+                    hold(q, p);
                     return new JObject { ["forceLoad"] = p["save"] };
                 },
                 ["player/check-user-save"] = (q, p) =>
@@ -355,7 +380,7 @@ namespace GameServer
                 ["player/erase-progress"] = (q, p) =>
                 {
                     p["save"] = new JObject { ["username"] = p["username"], ["familySize"] = children(p).Count(), ["Platform"] = q["platform"], ["lastSaveTs"] = Clock().Ticks };
-                    p["device"] = q["id"];
+                    p["holders"] = new JArray(q["id"]);
                     p["score"] = 0;
                     ((JArray)p["days"]).Clear();
                     return new JObject { ["progressErased"] = p["save"] };

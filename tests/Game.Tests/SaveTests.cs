@@ -142,6 +142,13 @@ namespace Game.Tests
                 Host.SendMessage("SyncPanel", "KeepCloud", null);
                 Assert.Equal(55, (int)gm.GetShopManager().CurrentGold);
                 Assert.Equal(55, (int)saved("dfjaldfj")["gold"]);
+
+                // Kept from the cloud, this device holds the latest save until another one saves.
+                gm.saveToCloud(false);
+                Play.Until(Play.NetworkIdle);
+                Assert.Null(GameObject.Find("SyncPanel"));
+                saveFromOtherDevice(33);
+                promptSync();
                 Play.NoErrors();
             }
         }
