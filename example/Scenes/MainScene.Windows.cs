@@ -21,6 +21,7 @@ using WildWestSaga.ScriptManagers;
 using WildWestSaga.StarterPack;
 using WildWestSaga.SyncPanel;
 using WildWestSaga.Tutorial;
+using WildWestSaga.Unlockables;
 using WildWestSaga.WindowHandlers;
 
 namespace Example.Scenes
@@ -389,6 +390,14 @@ namespace Example.Scenes
 
             SyncPanelManager sync = Window<SyncPanelManager>("SyncPanel");
 
+            // The gallery of every level bonus, opened from the statistics; row 10 of its tiles
+            // (the bonuses shared by every business) takes the sprite after the businesses'.
+            UnlocksGalleryManager gallery = Window<UnlocksGalleryManager>("UnlocksWindow");
+            GameObject tile = Scenes.Build.Prefab("GalleryTile");
+            tile.AddComponent<GalleryCollectorLevelBonusHandler>();
+            gallery.Set("prefab", tile).Set("frames", Sprites(2).Sprites).Set("collectorSprites", Sprites(AllBusinesses + 1));
+            Add<Button>("UnlocksButton", statistics.gameObject).onClick.AddListener(gallery.GetComponent<GameObjectWindowHandler>().Show);
+
             GmRef("settingsCon", settings);
             GmRef("scoreHandler", score);
             GmRef("ranksMan", ranks);
@@ -396,6 +405,7 @@ namespace Example.Scenes
             GmRef("dailyLogInHandler", Add<DailyLogInHandler>("DailyLogIn", canvas));
             GmRef("offlineProfitHandler", offline);
             GmRef("syncPanel", sync);
+            GmRef("unlocksGallery", gallery);
         }
 
         private static void BuildTutorial()

@@ -119,6 +119,8 @@ namespace WildWestSaga
 
         [SerializeField] private Tutorial.TutorialsManager tutsMan;
 
+        [SerializeField] private Unlockables.UnlocksGalleryManager unlocksGallery;
+
         private static ObscuredBool isPaused = false;
         #endregion
 
@@ -1561,6 +1563,10 @@ namespace WildWestSaga
             int[] levelBonuses = colMan.GetLevelBonusesCount();
 
             profMan.UpdateUnlocksEarned(levelBonuses[0]);
+
+            unlocksGallery.SetActiveBusinessIds(colMan.GetAllCollectorLevelBonuses());
+            unlocksGallery.UpdateUnlockedList(colMan.GetAllCollectorLevelBonusesBought());
+            unlocksGallery.SetUnlocks(levelBonuses[0], levelBonuses[1]);
         }
 
         /// <summary>

@@ -40,7 +40,11 @@ namespace WildWestSaga {
         }
         void Start()
         {
-            this.ChangeTab(0, true);
+            // A tab chosen before the first frame (a help button opening its page) stays.
+            if (!initialised)
+            {
+                this.ChangeTab(0, true);
+            }
         }
 
         public void ChangeTab(int changeToTab, bool instant)

@@ -301,7 +301,7 @@ namespace Game.Tests
         {
             using (Start())
             {
-                Send("ProfileWindow", "Show");
+                // The first tap after a start opens the help tab.
                 Send("HelpOutlaws", "ShowHelp");
                 Assert.True(GameObject.Find("ProfileWindow").GetComponent<WindowHandlerBase>().IsVisible);
                 Assert.Equal("3/6", Text("pagesTxt"));

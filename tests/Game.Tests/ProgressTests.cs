@@ -256,6 +256,39 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void UnlocksGalleryFollowsTheLevelBonusesAndTheArea()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Send("ProfileWindow", "Show");
+                Send("UnlocksButton", "Press");
+                Assert.Equal("0/43", Shown("UnlocksWindow/unlocksCountTxt"));
+                Send("UnlocksWindow", "Hide");
+
+                Earn(1e13);
+                for (int i = 0; i < 4; i++)
+                {
+                    Send("LevelUpSets", "OnClick");
+                }
+                Send("Business0", "UpgradeClicked");
+                Send("Business0", "UpgradeClicked");
+                Send("UnlocksWindow", "Show");
+                Assert.Equal("2/43", Shown("UnlocksWindow/unlocksCountTxt"));
+                var tiles = Object.FindObjectOfType<WildWestSaga.Unlockables.UnlocksGalleryManager>().Get<WildWestSaga.Unlockables.GalleryCollectorLevelBonusHandler[]>("handlers");
+                Assert.Equal(new[] { false, false, true }, tiles.Take(3).Select(t => t.Get<Image>("lockImg").gameObject.activeSelf));
+
+                Pioneers.SetCityData(59, 2, 0, new CodeStage.AntiCheat.ObscuredTypes.ObscuredDouble[60]);
+                Send("GameManager", "RequestFreeReset");
+                Play.Until(() => Pioneers.CurrentData.CityIndex == 60);
+                tiles = Object.FindObjectOfType<WildWestSaga.Unlockables.UnlocksGalleryManager>().Get<WildWestSaga.Unlockables.GalleryCollectorLevelBonusHandler[]>("handlers");
+                Assert.Equal("Sprite10", tiles[0].Get<Image>("icon").sprite.name);
+                Play.NoErrors();
+            }
+        }
+
         private static WildWestSaga.Map.CityController City(int i)
         {
             return GameObject.Find("Canvas/PioneersWindow/Map").GetComponentsInChildren<WildWestSaga.Map.CityController>().Single(c => c.name == "City" + i);
