@@ -48,7 +48,7 @@ namespace GameServer
         static readonly byte[] blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
 
         HttpListener listener;
-        Thread thread;
+        readonly object gate = new object();
         string file;
         JObject state;
         Dictionary<string, Func<JObject, JObject, JObject>> handlers;
@@ -93,18 +93,20 @@ namespace GameServer
             s.listener = new HttpListener();
             s.listener.Prefixes.Add(s.Url);
             s.listener.Start();
-            s.thread = new Thread(s.serve) { IsBackground = true };
-            s.thread.Start();
+            new Thread(s.serve) { IsBackground = true }.Start();
             return s;
         }
 
         /// <summary>
-        /// Stops listening; a request that is being answered is answered and its state written.
+        /// Stops listening once a request that is being answered has its state written; no
+        /// request is answered after.
         /// </summary>
         public void Dispose()
         {
-            listener.Close();
-            thread.Join();
+            lock (gate)
+            {
+                listener.Close();
+            }
         }
 
         void serve()
@@ -133,11 +135,18 @@ namespace GameServer
                     else
                     {
                         string form = new StreamReader(context.Request.InputStream).ReadToEnd();
-                        body = Encoding.UTF8.GetBytes(answer(path, System.Web.HttpUtility.ParseQueryString(form), context.Request.QueryString).ToString());
-                        // Written beside the file, then moved into place: an end cut short leaves
-                        // the old state, never a broken file.
-                        File.WriteAllText(file + ".tmp", state.ToString());
-                        File.Move(file + ".tmp", file, true);
+                        lock (gate)
+                        {
+                            if (!listener.IsListening)
+                            {
+                                return;
+                            }
+                            body = Encoding.UTF8.GetBytes(answer(path, System.Web.HttpUtility.ParseQueryString(form), context.Request.QueryString).ToString());
+                            // Written beside the file, then moved into place: an end cut short
+                            // leaves the old state, never a broken file.
+                            File.WriteAllText(file + ".tmp", state.ToString());
+                            File.Move(file + ".tmp", file, true);
+                        }
                     }
                 }
                 catch (Exception e)
