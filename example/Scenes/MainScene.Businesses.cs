@@ -51,6 +51,7 @@ namespace Example.Scenes
                 Nest(rows[i], "LevelUpBtn", "LevelsSetText", "LevelsCostText", "CostSuffixText");
                 Nest(rows[i], "CollectorGO", "LevelUpBtn", "TimeText", "LevelsCountText", "ProfitText", "ProfitTextSeperator", "ProfitTextPerSec");
                 Object.Destroy(rows[i].transform.Find("CollectorGO/LevelUpBtn/Text").gameObject);
+                rows[i].transform.Find("CollectorGO/LevelUpBtn").GetComponent<Button>().onClick.AddListener(rows[i].UpgradeClicked);
                 rows[i].GetComponentInChildren<ClickyHandler>().gameObject.AddComponent<Animator>();
                 SliderHandler slider = rows[i].GetComponentInChildren<SliderHandler>();
                 slider.Set("colors", colors).Set("strips", new Image[] { Add<Image>("Strip", slider.gameObject) });
@@ -192,6 +193,7 @@ namespace Example.Scenes
             Widgets(cashQuickBuy, "componentsRefs");
             // Quick buy starts locked: the Quick_Buy outlaw unlocks it.
             cashQuickBuy.Interactable(false);
+            cashQuickBuy.btn.onClick.AddListener(() => upgradesMan.QuickBuy(0));
             cashTab.Set("upgradeBtns", cashButtons)
                 .Set("upgradesList", Scenes.Build.Asset<CashUpgradeTypes>("CashUpgrades"))
                 .Set("quickBuy", cashQuickBuy)
@@ -208,6 +210,7 @@ namespace Example.Scenes
             QuickBuyHandler pioneersQuickBuy = Add<QuickBuyHandler>("QuickBuy", pioneersTab.gameObject);
             Widgets(pioneersQuickBuy, "componentsRefs");
             pioneersQuickBuy.Interactable(false);
+            pioneersQuickBuy.btn.onClick.AddListener(() => upgradesMan.QuickBuy(1));
             pioneersTab.Set("upgradeBtns", pioneerButtons)
                 .Set("upgradesList", Scenes.Build.Asset<PioneerUpgradeTypes>("PioneerUpgrades"))
                 .Set("quickBuy", pioneersQuickBuy)
@@ -253,6 +256,7 @@ namespace Example.Scenes
             for (int i = 0; i < controllers.Length; i++)
             {
                 controllers[i] = Add<CityController>("City" + i, prefab);
+                controllers[i].gameObject.AddComponent<CityButton>();
                 controllers[i].Set("citiesSprites", Sprites(4)).Set("citiesGlowSprites", Sprites(4)).Set("citiesDeactivatedSprites", Sprites(4));
             }
             cities.Set("cities", controllers).Set("clouds", new GameObject[] { Scenes.Build.Object("CloudLeft", prefab), Scenes.Build.Object("CloudRight", prefab) });
@@ -273,6 +277,19 @@ namespace Example.Scenes
             }
             tabs.Set("tabBtns", buttons).Set("tabGameObjects", pages);
             return tabs;
+        }
+
+        /// <summary>
+        /// The city's button calls OnClicked in each copy of the map page, as the prefab's
+        /// listener would (a copy keeps no listener added in code).
+        /// </summary>
+        private class CityButton : MonoBehaviour
+        {
+            private void Awake()
+            {
+                CityController city = GetComponent<CityController>();
+                city.Get<Button>("cityBtn").onClick.AddListener(city.OnClicked);
+            }
         }
     }
 }

@@ -63,6 +63,10 @@ namespace Example.Scenes
             TermsWindowHandler terms = Window<TermsWindowHandler>("TermsWindow");
             terms.Set("window", terms.GetComponent<WindowHandlerBase>());
             settings.Set("termsWindow", terms.GetComponent<WindowHandlerBase>());
+            terms.Get<Toggle>("personalizedAdsToggle").onValueChanged.AddListener(on => terms.UpdatePersonalizedAdsSetting());
+            terms.Get<Toggle>("countryKeepToggle").onValueChanged.AddListener(on => terms.UpdateCountrySetting());
+            settings.Get<Scrollbar>("musicBar").onValueChanged.AddListener(value => settings.OnMusicValueChanged());
+            settings.Get<Scrollbar>("sfxBar").onValueChanged.AddListener(value => settings.OnSfxValueChanged());
 
             // The voucher and username fields sit in their pop-ups.
             GameObject popUps = canvas.transform.Find("PopUps").gameObject;

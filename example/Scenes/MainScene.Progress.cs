@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using WildWestSaga.Map;
 using WildWestSaga.PopUpReset;
+using WildWestSaga.WindowHandlers;
 
 namespace Example.Scenes
 {
@@ -28,11 +29,13 @@ namespace Example.Scenes
             }
             AreasTravelHandler travel = window.GetComponentInChildren<AreasTravelHandler>(true);
             travel.Get<GameObject>("areaPrefab").AddComponent<AreaController>();
-            LabelledButton("CloseButton", travel.gameObject);
+            LabelledButton("CloseButton", travel.gameObject).onClick.AddListener(travel.GetComponent<GameObjectWindowHandler>().Hide);
 
             PopUpResetHandler reset = canvas.transform.Find("PopUps/ResetPopUp").GetComponent<PopUpResetHandler>();
             Button free = LabelledButton("ResetButton", reset.gameObject);
             Button gold = LabelledButton("GoldResetButton", reset.gameObject);
+            free.onClick.AddListener(() => gameManager.RequestFreeReset());
+            gold.onClick.AddListener(() => gameManager.RequestGoldReset());
             reset.Get<Text>("resetGoldCostTxt").transform.SetParent(gold.transform, false);
             reset.Set("pionMan", pioneersMan).Set("resetBtnGo", free.gameObject).Set("goldResetBtnGo", gold.gameObject).Set("simpleResetBtnT", free.transform);
         }

@@ -149,7 +149,10 @@ namespace Example.Scenes
             // Cards from watched ads.
             CardsAdManager adCards = Window<CardsAdManager>("CardsAdWindow");
             CardsAdShowCards adShow = Window<CardsAdShowCards>("CardsAdShowCards", adCards.gameObject);
-            adShow.Set("cardsPreview", new[] { Card("Card0", adShow.gameObject), Card("Card1", adShow.gameObject), Card("Card2", adShow.gameObject) })
+            Button closeCards = LabelledButton("CloseButton", adShow.gameObject);
+            closeCards.onClick.AddListener(adShow.Hide);
+            closeCards.onClick.AddListener(adCards.GetComponent<GameObjectWindowHandler>().Hide);
+            adShow.Set("closeGo", closeCards.gameObject).Set("cardsPreview", new[] { Card("Card0", adShow.gameObject), Card("Card1", adShow.gameObject), Card("Card2", adShow.gameObject) })
                 .Set("cardsMan", cardsMan)
                 .Set("cardInfoWindow", cardInfo);
             adCards.Set("window", adCards.GetComponent<GameObjectWindowHandler>())
@@ -281,11 +284,15 @@ namespace Example.Scenes
             adsRefs.Set("AdsPopUpWindow", adsPopUp);
             ads.Set("componentsRefs", adsRefs);
             Widgets(ads, "componentsRefs");
+            ads.transform.Find("WatchBtn").GetComponent<Button>().onClick.AddListener(ads.ShowAd);
+            ads.transform.Find("BuyBtn").GetComponent<Button>().onClick.AddListener(ads.BuyBonus);
+            ads.transform.Find("FreeBtn").GetComponent<Button>().onClick.AddListener(ads.GetFreeBonus);
+            ads.transform.Find("ShowPopUpBtn").GetComponent<Button>().onClick.AddListener(ads.ShowPopUp);
             ads.Set("shopWindow", shopWindow).Set("goldCost", (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)10)
                 .Set("adBonus", (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)2).Set("girl_idle_frequency", new Vector2(5f, 15f));
 
             SackBonusHandler sack = Add<SackBonusHandler>("Sack", canvas);
-            Add<Button>("SackButton", sack.gameObject);
+            Add<Button>("SackButton", sack.gameObject).onClick.AddListener(sack.ActivateBonus);
             sack.Set("sackGo", sack.transform.Find("SackButton").gameObject)
                 .Set("duration", 10).Set("minFreq", 60).Set("maxFreq", 180)
                 .Set("boostBonusDuration", new[] { 60, 300 }).Set("boostBonusMultiplier", 5)
@@ -322,6 +329,8 @@ namespace Example.Scenes
             settings.transform.SetParent(profileWindow.transform, false);
             settings.gameObject.SetActive(true);
             StatisticsController statistics = Add<StatisticsController>("Statistics", profileWindow.gameObject);
+            statistics.Get<Text>("totalResetsText").text = "0";
+            statistics.Get<Text>("totalResetsTextBack").text = "0";
             NewsController news = Add<NewsController>("News", profileWindow.gameObject);
             GameObject newsItem = Scenes.Build.Prefab("NewsItem");
             newsItem.AddComponent<NewsHandler>();
@@ -362,11 +371,13 @@ namespace Example.Scenes
             {
                 deeds[i] = Add<HeroicDeedHandler>("Deed" + i, deedsWindow.gameObject);
                 deeds[i].Set("stagePrefab", stage);
+                deeds[i].Get<Button>("claimBtn").onClick.AddListener(deeds[i].Claim);
             }
             HeroicDeedsIcons deedIcons = ScriptableObject.CreateInstance<HeroicDeedsIcons>();
             deedIcons.DeedsIcons = Sprites(38).Sprites;
             deedsMan = Add<HeroicDeedsManager>("HeroicDeedsManager", scripts);
             deedsMan.Set("window", deedsWindow).Set("deedsHandlers", deeds).Set("shopMan", shopMan).Set("deedsIcons", deedIcons);
+            deedsMan.Get<Button>("showOnlyClaimableBtn").onClick.AddListener(deedsMan.ShowClaimable);
 
             DailyRewardsWindowHandler daily = Window<DailyRewardsWindowHandler>("DailyRewardsWindow");
             DailyRewardFrameHandler[] days = new DailyRewardFrameHandler[DailyCheckInReward.MAX_CONSECUTIVE_DAYS];
@@ -384,6 +395,7 @@ namespace Example.Scenes
                 .Set("dailyStreakSprites", Sprites(4))
                 .Set("dailyRewards", Scenes.Build.Asset<DailyCheckInRewardList>("DailyRewards"))
                 .Set("dailyStreak", Scenes.Build.Asset<DailyRewardsDailyStreakList>("DailyStreaks"));
+            daily.Get<Button>("collectBtn").onClick.AddListener(daily.RequestReward);
 
             OfflineProfitHandler offline = Window<OfflineProfitHandler>("OfflineProfitWindow");
             offline.Set("window", offline.GetComponent<GameObjectWindowHandler>());
@@ -433,7 +445,7 @@ namespace Example.Scenes
             Scenes.Build.Object("Tutor", frame);
             GameObject bubble = Add<VerticalLayoutGroup>("BubbleBg", Scenes.Build.Object("BubbleFrame", frame)).gameObject;
             Add<Text>("Text", bubble);
-            LabelledButton("Skip", frame);
+            LabelledButton("Skip", frame).onClick.AddListener(tutorials.ShowTutorialSkipOptionPopUp);
             root.AddComponent<CanvasGroup>();
             Belritia.Tutorial.Overlay overlay = root.AddComponent<Belritia.Tutorial.Overlay>();
             overlay.Set("images", new[] { Resources.Load<Sprite>("Circle"), Resources.Load<Sprite>("Square") });

@@ -48,15 +48,15 @@ namespace Game.Tests
                 Start();
                 AdsPanelHandler ads = Part<AdsPanelHandler>("AdsPanel");
                 double profit = Business0.GetProfitPerCycle();
-                Host.SendMessage("AdsPanel", "ShowPopUp", null);
+                Host.SendMessage("ShowPopUpBtn", "Press", null);
                 for (int bonus = 2; bonus <= 5; bonus++)
                 {
-                    Host.SendMessage("AdsPanel", "ShowAd", null);
+                    Host.SendMessage("WatchBtn", "Press", null);
                     Assert.Equal(bonus - 1, (int)ads.AdBonus);
                     Play.Until(() => ads.AdBonus == bonus);
                     Assert.Equal(profit * bonus, Business0.GetProfitPerCycle());
                 }
-                Host.SendMessage("AdsPanel", "ShowAd", null);
+                Host.SendMessage("WatchBtn", "Press", null);
                 Host.Run(0.2f);
                 Assert.StartsWith("07:59:5", GameObject.Find("TimeFrameText").GetComponent<Text>().text);
                 Assert.True(ads.Data.AdExpirationTs - DateTime.UtcNow.Ticks <= TimeSpan.TicksPerHour * 8);
@@ -177,7 +177,7 @@ namespace Game.Tests
 
                 double profit = Business0.GetProfitPerCycle();
                 sack.Set("rnd", new Rolls(0.3, 0.9));
-                Host.SendMessage("Sack", "ActivateBonus", null);
+                Host.SendMessage("SackButton", "Press", null);
                 Assert.Equal("Great job! Your profits will be increased x5 for 60 seconds!", PopUp.Get<Text>("descriptionText").text);
                 Tap(PopUp, "yesBtn");
                 Assert.False(PopUp.gameObject.activeSelf);

@@ -201,7 +201,7 @@ namespace Game.Tests
                     Send("Card1", "CardClicked");
                     Assert.Equal(claim, Owned);
                     Host.Run(1f);
-                    Send("CardsAdShowCards", "onTakeCard");
+                    Send("Canvas/CardsAdWindow/CardsAdShowCards/CloseButton", "Press");
                     Assert.False(Visible("CardsAdWindow"));
                 }
                 Assert.False(GameObject.Find("CardsAdButton").GetComponent<Button>().interactable);

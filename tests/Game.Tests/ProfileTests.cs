@@ -103,13 +103,13 @@ namespace Game.Tests
                 // The first day's login reached Always_Here's first stage (row 13).
                 Assert.True(GameObject.Find("HeroicDeedsManager").GetComponent<HeroicDeeds.HeroicDeedsManager>().HasUnlocked);
                 Send("HeroicDeedsWindow", "Show");
-                Send("HeroicDeedsManager", "ShowClaimable");
+                Send("showOnlyClaimableBtn", "Press");
                 Assert.True(GameObject.Find("HeroicDeedsWindow").transform.Find("Deed13").gameObject.activeSelf);
                 Assert.False(GameObject.Find("HeroicDeedsWindow").transform.Find("Deed0").gameObject.activeSelf);
                 Assert.Equal("3", Text("Deed13/rewardTxt"));
 
                 int gold = Gold();
-                Send("Deed13", "Claim");
+                Send("Canvas/HeroicDeedsWindow/Deed13/claimBtn", "Press");
                 Assert.Equal(gold + 3, Gold());
                 Assert.False(GameObject.Find("Deed13").transform.Find("claimBtn").GetComponent<Button>().interactable);
                 Assert.Equal("1/20", Text("Deed13/stageTxt"));
@@ -158,9 +158,7 @@ namespace Game.Tests
             {
                 Send("ProfileWindow", "Show");
                 Send("musicBar", "set_value", "0.25");
-                Send("Settings", "OnMusicValueChanged");
                 Send("sfxBar", "set_value", "0.5");
-                Send("Settings", "OnSfxValueChanged");
                 AudioSource music = GameObject.Find("Music").GetComponent<MusicControl>().BaseSource;
                 AudioSource sfx = GameObject.Find("Sfx").GetComponent<AudioSource>();
                 Assert.Equal(0.25f, music.volume);
@@ -198,7 +196,6 @@ namespace Game.Tests
                 Send("ProfileWindow", "Show");
                 Send("Settings", "OpenTermsPopUp");
                 Send("personalizedAdsToggle", "set_isOn", "false");
-                Send("TermsWindow", "UpdatePersonalizedAdsSetting");
                 Send("TermsWindow", "FinalDeleteAcount");
                 Play.Until(() => Text("deleteButtonText").StartsWith("Cancel Account Deletion ("));
                 Send("TermsWindow", "DeleteAccountCheck");
@@ -286,6 +283,7 @@ namespace Game.Tests
                 Send("input", "set_text", parentId.ToLower());
                 Send("Family", "SetParent");
                 Play.Until(() => GameObject.Find("cancelParentBtn") != null);
+                Assert.NotNull(GameObject.Find("Canvas/ProfileWindow/Family"));
                 Assert.Equal(gold + 100, Gold());
 
                 GameManager.Instance.GetShopManager().GrantFreeGold(200);
@@ -327,6 +325,7 @@ namespace Game.Tests
                 Assert.StartsWith("Howdy, Pioneer", GameObject.Find("News").GetComponentInChildren<Text>().text);
                 Assert.Equal("1.23 k", Text("cashText"));
                 Assert.Equal("1,234", Text("scoreText"));
+                Assert.Equal("0", Text("totalResetsText"));
                 Play.NoErrors();
             }
         }
@@ -376,6 +375,10 @@ namespace Game.Tests
             {
                 Host.Run(0.5f);
                 Assert.Equal("Howdy! Tap the first business to put it to work.", Text("TutorialOverlay/TutorFrame/BubbleFrame/BubbleBg/Text"));
+                // A tap step offers to skip; "No" keeps the tutorial.
+                Send("Skip", "Press");
+                Assert.Equal("Are you sure you want to skip the tutorial?", Text("PopUp/onlyDescriptionText"));
+                Send("Canvas/PopUps/PopUp/NoButton", "Press");
                 Send("TutorialOverlay", "FireInteraction");
                 Assert.StartsWith("Buy a level", Text("TutorialOverlay/TutorFrame/BubbleFrame/BubbleBg/Text"));
                 GameManager.Instance.GetMoneyHandler().AddCash(1000);

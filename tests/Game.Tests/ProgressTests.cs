@@ -134,14 +134,14 @@ namespace Game.Tests
                 Game.GetMoneyHandler().SetCash(100);
                 Host.Run(0.1f);
                 Assert.Equal("60", Shown("UpgradesWindow/CashUpgrades/QuickBuy/CostText"));
-                Send("UpgradesManager", "QuickBuy", "0");
+                Send("Canvas/UpgradesWindow/CashUpgrades/QuickBuy/btn", "Press");
                 Assert.Equal(40, Cash);
 
                 // 230 pioneers: 10, then 40 of the 220 left, stay under the 20% warning; 160 does not.
                 Pioneers.AddToPioneers(230);
                 Send("UpgradesTabs", "ActivateTabIndex", "1");
                 Assert.Equal("50", Shown("UpgradesWindow/PioneerUpgrades/QuickBuy/CostText"));
-                Send("UpgradesManager", "QuickBuy", "1");
+                Send("Canvas/UpgradesWindow/PioneerUpgrades/QuickBuy/btn", "Press");
                 Assert.Equal(230 - 50, Pioneers.CurrentData.CurrentPioneers.Amount);
                 Play.NoErrors();
             }
@@ -192,7 +192,7 @@ namespace Game.Tests
                 Assert.Equal("1.00", Shown("PopUps/ResetPopUp/SupportersProgress/nextAmountTxt"));
                 int cards = Manager<CardsManager>().CardAmounts.Sum(n => (int)n);
 
-                Send("GameManager", "RequestFreeReset");
+                Send("ResetButton", "Press");
                 Play.Until(() => data.CityIndex == 1);
                 Host.Run(1f);
                 Assert.Equal(18, data.CurrentPioneers.Amount);
@@ -222,7 +222,8 @@ namespace Game.Tests
                 Assert.Equal(0, Pioneers.CurrentData.CityIndex);
 
                 Earn(1e9);
-                Send("GameManager", "RequestGoldReset");
+                Send("ResetPopUp", "Show");
+                Send("GoldResetButton", "Press");
                 Host.Run(1f);
                 Assert.Equal("Not enough gold!", Shown("PopUps/PopUp/titleText"));
                 Assert.Equal(0, Pioneers.CurrentData.CityIndex);
@@ -310,10 +311,14 @@ namespace Game.Tests
                 Assert.True(City(0).Get<Text>("currentCityNameTxt").gameObject.activeInHierarchy);
                 Send("Map", "SwipeLeft");
                 Host.Run(1f);
-                Send("City3", "OnClicked");
+                City(3).Get<Button>("cityBtn").onClick.Invoke();
+                Host.Run(0.1f);
                 Assert.Equal("7.0", City(3).Get<Text>("supportersValue").text);
                 Assert.True(City(3).Get<Text>("supportersValue").gameObject.activeInHierarchy);
 
+                Send("Map", "TravelClicked");
+                Send("Canvas/PioneersWindow/AreasWindow/CloseButton", "Press");
+                Assert.Null(GameObject.Find("Canvas/PioneersWindow/AreasWindow"));
                 Send("Map", "TravelClicked");
                 Assert.Equal("Area #0", GameObject.Find("Canvas/PioneersWindow/AreasWindow").GetComponentInChildren<WildWestSaga.Map.AreaController>().Get<Text>("label").text);
                 Send("AreaChoice(Clone)", "ClickedArea");
@@ -339,6 +344,7 @@ namespace Game.Tests
                 Host.Run(1f);
                 WildWestSaga.MapEditor.DraggableItem city = UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Single(c => c.cityId == "1");
                 Assert.Equal(new Vector2(123, -45), city.GetComponent<RectTransform>().anchoredPosition);
+                Assert.Equal("FFFFFF", city.ToJson()["tint"]);
                 Play.NoErrors();
             }
         }

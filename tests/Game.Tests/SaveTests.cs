@@ -195,7 +195,7 @@ namespace Game.Tests
                 server.Clock = () => today;
                 Play.StartMain();
                 Host.SendMessage("GameManager", "CheckToShowDailyReward", null);
-                Host.SendMessage("DailyRewardsWindow", "RequestReward", null);
+                Host.SendMessage("collectBtn", "Press", null);
                 Play.Until(() => gold == 10 + 30);
                 Host.SendMessage("DailyRewardsWindow", "RequestReward", null);
                 Host.Run(1f);
@@ -206,7 +206,7 @@ namespace Game.Tests
                 today = today.AddDays(1);
                 Host.SendMessage("GameManager", "CheckToShowDailyReward", null);
                 Assert.NotNull(GameObject.Find("DailyRewardsWindow"));
-                Host.SendMessage("DailyRewardsWindow", "RequestReward", null);
+                Host.SendMessage("collectBtn", "Press", null);
                 Play.Until(() => gold == 70);
                 Assert.Equal(2, (int)gm.progressData.dailyRewardsDays);
                 Assert.Equal(2, (int)GameObject.Find("AdsPanel").GetComponent<WildWestSaga.Ads.AdsPanelHandler>().AdBonus);

@@ -126,7 +126,8 @@ namespace UnityEngine
         // Calls method on the named scene object (a '/' path works too; active objects first, then inactive ones) as
         // Unity's SendMessage: on every component that has it, private and base-class methods too. arg is converted
         // to the method's parameter type (int, float, double, long, bool, string, enum, or a drag's PointerEventData
-        // from "x y"). Returns the last return value.
+        // from "x y"); a method whose parameter takes none of these does not receive it. Only when no component takes
+        // the call as typed, the method with the other argument count is called. Returns the last return value.
         public static object SendMessage(string gameObjectName, string method, string arg)
         {
             GameObject go = CoreRuntime.FindGameObject(gameObjectName, false) ?? CoreRuntime.FindGameObject(gameObjectName, true);
@@ -137,31 +138,42 @@ namespace UnityEngine
             int parameterCount = arg == null ? 0 : 1;
             object result = null;
             bool received = false;
-            foreach (Component component in go.components.ToArray())
+            foreach (int count in new[] { parameterCount, 1 - parameterCount })
             {
-                if (component.destroyed)
+                foreach (Component component in go.components.ToArray())
                 {
-                    continue;
+                    if (component.destroyed)
+                    {
+                        continue;
+                    }
+                    MethodInfo info = CoreRuntime.FindMethod(component.GetType(), method, count);
+                    if (info == null || (count == 1 && !Takes(info.GetParameters()[0].ParameterType)))
+                    {
+                        continue;
+                    }
+                    received = true;
+                    object[] args = new object[0];
+                    if (count == 1)
+                    {
+                        args = new object[] { Convert(arg, info.GetParameters()[0].ParameterType) };
+                    }
+                    result = CoreRuntime.Call(info, component, args);
                 }
-                MethodInfo info = CoreRuntime.FindMethod(component.GetType(), method, parameterCount)
-                    ?? CoreRuntime.FindMethod(component.GetType(), method, 1 - parameterCount);
-                if (info == null)
+                if (received)
                 {
-                    continue;
+                    break;
                 }
-                received = true;
-                object[] args = new object[0];
-                if (info.GetParameters().Length == 1)
-                {
-                    args = new object[] { Convert(arg, info.GetParameters()[0].ParameterType) };
-                }
-                result = CoreRuntime.Call(info, component, args);
             }
             if (!received)
             {
                 throw new InvalidOperationException("No component of '" + gameObjectName + "' has a method '" + method + "'.");
             }
             return result;
+        }
+
+        private static bool Takes(Type type)
+        {
+            return type == typeof(object) || type == typeof(EventSystems.PointerEventData) || typeof(IConvertible).IsAssignableFrom(type);
         }
 
         private static object Convert(string arg, Type type)

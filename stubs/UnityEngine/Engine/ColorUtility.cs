@@ -8,7 +8,8 @@ namespace UnityEngine
     {
         public static bool TryParseHtmlString(string htmlString, out Color color)
         {
-            color = new Color(0f, 0f, 0f, 0f);
+            // A string that does not parse leaves opaque black.
+            color = Color.black;
             if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#')
             {
                 return false;
