@@ -337,11 +337,11 @@ namespace Game.Tests
                 Play.Until(() => GameObject.Find("MapItem(Clone)") != null);
                 Send("MapItem(Clone)", "OnDrag", "123 -45");
                 Send("MapEditor", "SaveToServer");
-                Host.Run(1f);
+                Host.Run(1f, 30f, true);
                 Send("mapNumber", "set_text", "2");
-                Host.Run(1f);
+                Play.Until(() => UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Any(c => c.cityId == "16"));
                 Send("mapNumber", "set_text", "1");
-                Host.Run(1f);
+                Play.Until(() => UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Any(c => c.cityId == "1"));
                 WildWestSaga.MapEditor.DraggableItem city = UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Single(c => c.cityId == "1");
                 Assert.Equal(new Vector2(123, -45), city.GetComponent<RectTransform>().anchoredPosition);
                 Assert.Equal("FFFFFF", city.ToJson()["tint"]);
