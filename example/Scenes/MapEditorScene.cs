@@ -28,7 +28,6 @@ namespace Example.Scenes
             editor.colorPicker = Scenes.Build.Object<ColorPicker>("ColorPicker", root, false);
             editor.mapImage.sprite = new Sprite();
             editor.Set("serverUrl", GameManager.BASE_URL);
-            editor.server.text = GameManager.BASE_URL;
         }
     }
 }

@@ -43,8 +43,8 @@ namespace WildWestSaga.MapEditor {
 			colorPicker.onValueChanged.AddListener(OnColorChange);
 			colorToggle.onValueChanged.AddListener(OnToggleColor);
 			currentMap = "1";
-			LoadMap();
 			server.text = serverUrl;
+			LoadMap();
 			toggleIcons.onClick.AddListener(OnToggle);
 			save.onClick.AddListener(SaveToServer);
 			OnRectTransformDimensionsChange();
