@@ -338,8 +338,12 @@ namespace Game.Tests
                 Send("MapItem(Clone)", "OnDrag", "123 -45");
                 Send("MapEditor", "SaveToServer");
                 Host.Run(1f, 30f, true);
+                // City 15's marker, tinted and not saved, is the first that map 2 reuses.
+                UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Single(c => c.cityId == "15").OnBeginDrag(null);
+                GameObject.Find("MapEditor").GetComponent<WildWestSaga.MapEditor.MapEditor>().colorPicker.onValueChanged.Invoke(new Color(1f, 0f, 0f, 1f));
                 Send("mapNumber", "set_text", "2");
                 Play.Until(() => UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Any(c => c.cityId == "16"));
+                Assert.Equal("FFFFFF", UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Single(c => c.cityId == "16").ToJson()["tint"]);
                 Send("mapNumber", "set_text", "1");
                 Play.Until(() => UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Any(c => c.cityId == "1"));
                 WildWestSaga.MapEditor.DraggableItem city = UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Single(c => c.cityId == "1");

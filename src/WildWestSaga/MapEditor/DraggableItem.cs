@@ -96,11 +96,13 @@ namespace WildWestSaga.MapEditor {
             cityId = id;
             cid.text = id;
             rtrans.anchoredPosition = new Vector2(nx, ny);
+            // A pooled marker may still carry another city's tint.
+            SetColor(Color.white);
             if (color != string.Empty && color != string.Empty) {
                 Color cColor = new Color();
                 ColorUtility.TryParseHtmlString(color, out cColor);
-                // Black, which is also what a failed parse leaves, is treated as no tint and keeps
-                // the current colour.
+                // Black, which is also what a failed parse leaves, is treated as no tint and leaves
+                // the marker white.
                 if (!cColor.Equals(Color.black))
                     SetColor(cColor);
             }
