@@ -323,6 +323,12 @@ namespace Game.Tests
                 Assert.Equal("Area #0", GameObject.Find("Canvas/PioneersWindow/AreasWindow").GetComponentInChildren<WildWestSaga.Map.AreaController>().Get<Text>("label").text);
                 Send("AreaChoice(Clone)", "ClickedArea");
                 Assert.Null(GameObject.Find("Canvas/PioneersWindow/AreasWindow"));
+
+                // A second area unlocked: the travel button stays after a swipe.
+                Pioneers.SetCityData(60, 2, 7, new CodeStage.AntiCheat.ObscuredTypes.ObscuredDouble[75]);
+                Send("Map", "SwipeLeft");
+                Host.Run(1f);
+                Assert.NotNull(GameObject.Find("Canvas/PioneersWindow/Map/travelBtnGo"));
                 Play.NoErrors();
             }
         }

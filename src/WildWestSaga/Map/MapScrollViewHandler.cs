@@ -122,8 +122,9 @@ namespace WildWestSaga.Map {
             } else {
                 instantMapLoad();
             }
-            // Hidden after every map change, including the instant one.
-            travelBtnGo.SetActive(false);
+            // Shown after every map change only when an area past the first is unlocked (four maps
+            // an area, as in AreasTravelHandler.UpdateContents).
+            travelBtnGo.SetActive(MapMax / 4 > 0);
         }
 
         /// <summary>
