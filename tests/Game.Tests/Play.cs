@@ -40,13 +40,17 @@ namespace Game.Tests
 
         /// <summary>
         /// The Main scene from the example's builders, started as the Loading scene leaves it: map
-        /// and card bundles requested first, from this test's server.
+        /// and card bundles requested first, from this test's server (without mapBundle, the map
+        /// bundle waits for the test's own GameManager.LoadMaps()).
         /// </summary>
-        public static void StartMain()
+        public static void StartMain(bool mapBundle = true)
         {
-            GameManager.AssetBundleMapHandler = null;
+            GameManager.AssetBundleMapHandler = mapBundle ? null : new Belritia.AssetBundleDownloader(GameManager.BASE_ASSETS_URL + "AssetBundles/");
             GameManager.AssetBundleCardHandler = null;
-            GameManager.LoadMaps();
+            if (mapBundle)
+            {
+                GameManager.LoadMaps();
+            }
             GameManager.LoadCards();
             SceneManager.LoadScene("Main");
             Until(() => GameManager.Instance != null && GameManager.Instance.progressData != null);

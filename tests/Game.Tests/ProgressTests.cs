@@ -334,6 +334,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MapBundleArrivingMidSwipeKeepsOneMap()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain(false);
+                Earn(0);
+                Pioneers.SetCityData(16, 2, 0, new CodeStage.AntiCheat.ObscuredTypes.ObscuredDouble[30]);
+                Send("PioneersWindow", "Show");
+                Host.SendMessage("Map", "SwipeLeft", null);
+                GameManager.LoadMaps();
+                Play.Until(() => GameManager.AssetBundleMapHandler.Loaded);
+                Host.Run(1f);
+                Send("Map", "SwipeRight");
+                Host.Run(1f);
+                Image map = GameObject.Find("Canvas/PioneersWindow/Map").GetComponentsInChildren<WildWestSaga.Map.CitiesHandler>().Single().GetComponent<Image>();
+                Assert.Equal("map_002", map.sprite.name);
+                Play.NoErrors();
+            }
+        }
+
+        [Fact]
         public void MapEditorSavesAMovedCity()
         {
             Play.Fresh();

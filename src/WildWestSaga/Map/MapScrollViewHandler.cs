@@ -109,7 +109,7 @@ namespace WildWestSaga.Map {
                 // Direction 0 (swipe right) brings the new map in from the left edge while the old
                 // one slides right.
                 newMapRectTransform.anchoredPosition = new Vector2(-mapWidth, 0);
-                LeanTween.value(0, mapWidth, MAP_TRANSITION_DURATION).setEaseOutQuart().setOnUpdate(updateXToRight).setOnComplete(onMapCompleted);
+                LeanTween.value(gameObject, 0, mapWidth, MAP_TRANSITION_DURATION).setEaseOutQuart().setOnUpdate(updateXToRight).setOnComplete(onMapCompleted);
             } else if (direction == 1) {
                 scrollMove = true;
                 addMap(ref newMap, currentMapIndex);
@@ -118,7 +118,7 @@ namespace WildWestSaga.Map {
                 // Direction 1 (swipe left) brings the new map in from the right edge while the old
                 // one slides left.
                 newMapRectTransform.anchoredPosition = new Vector2(mapWidth, 0);
-                LeanTween.value(0, mapWidth, MAP_TRANSITION_DURATION).setEaseOutQuart().setOnUpdate(updateXToLeft).setOnComplete(onMapCompleted);
+                LeanTween.value(gameObject, 0, mapWidth, MAP_TRANSITION_DURATION).setEaseOutQuart().setOnUpdate(updateXToLeft).setOnComplete(onMapCompleted);
             } else {
                 instantMapLoad();
             }
@@ -163,6 +163,10 @@ namespace WildWestSaga.Map {
         /// Function to directly destroy and instantiate a new map..
         /// </summary>
         private void instantMapLoad() {
+            // A running swipe ends here, so its tween no longer moves or swaps the maps replaced
+            // below (the bundle can arrive mid-swipe).
+            LeanTween.cancel(gameObject);
+            scrollMove = false;
             // destroy maybe current map game object instantiated
             if (currentMap != null) {
                 Destroy(currentMap);
