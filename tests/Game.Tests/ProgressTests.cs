@@ -363,6 +363,8 @@ namespace Game.Tests
             {
                 UnityEngine.SceneManagement.SceneManager.LoadScene("MapEditor");
                 Play.Until(() => GameObject.Find("MapItem(Clone)") != null);
+                Send("MapItem(Clone)", "OnBeginDrag", "0 0");
+                GameObject.Find("MapEditor").GetComponent<WildWestSaga.MapEditor.MapEditor>().colorPicker.onValueChanged.Invoke(new Color(0f, 0f, 1f, 1f));
                 Send("MapItem(Clone)", "OnDrag", "123 -45");
                 Send("MapEditor", "SaveToServer");
                 Host.Run(1f, 30f, true);
@@ -376,7 +378,7 @@ namespace Game.Tests
                 Play.Until(() => UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Any(c => c.cityId == "1"));
                 WildWestSaga.MapEditor.DraggableItem city = UnityEngine.Object.FindObjectsOfType<WildWestSaga.MapEditor.DraggableItem>().Single(c => c.cityId == "1");
                 Assert.Equal(new Vector2(123, -45), city.GetComponent<RectTransform>().anchoredPosition);
-                Assert.Equal("FFFFFF", city.ToJson()["tint"]);
+                Assert.Equal("0000FF", city.ToJson()["tint"]);
                 Play.NoErrors();
             }
         }

@@ -100,7 +100,8 @@ namespace WildWestSaga.MapEditor {
             SetColor(Color.white);
             if (color != string.Empty && color != string.Empty) {
                 Color cColor = new Color();
-                ColorUtility.TryParseHtmlString(color, out cColor);
+                // The tint is saved by ToJson without the '#' that the parse needs.
+                ColorUtility.TryParseHtmlString("#" + color, out cColor);
                 // Black, which is also what a failed parse leaves, is treated as no tint and leaves
                 // the marker white.
                 if (!cColor.Equals(Color.black))
