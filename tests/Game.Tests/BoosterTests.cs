@@ -65,6 +65,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheAdGirlIdlesAtMostOnceInHerShortestInterval()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Start();
+                Host.SendMessage("ShowPopUpBtn", "Press", null);
+                Host.SendMessage("WatchBtn", "Press", null);
+                Host.Run(1f);
+                // One idle loop: triggers come 5 to 15 s apart (girl_idle_frequency).
+                Animator girl = Part<Animator>("GirlAnim");
+                float last = girl.GetCurrentAnimatorStateInfo(0).normalizedTime, lastAt = -100f, shortest = float.MaxValue;
+                for (int frame = 0; frame < 40 * 30; frame++)
+                {
+                    Host.Frame(1f / 30f);
+                    AnimatorStateInfo state = girl.GetCurrentAnimatorStateInfo(0);
+                    if ((state.IsName("idle_a") || state.IsName("idle_b")) && state.normalizedTime < last)
+                    {
+                        shortest = Math.Min(shortest, Time.time - lastAt);
+                        lastAt = Time.time;
+                    }
+                    last = state.normalizedTime;
+                }
+                Assert.InRange(shortest, 4.9f, 15.1f);
+            }
+        }
+
+        [Fact]
         public void GoldBuysTheAdBonusAndDailyHoursPastADayKeepTheTopTier()
         {
             Play.Fresh();

@@ -483,6 +483,8 @@ namespace WildWestSaga.Ads
             componentsRefs.ShowPopUpBtn.interactable = true;
             componentsRefs.ShowPopUpBtn.image.raycastTarget = true;
 
+			// Cancels first so a repeated show keeps a single idle loop.
+			CancelInvoke("playIdle");
 			Invoke("playIdle", UnityEngine.Random.Range(girl_idle_frequency.x,girl_idle_frequency.y));
 			// Cancels first so a running hide tween does not fight this one. The shortcuts slide
 			// right by their own width.
