@@ -94,6 +94,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CardTablesReadTheSameUnderACommaDecimalLocale()
+        {
+            Play.Fresh();
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Reflection.FieldInfo loaded = typeof(CardsBoostManager).GetField("_manager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                loaded.SetValue(null, null);
+                // Triple card 310 as above, and ALL Leader (id 161): 0.05 * level + 1.
+                CardsBoostManager.manager.SetCard(310, 1);
+                CardsBoostManager.manager.SetCard(161, 1);
+                CardsBoostManager.manager.CalculateAllBonuses();
+                Assert.Equal(1.5 * 1.05, CardsBoostManager.manager.GetTotalBoost(CardType.E14), 5);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+                loaded.SetValue(null, null);
+            }
+        }
+
+        [Fact]
         public void FreePackIsDrawnFlippedTakenAndWaitsOutItsCooldown()
         {
             Play.Fresh();

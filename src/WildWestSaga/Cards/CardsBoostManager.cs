@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using System.Globalization;
 using CodeStage.AntiCheat.ObscuredTypes;
 using WildWestSaga.SaveLoadData;
 
@@ -474,18 +475,16 @@ namespace WildWestSaga.Cards
             switch (cType)
             {
                 case CardType.Ex:
-                    // float.Parse uses the current culture, so a comma-decimal locale can misread
-                    // these values.
-                    ExBase = float.Parse(line[1]);
-                    ExPow = float.Parse(line[2]);
+                    ExBase = float.Parse(line[1], CultureInfo.InvariantCulture);
+                    ExPow = float.Parse(line[2], CultureInfo.InvariantCulture);
                     break;
                 case CardType.Ey:
-                    EyBase = float.Parse(line[1]);
-                    EyPow = float.Parse(line[2]);
+                    EyBase = float.Parse(line[1], CultureInfo.InvariantCulture);
+                    EyPow = float.Parse(line[2], CultureInfo.InvariantCulture);
                     break;
                 case CardType.Ez:
-                    EzBase = float.Parse(line[1]);
-                    EzPow = float.Parse(line[2]);
+                    EzBase = float.Parse(line[1], CultureInfo.InvariantCulture);
+                    EzPow = float.Parse(line[2], CultureInfo.InvariantCulture);
                     break;
                 default:
                     CreateCardInfoFromData(cType, line);
@@ -502,14 +501,14 @@ namespace WildWestSaga.Cards
         private void CreateCardInfoFromData(CardType type, List<string> line)
         {
             Dictionary<CardQuality, CardInfo> typedCards = new Dictionary<CardQuality, CardInfo>();
-            typedCards[CardQuality.Leader] = new CardInfo(this, CardQuality.Leader, CardSlots.Normal, type, float.Parse(line[1]), float.Parse(line[2]));
-            typedCards[CardQuality.Iron] = new CardInfo(this, CardQuality.Iron, CardSlots.Normal, type, float.Parse(line[3]), float.Parse(line[4]));
-            typedCards[CardQuality.Steel] = new CardInfo(this, CardQuality.Steel, CardSlots.Normal, type, float.Parse(line[5]), float.Parse(line[6]));
-            typedCards[CardQuality.Bronze] = new CardInfo(this, CardQuality.Bronze, CardSlots.Normal, type, float.Parse(line[7]), float.Parse(line[8]));
-            typedCards[CardQuality.Silver] = new CardInfo(this, CardQuality.Silver, CardSlots.Normal, type, float.Parse(line[9]), float.Parse(line[10]));
-            typedCards[CardQuality.Gold] = new CardInfo(this, CardQuality.Gold, CardSlots.Normal, type, float.Parse(line[11]), float.Parse(line[12]));
-            typedCards[CardQuality.Diamond] = new CardInfo(this, CardQuality.Diamond, CardSlots.Normal, type, float.Parse(line[13]), float.Parse(line[14]));
-            typedCards[CardQuality.Titanium] = new CardInfo(this, CardQuality.Titanium, CardSlots.Normal, type, float.Parse(line[15]), float.Parse(line[16]));
+            typedCards[CardQuality.Leader] = new CardInfo(this, CardQuality.Leader, CardSlots.Normal, type, float.Parse(line[1], CultureInfo.InvariantCulture), float.Parse(line[2], CultureInfo.InvariantCulture));
+            typedCards[CardQuality.Iron] = new CardInfo(this, CardQuality.Iron, CardSlots.Normal, type, float.Parse(line[3], CultureInfo.InvariantCulture), float.Parse(line[4], CultureInfo.InvariantCulture));
+            typedCards[CardQuality.Steel] = new CardInfo(this, CardQuality.Steel, CardSlots.Normal, type, float.Parse(line[5], CultureInfo.InvariantCulture), float.Parse(line[6], CultureInfo.InvariantCulture));
+            typedCards[CardQuality.Bronze] = new CardInfo(this, CardQuality.Bronze, CardSlots.Normal, type, float.Parse(line[7], CultureInfo.InvariantCulture), float.Parse(line[8], CultureInfo.InvariantCulture));
+            typedCards[CardQuality.Silver] = new CardInfo(this, CardQuality.Silver, CardSlots.Normal, type, float.Parse(line[9], CultureInfo.InvariantCulture), float.Parse(line[10], CultureInfo.InvariantCulture));
+            typedCards[CardQuality.Gold] = new CardInfo(this, CardQuality.Gold, CardSlots.Normal, type, float.Parse(line[11], CultureInfo.InvariantCulture), float.Parse(line[12], CultureInfo.InvariantCulture));
+            typedCards[CardQuality.Diamond] = new CardInfo(this, CardQuality.Diamond, CardSlots.Normal, type, float.Parse(line[13], CultureInfo.InvariantCulture), float.Parse(line[14], CultureInfo.InvariantCulture));
+            typedCards[CardQuality.Titanium] = new CardInfo(this, CardQuality.Titanium, CardSlots.Normal, type, float.Parse(line[15], CultureInfo.InvariantCulture), float.Parse(line[16], CultureInfo.InvariantCulture));
             allCards[type] = typedCards;
         }
 
