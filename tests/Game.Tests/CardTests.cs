@@ -221,9 +221,11 @@ namespace Game.Tests
                     Send("CardsAdWindow", "ShowCards");
                     Assert.Equal("Select a card", Shown("CardsAdShowCards")["cardsDescription"]);
                     Send("Card0", "CardClicked");
+                    // A tap after the pick, while the cards still flip, changes nothing.
                     Send("Card1", "CardClicked");
                     Assert.Equal(claim, Owned);
                     Host.Run(1f);
+                    Assert.True(Visible("Canvas/CardsAdWindow/CardsAdShowCards/CloseButton"));
                     Send("Canvas/CardsAdWindow/CardsAdShowCards/CloseButton", "Press");
                     Assert.False(Visible("CardsAdWindow"));
                 }
@@ -258,7 +260,8 @@ namespace Game.Tests
                 Play.Until(() => Visible("CardsAdClaimPopUp"));
                 Send("CardsAdWindow", "ShowCards");
                 Assert.Equal("Select 2 cards", Shown("CardsAdShowCards")["cardsDescription"]);
-                foreach (string card in new[] { "Card0", "Card1", "Card2" })
+                // A second tap on a card still flipping is no second pick.
+                foreach (string card in new[] { "Card0", "Card0", "Card1", "Card2" })
                 {
                     Send(card, "CardClicked");
                 }

@@ -60,12 +60,12 @@ namespace WildWestSaga.CardsAd
         }
 
         /// <summary>
-        /// Picks past the kept amount do nothing, and the set ignores a repeated pick of the same
-        /// card.
+        /// Picks past the kept amount and a repeated pick of the same card (a tap while it still
+        /// flips) do nothing.
         /// </summary>
         private void onSelecteCard(CardPreview card)
         {
-            if (cardsSelected.Count < cardsKeptAmount)
+            if (cardsSelected.Count < cardsKeptAmount && !cardsSelected.Contains(card))
             {
                 cardsMan.AddCard(card.CardId);
                 card.RefreshData(cardsMan.CardAmounts[card.CardId]);
@@ -77,9 +77,9 @@ namespace WildWestSaga.CardsAd
                 {
                     cardsSelected.Add(card);
                 }
-            }
 
-            checkToShowCards();
+                checkToShowCards();
+            }
         }
 
 
