@@ -200,9 +200,9 @@ namespace WildWestSaga.CardsBoost
             // Hide the card
             for (byte i = 0; i < cardsPreview.Length; i++)
             {
-                // Only the first frame with a matching id is hidden, so duplicate cards are taken
-                // one at a time.
-                if (cardsPreview[i].CardId == showingCardId)
+                // Only the first shown frame with a matching id is hidden, so duplicate cards are
+                // taken one at a time.
+                if (CardsFrameGo[i].activeSelf && cardsPreview[i].CardId == showingCardId)
                 {
                     CardsFrameGo[i].SetActive(false);
                     break;
