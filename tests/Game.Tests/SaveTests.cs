@@ -220,6 +220,10 @@ namespace Game.Tests
                 gm.progressData.dailyRewardsDays = 7;
                 business.CalculateCostAndProfit();
                 Assert.Equal(profit * 1.5, business.GetProfitPerCycle());
+                // Nine days in, the next tier (14 days) is four rewards after today's.
+                gm.progressData.dailyRewardsDays = 9;
+                Host.SendMessage("GameManager", "ShowDailyReward", null);
+                Assert.Equal("4 days left for level 2 (+50%)", Play.TextOf("streakProfitsInfoText"));
                 Play.NoErrors();
             }
         }

@@ -204,11 +204,8 @@ namespace WildWestSaga.DailyCheckIn
                 string profitsMultiplierDifference = currentStreak != -1 ? ((dailyStreak.Streaks[currentStreak + 1].ProfitsMultiplier
                     - dailyStreak.Streaks[currentStreak].ProfitsMultiplier) * 100).ToString() :
                     ((dailyStreak.Streaks[currentStreak + 1].ProfitsMultiplier - 1.0f) * 100).ToString();
-                // Before any tier this counts from currentDay + 1; collect-time text uses a
-                // different formula.
-                string streakDifference = currentStreak != -1 ? (dailyStreak.Streaks[currentStreak + 1].DayEarned
-                    - dailyStreak.Streaks[currentStreak].DayEarned).ToString() :
-                    (dailyStreak.Streaks[currentStreak + 1].DayEarned -
+                // Counts from currentDay + 1, before any tier and after one.
+                string streakDifference = (dailyStreak.Streaks[currentStreak + 1].DayEarned -
                     (currentDay + 1)).ToString();
 
                 streakProfitsInfoText.text = streakDifference + " days left for level "
