@@ -258,8 +258,8 @@ namespace WildWestSaga.PopUp
             // The pack image is chosen by the item's id, which must be one of the ids handled in
             // UpdatePack.
             patentsPackPopUp.UpdatePack(item.id);
-            // The no action hides the image pop-up, not this pack pop-up.
-            patentsPackPopUp.UpdatePopUpInfo(buyAction, CloseImgBuyPopUp, titleStr, descriptionStr);
+            // The no action hides this pack pop-up.
+            patentsPackPopUp.UpdatePopUpInfo(buyAction, ClosePatentPackBuyPopUp, titleStr, descriptionStr);
             patentsPackPopUp.Show();
             return patentsPackPopUp;
         }
