@@ -134,12 +134,12 @@ namespace Belritia.Tutorial {
                 RT.anchoredPosition += new Vector2(RT.rect.width * (.5f - RT.pivot.x), RT.rect.height * (.5f - RT.pivot.y));
                 var v = Camera.main.WorldToScreenPoint(obj.transform.position);
                 RT.anchoredPosition = anchoredPosition;
-                // Screen pixels are divided by the canvas scale factor to get canvas units; the
-                // non-UI branch below returns raw pixels.
+                // Screen pixels are divided by the canvas scale factor to get canvas units, in
+                // both branches.
                 return new Vector2(v.x, v.y)/_canvas.scaleFactor;
             }
             var vec = Camera.main.WorldToScreenPoint(obj.transform.position);
-            return new Vector2(vec.x, vec.y);
+            return new Vector2(vec.x, vec.y)/_canvas.scaleFactor;
         }
     
          void Colorize() {
