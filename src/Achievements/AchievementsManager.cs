@@ -181,10 +181,11 @@ namespace Achievements
         }
 
         /// <summary>
-        /// Claims are relayed as they arrive. StagesCompleted, which counts claimed stages, only
-        /// catches up on the next checkStages, which runs on the next stage reached or on a load.
+        /// Recount first, then relay, so StagesCompleted, which counts claimed stages, and
+        /// Perfectionist's progress include the stage just claimed.
         /// </summary>
         private void onStageClaimed(IAchievementData obj) {
+            checkStages();
             if (StageClaimedEvent != null)
             {
                 StageClaimedEvent.Invoke(obj);
@@ -207,7 +208,7 @@ namespace Achievements
         /// a stage that has been reached but not yet claimed does not count. Initialise writes
         /// 20-entry tables for 35 achievements, 8 for Businessman and 1 each for Facebook and
         /// Belritia_Like, which makes 710 entries in all. It is public, and is called from
-        /// onStageReached and LoadAchievements.
+        /// onStageReached, onStageClaimed and LoadAchievements.
         /// </summary>
         public void checkStages() {
             // Both totals are reset before summing. This makes repeated or nested calls give the
