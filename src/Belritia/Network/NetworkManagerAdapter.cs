@@ -154,13 +154,14 @@ namespace Belritia.Network
 
         protected override void handleResponse(WWW www, Action<Newtonsoft.Json.Linq.JObject> onComplete)
         {
+            // The overlay stops for every reply, including network errors, before the next request
+            // starts, so a slow request queued next keeps the overlay it shows.
+            loadingScreen.StopLoading(true);
+
             // The flag is cleared and the next request started before this reply is parsed, so the
             // queue keeps moving even if parsing throws.
             sendingRequest = false;
             SendNextPostRequest();
-
-            // The overlay stops for every reply, including network errors.
-            loadingScreen.StopLoading(true);
 
             if (string.IsNullOrEmpty(www.error))
             {
