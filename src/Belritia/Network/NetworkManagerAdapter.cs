@@ -64,6 +64,7 @@ namespace Belritia.Network
 
         private Queue<aRequest> RequestList;
         private aRequest nextRequest;
+        private WWW sentRequest;
         private bool sendingRequest;
         private DateTime lastRequestTs;
 
@@ -125,6 +126,7 @@ namespace Belritia.Network
 
                 currentState = NetworkState.Waiting;
                 WWW www = new WWW(nextRequest.url, form);
+                sentRequest = www;
                 CoroutineUtil.Instance.StartCoroutine(Request(www, nextRequest.onComplete));
             }
         }
@@ -143,8 +145,8 @@ namespace Belritia.Network
             {
                 case "player/reset":
                 case "player/collect-daily-login":
-                    // The overlay is stopped by the next reply, whichever request that reply
-                    // belongs to.
+                    // The overlay is stopped by this request's reply, or by a later request's
+                    // once this one has timed out.
                     loadingScreen.StartLoading();
                     break;
                 default:
@@ -154,14 +156,19 @@ namespace Belritia.Network
 
         protected override void handleResponse(WWW www, Action<Newtonsoft.Json.Linq.JObject> onComplete)
         {
-            // The overlay stops for every reply, including network errors, before the next request
-            // starts, so a slow request queued next keeps the overlay it shows.
-            loadingScreen.StopLoading(true);
+            // Only the reply to the request last sent moves the queue on: a reply that comes after
+            // its 30 seconds, once another request was sent, leaves that one's flag and overlay.
+            if (www == sentRequest)
+            {
+                // The overlay stops for every such reply, including network errors, before the
+                // next request starts, so a slow request queued next keeps the overlay it shows.
+                loadingScreen.StopLoading(true);
 
-            // The flag is cleared and the next request started before this reply is parsed, so the
-            // queue keeps moving even if parsing throws.
-            sendingRequest = false;
-            SendNextPostRequest();
+                // The flag is cleared and the next request started before this reply is parsed, so
+                // the queue keeps moving even if parsing throws.
+                sendingRequest = false;
+                SendNextPostRequest();
+            }
 
             if (string.IsNullOrEmpty(www.error))
             {
