@@ -81,8 +81,9 @@ namespace Belritia.Tools
                 updateNextStilShowingEvent();
                 
                 gameObject.SetActive(true);
-                // Clears any pending stop trigger so a quick stop followed by a start does not
-                // play the stop animation.
+                // Clears any pending stop trigger and hide so a quick stop followed by a start
+                // does not play the stop animation or hide the overlay.
+                CancelInvoke("Poof");
                 anim.ResetTrigger("stop");
                 anim.SetTrigger("start");
             }
