@@ -81,13 +81,15 @@ namespace WildWestSaga.Cards
         }
 
         /// <summary>
-        /// Levels are reset before copying so that cards absent from the new array end at zero.
+        /// Levels and amounts are reset before copying so that cards absent from the new array end
+        /// at zero.
         /// </summary>
         public void SetAllCardAmounts(int[] newCardAmounts)
         {
             CardsBoostManager.manager.ResetAllBoosters();
             CardsBoostManager.manager.ResetAllTripleCards();
             CardsBoostManager.manager.ResetAllCards();
+            Array.Clear(CardAmounts, 0, CardAmounts.Length);
             // Starts at 1 because id 0 is no card; an array longer than MAX_CARDS would overrun
             // CardAmounts.
             for (int i = 1; i < newCardAmounts.Length; i++)
