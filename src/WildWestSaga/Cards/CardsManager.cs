@@ -229,17 +229,16 @@ namespace WildWestSaga.Cards
                         range += c;
                     }
                     isMulti = false;
-                    // Roll runs 0 to the sum inclusive, so each weight covers a range of that many
-                    // values and the first nonzero one gets one extra value, e.g. weights {10, 90}
-                    // give 11 and 90 of 101.
-                    int roll = UnityEngine.Random.Range(0, range + 1);
+                    // Roll runs 0 to the sum exclusive, so each weight covers a range of that many
+                    // values, e.g. weights {10, 90} give 10 and 90 of 100.
+                    int roll = UnityEngine.Random.Range(0, range);
                     CardQualityType quality = CardQualityType.Master;
                     int total = 0;
                     for (byte j = 0; j < chances.Length; j++)
                     {
                         total += chances[j];
                         // Zero weights are skipped so a roll on their boundary cannot choose them.
-                        if (chances[j] > 0 && roll <= total)
+                        if (chances[j] > 0 && roll < total)
                         {
                             if (j == (byte)CardQualityType.Multi)
                             {
