@@ -203,10 +203,10 @@ namespace WildWestSaga.CardsAd
             for (byte i = 0; i < cardsPreview.Length; i++)
             {
                 bool exoticChanceActive = false;
-                // The upper bound is exclusive, so the roll covers 0 to chancesSum inclusive. For
-                // example, weights {50,30,20} give a roll in 0..100, and 0..50 picks the first
+                // The upper bound is exclusive, so the roll covers 0 to chancesSum - 1. For
+                // example, weights {50,30,20} give a roll in 0..99, and 0..49 picks the first
                 // quality.
-                int randomChance = UnityEngine.Random.Range(0, chancesSum + 1);
+                int randomChance = UnityEngine.Random.Range(0, chancesSum);
 
                 CardQualityType cardQuality = CardQualityType.Master;
                 int sumTotal = 0;
@@ -214,7 +214,7 @@ namespace WildWestSaga.CardsAd
                 {
                     sumTotal += chances[j];
 
-                    if (randomChance <= sumTotal)
+                    if (randomChance < sumTotal)
                     {
                         if(j == (byte)CardQualityType.Exotic)
                         {
