@@ -121,9 +121,9 @@ namespace WildWestSaga.PopUp
             if (returnBtnTxtsToDefault)
             {
                 changeButtonTextsToDefault();
-                // The flag is set back to true here, so once any text has been changed, every
-                // later close rewrites both texts to "yep" and "nope".
-                returnBtnTxtsToDefault = true;
+                // Cleared here, so only the close after a change rewrites both texts to "yep" and
+                // "nope".
+                returnBtnTxtsToDefault = false;
 
                 popUpHandler.GetComponent<WindowHandlerBase>().CheckKeyboardInput = true;
             }
