@@ -380,9 +380,9 @@ namespace WildWestSaga.DailyCheckIn
                 string profitsMultiplierDifference = currentStreak != -1 ? ((dailyStreak.Streaks[currentStreak + 1].ProfitsMultiplier
                     - dailyStreak.Streaks[currentStreak].ProfitsMultiplier) * 100).ToString() :
                     ((dailyStreak.Streaks[currentStreak + 1].ProfitsMultiplier - 1.0f) * 100).ToString();
-                // This counts one more day than the ShowWindow formula.
+                // Days still to collect after the day just collected.
                 string streakDifference = (dailyStreak.Streaks[currentStreak + 1].DayEarned -
-                    (currentDay+1) + 1).ToString();
+                    (currentDay+1)).ToString();
 
                 streakProfitsInfoText.text = streakDifference + " days left for level "
                     + (currentStreak + 2).ToString() + " (+" +
