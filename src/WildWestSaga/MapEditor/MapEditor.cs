@@ -166,6 +166,8 @@ namespace WildWestSaga.MapEditor {
 				SetCell(cells[i]);
 			}
 			cells.Clear();
+			// A pooled marker is no longer the colour picker's target.
+			currentItem = null;
 		}
 
 	    DraggableItem GetCell(string cityId) {
