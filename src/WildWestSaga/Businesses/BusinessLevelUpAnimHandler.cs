@@ -79,9 +79,9 @@ namespace WildWestSaga.Businesses
             // updates the text without restarting the timing.
             businessIcon.sprite = businessIcons.Sprites[currentBusinessIndex];
             bonusText.text = newLabel;
-            // isPlaying only turns true once playBulletCan runs 0.8 s later, so a second call
-            // inside that window schedules a duplicate set of Invokes.
-            if (!isPlaying)
+            // isPlaying only turns true once playBulletCan runs 0.8 s later, so a call inside that
+            // window finds playBulletCan still pending and schedules nothing more.
+            if (!isPlaying && !IsInvoking("playBulletCan"))
             {
                 gameObject.SetActive(true);
                 // Timeline: right ricochet at 0.4 s, can and bottom ricochet at 0.8 s, left
