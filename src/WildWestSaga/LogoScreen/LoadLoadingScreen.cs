@@ -43,7 +43,7 @@ namespace WildWestSaga.LogoScreen
             float volume = 1f;
             if(isTemporaryMuted == 0)
             {
-                volume = PlayerPrefs.GetFloat("musicvolume");
+                volume = PlayerPrefs.GetFloat("musicvolume", 1f);
             }
             else
             {
