@@ -231,9 +231,8 @@ namespace WildWestSaga
 					// countDownSpan is zero or negative here, so this timestamp is when the run
 					// actually ran out, not the current frame, and the cooldown counts from that
 					// moment.
-					deactivateBooster(DateTime.UtcNow.Ticks + countDownSpan.Ticks);
-
-					if (data.IsBought)
+					// While an ad shows, deactivation is refused and the run stays active.
+					if (deactivateBooster(DateTime.UtcNow.Ticks + countDownSpan.Ticks) && data.IsBought)
 					{
 						// A bought run goes straight to ready with no cooldown.
 						MakeBoosterReady();
