@@ -108,12 +108,12 @@ namespace WildWestSaga.Unlockables
 
             for (int i = 0; i < handlers.Length; i++)
             {
-                if (i >= current)
+                while (i >= current)
                 {
                     index++;
                     cur = current;
-                    // Moves to the next row once i passes the end of the previous business; cur
-                    // becomes the start of the new one.
+                    // Moves to the next row once i passes the end of the previous business, past
+                    // any rows with no bonuses; cur becomes the start of the new one.
                     current += unlockedList[index, 1];
                 }
 
