@@ -133,13 +133,14 @@ namespace WildWestSaga.Ranks
 		private bool fetchedNewUsers = false;
 
 		/// <summary>
-		/// Destroys only the active rows; rows parked in the old inactive pool are dropped from the
-		/// list without being destroyed.
+		/// Destroys the active rows and the rows parked in the inactive pool.
 		/// </summary>
 		public void ResetRanks()
         {
 			for (int i = 0; i < rankRows.Count; i++)
 				Destroy(rankRows[i].gameObject);
+			for (int i = 0; i < rankRowsInactive.Count; i++)
+				Destroy(rankRowsInactive[i]);
 
 			ranksScore = new RanksData();
 			ranksResets = new RanksData();
