@@ -82,7 +82,7 @@ namespace WildWestSaga
 			}
 			catch(Exception e)
 			{
-				string errorMessage = "Error " + e.Message + " at version " + Application.version + " with input value " + Cash.ToStringMinimal("N2", false, 2) + " at stacktrace " + e.StackTrace;
+				string errorMessage = "Error " + e.Message + " at version " + Application.version + " with input value " + Cash.Amount + " at stacktrace " + e.StackTrace;
 				Debug.LogError(errorMessage);
 			}
 		}
