@@ -39,7 +39,7 @@ namespace WildWestSaga {
 
                 // A zero pps with a positive remaining amount gives infinity here rather than an
                 // exception.
-                if (double.IsInfinity(elap)) {
+                if (double.IsPositiveInfinity(elap)) {
                     showTimeTxt.text = "Infinity";
                 }
                 else if (elap <= 0) {
