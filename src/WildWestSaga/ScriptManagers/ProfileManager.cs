@@ -194,6 +194,7 @@ namespace WildWestSaga.ScriptManagers
                 if (!setParentSilently)
                     parentCon.ShowParentConfirmation();
             }
+            setParentSilently = false;
         }
 
         private void onPlayerSetParent(string newParentUid)
