@@ -1,3 +1,4 @@
+using System.Globalization;
 using WildWestSaga.Upgrades.ItemTypes;
 
 using UnityEngine;
@@ -48,9 +49,9 @@ namespace WildWestSaga.Upgrades
             {
                 if (Upgrades[i] == null)
                     Upgrades[i] = new CashUpgrade();
-                // Parsed with the current culture; a malformed string throws and stops the fill
+                // Parsed with the invariant culture; a malformed string throws and stops the fill
                 // midway.
-                Upgrades[i].Cost = double.Parse(costs[i]);
+                Upgrades[i].Cost = double.Parse(costs[i], CultureInfo.InvariantCulture);
             }
         }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using WildWestSaga.Upgrades.ItemTypes;
 
 using UnityEngine;
@@ -33,8 +34,8 @@ namespace WildWestSaga.Upgrades
             {
                 if (Upgrades[i] == null)
                     Upgrades[i] = new InvestorUpgrade();
-                // Parsed with the current culture; a malformed string throws partway through.
-                Upgrades[i].Cost = double.Parse(costs[i]);
+                // Parsed with the invariant culture; a malformed string throws partway through.
+                Upgrades[i].Cost = double.Parse(costs[i], CultureInfo.InvariantCulture);
             }
         }
 
