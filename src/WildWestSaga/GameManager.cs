@@ -2090,6 +2090,7 @@ namespace WildWestSaga
         void onDailyRewardClosed()
         {
             dailyRewardsWindowHandler.CollectEvent -= onCollectDailyReward;
+            dailyRewardsWindowHandler.ClosedWindowEvent -= onDailyRewardClosed;
         }
 
         void onCollectDailyReward(DailyCheckInReward reward)
@@ -2107,7 +2108,7 @@ namespace WildWestSaga
 
             dailyRewardsWindowHandler.ShowWindow(consecutiveDays, getDailyRewardAmount(reward), isCollected, consecutiveDaysFull);
             // Subscribes on every show. onDailyRewardClosed and the collect response remove the
-            // collect handler again so it is not called twice.
+            // collect handler again so it is not called twice; onDailyRewardClosed removes itself.
             dailyRewardsWindowHandler.CollectEvent += onCollectDailyReward;
             dailyRewardsWindowHandler.ClosedWindowEvent += onDailyRewardClosed;
         }
