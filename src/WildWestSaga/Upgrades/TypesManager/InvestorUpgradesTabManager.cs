@@ -157,11 +157,10 @@ namespace WildWestSaga.Upgrades.TypesManager
 
       this.pioneersText.text = pioneers.ToStringMinimal("n2", false, 3);
 
-      // Always returns false; callers cannot use the result to learn whether anything is
-      // affordable.
+      // True when the first shown upgrade is affordable, as for the cash tab.
       bool res = false;
 
-      this.updateButtonsWithInvestors(moneyHandler.InvestorsManager);
+      res = this.updateButtonsWithInvestors(moneyHandler.InvestorsManager);
 
       return res;
     }
@@ -307,7 +306,7 @@ namespace WildWestSaga.Upgrades.TypesManager
     }
 
     #region Attentions and quick buys
-    private void updateButtonsWithInvestors(PioneersManager invMan)
+    private bool updateButtonsWithInvestors(PioneersManager invMan)
     {
       // Running total of the upgrades quick buy would take, added in button order.
       InfiniteNumber estimateSum = new InfiniteNumber();
@@ -365,6 +364,7 @@ namespace WildWestSaga.Upgrades.TypesManager
       }
 
       this.quickBuy.UpdateCost(estimateSum, cheapestCanBeBought);
+      return cheapestCanBeBought;
     }
 
     public override void DeactivateAttention()
