@@ -159,7 +159,7 @@ namespace Game.Tests
                 Assert.Equal(0.75f, Business(1).GetProfitDuration());
                 Send("BusinessesManager", "ShowBeltPopUp");
                 Assert.Equal("Next All Businesses bonus at Level 50\nBonus 100% profit on All Businesses", Shown("BeltLevelsPopUp/allBusinessesInfoTxt"));
-                Assert.Equal("0/", Shown("Belt/counterTxt"));
+                Assert.Equal("0/10", Shown("Belt/counterTxt"));
 
                 // Statistics count the bonuses earned: ten businesses and the shared one.
                 WildWestSaga.Profile.StatisticsController statistics = Object.FindObjectOfType<WildWestSaga.ScriptManagers.ProfileManager>().Get<WildWestSaga.Profile.StatisticsController>("statistics");

@@ -40,8 +40,9 @@ namespace WildWestSaga.Businesses
                     bullets[i].anim.Rebind();
                     bullets[i].anim.enabled = false;
                 }
-                // This does not depend on i; it writes the same text on every pass.
-                counterTxt.text = bonusInfo.curLvl.ToString() + "/";
+                // This does not depend on i; it writes the same text on every pass: the businesses
+                // at the next bonus level out of all of them.
+                counterTxt.text = bonusInfo.curLvl.ToString() + "/" + levels.Length;
             }
             // The explosion plays only when the next bonus threshold has increased since the
             // previous update.
