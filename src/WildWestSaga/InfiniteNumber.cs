@@ -109,8 +109,8 @@ namespace WildWestSaga
             else
             {
                 // Amounts here are at least 1000, so at least three digits follow the leading
-                // group and maxDecimals of them become the decimal part.
-                int decimalsCount = amountString.Length > maxDecimals ? maxDecimals : 0;
+                // group and up to maxDecimals of them become the decimal part.
+                int decimalsCount = Math.Min(maxDecimals, amountString.Length - remainder);
                 presentString = amountString.Substring(0, remainder)
                     + "." + amountString.Substring(remainder, decimalsCount);
             }

@@ -19,6 +19,7 @@ namespace Game.Tests
 
             cash.RemoveAmount(1234567 - 25500);
             Assert.Equal("25.5 k", cash.ToStringMinimal("0.##", false));
+            Assert.Equal("25.5 k", cash.ToStringMinimal("0.##", false, 4));
             Assert.True(new InfiniteNumber(25500) <= cash && cash >= new InfiniteNumber(1));
         }
 
