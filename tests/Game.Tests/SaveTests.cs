@@ -186,6 +186,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMapPastTheKnownMapsGrowsTheCityGrid()
+        {
+            Play.Fresh();
+            GameDataHandler data = new GameDataHandler();
+            Assert.Equal(1, data.GetMapsLength());
+            data.SetCities(JToken.Parse("{\"id\": 2, \"cities\": {\"17\": {\"CityName\": \"Dry Creek\"}}}"));
+            Assert.Equal("Dry Creek", data.GetCityInfo(1, 1).CityName);
+        }
+
+        [Fact]
         public void TheDailyRewardIsGrantedOnceADayAndTheStreakRaisesProfits()
         {
             Play.Fresh();

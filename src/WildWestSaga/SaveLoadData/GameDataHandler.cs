@@ -301,7 +301,7 @@ namespace WildWestSaga.SaveLoadData
 		/// </summary>
 		private void setMapCities(int mapIndex, JToken newCities)
 		{
-			int mapsLength = Math.Max(mapIndex, MapPaths.Length);
+			int mapsLength = Math.Max(mapIndex + 1, MapPaths.Length);
 			createCities(mapsLength);
 
 			// Reparsing the token's text gives an independent JObject, and throws if the value is
