@@ -2630,6 +2630,7 @@ namespace WildWestSaga
                 progressData.pioneerLimitedAreaProfits = moneyHandler.PioneersLimitedAreaProfits;
                 progressData.lifetimeProfits = moneyHandler.LifetimeProfits.Amount;
                 progressData.pioneers = pm.CurrentData.CurrentPioneers.Amount;
+                progressData.pioneersClaim = pm.CurrentData.ClaimPioneers.Amount;
                 progressData.pioneersSacrificed = pm.CurrentData.SacrificedPioneers.Amount;
                 progressData.pioneersCurrentSacrificed = pm.CurrentData.CurrentSacrificedPioneers.Amount;
                 progressData.gold = sm.CurrentGold;

@@ -64,6 +64,7 @@ namespace Game.Tests
                 Host.Run(0.5f);
                 Host.Quit();
                 JObject before = saved("dfjaldfj");
+                Assert.True((double)before["pioneersClaim"] > 0);
                 Host.Reset();
                 Host.LogEnabled = false;
                 Play.StartMain();
