@@ -286,6 +286,11 @@ namespace Game.Tests
                 Assert.NotNull(GameObject.Find("Canvas/ProfileWindow/Family"));
                 Assert.Equal(gold + 100, Gold());
 
+                // An invite link that comes once a parent is set leaves it.
+                DeepLinksHandler.Instance.GetValuesFromString("https://y424h.app.goo.gl/?parent=NOBODY");
+                Play.Until(Play.NetworkIdle);
+                Assert.StartsWith("You now have a happy family", Text("PopUp/onlyDescriptionText"));
+
                 GameManager.Instance.GetShopManager().GrantFreeGold(200);
                 Send("Family", "CancelParent");
                 Play.Until(() => GameObject.Find("submitParentBtn") != null);

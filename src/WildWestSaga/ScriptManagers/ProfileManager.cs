@@ -98,13 +98,13 @@ namespace WildWestSaga.ScriptManagers
         }
 
         /// <summary>
-        /// This handles the deep link arriving after Start. An empty value leaves the parent
-        /// unchanged.
+        /// This handles the deep link arriving after Start. An empty value, or a parent already
+        /// set, leaves the parent unchanged.
         /// </summary>
         private void onParentUpdated()
         {
             string parentId = DeepLinksHandler.Instance.GetValue("parent");
-            if (!string.IsNullOrEmpty(parentId))
+            if (!string.IsNullOrEmpty(parentId) && !parentCon.HasParent())
             {
                 setParentSilently = true;
                 parentCon.SetParent(parentId);
