@@ -143,6 +143,37 @@ namespace Game.Tests
                 Assert.Equal("50", Shown("UpgradesWindow/PioneerUpgrades/QuickBuy/CostText"));
                 Send("Canvas/UpgradesWindow/PioneerUpgrades/QuickBuy/btn", "Press");
                 Assert.Equal(230 - 50, Pioneers.CurrentData.CurrentPioneers.Amount);
+
+                // Nine left for eight buttons: the total and the buy stop at the eighth.
+                Pioneers.AddToPioneers(1e9);
+                Host.Run(0.1f);
+                Assert.Equal("3.495 m", Shown("UpgradesWindow/PioneerUpgrades/QuickBuy/CostText"));
+                Send("Canvas/UpgradesWindow/PioneerUpgrades/QuickBuy/btn", "Press");
+                Assert.Equal(1e9 + 180 - 3495200, (double)Pioneers.CurrentData.CurrentPioneers.Amount);
+                Play.NoErrors();
+            }
+        }
+
+        [Fact]
+        public void PioneerQuickBuyTotalLeavesOutHiddenButtons()
+        {
+            Play.Fresh();
+            using (GameServer.Server server = Example.Start.Prepare())
+            {
+                Play.StartMain();
+                Earn(10000 - Cash);
+                Send("Outlaw11", "buyRequest");
+                Send("UpgradesWindow", "Show");
+                Pioneers.AddToPioneers(1e9);
+                Send("UpgradesTabs", "ActivateTabIndex", "1");
+                // Four bought from the second button leave seven; the hidden eighth button still
+                // holds the last one, which the total counts once.
+                for (int i = 0; i < 4; i++)
+                {
+                    Send("PioneerUpgrade1", "onBuyClicked");
+                }
+                Assert.Null(Shown("UpgradesWindow/PioneerUpgrades/PioneerUpgrade7/NameText"));
+                Assert.Equal("8.491 m", Shown("UpgradesWindow/PioneerUpgrades/QuickBuy/CostText"));
                 Play.NoErrors();
             }
         }

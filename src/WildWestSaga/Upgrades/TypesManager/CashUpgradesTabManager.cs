@@ -200,9 +200,10 @@ namespace WildWestSaga.Upgrades.TypesManager
             bool summing = true;
             for (int i = 0; i < upgradeBtns.Length; ++i)
             {
-                // Skips slots past the end of the list and slots whose upgrade is already owned;
-                // ownership is checked by the button's own UpgradeIndex.
-                if (showingIndexFrom + i < this.ListBought.Length && !ListBought[upgradeBtns[i].UpgradeIndex])
+                // Skips slots past the end of the list, hidden slots (their index is stale) and
+                // slots whose upgrade is already owned; ownership is checked by the button's own
+                // UpgradeIndex.
+                if (showingIndexFrom + i < this.ListBought.Length && upgradeBtns[i].gameObject.activeSelf && !ListBought[upgradeBtns[i].UpgradeIndex])
                 {
                     bool canbebought = upgradeBtns[i].CheckAvailability(budget);
                     // Only slot 0, the first unbought upgrade, decides the return value and
@@ -247,12 +248,14 @@ namespace WildWestSaga.Upgrades.TypesManager
             double totalCost = 0;
 
             CashUpgrade[] upgs = upgradesList.Types[GameProgressStatics.UpgradeTypeIndex].Areas[GameProgressStatics.CurrentArea].Upgrades;
-            for (int i = 0; i < ListBought.Length; ++i)
+            for (int i = 0, shown = 0; i < ListBought.Length && shown < upgradeBtns.Length; ++i)
             {
                 if (!ListBought[i])
                 {
+                    ++shown;
                     // Stops at the first unbought upgrade that doesn't fit what's left, e.g.
-                    // budget 100 with costs 60, 50, 30 buys only the first.
+                    // budget 100 with costs 60, 50, 30 buys only the first, and after as many as
+                    // the buttons show, which the quick-buy total counts.
                     if (upgs[i].Cost <= budget - totalCost)
                     {
                         buyUpgradeFast(upgs[i], i);

@@ -315,8 +315,8 @@ namespace WildWestSaga.Upgrades.TypesManager
       bool summing = true;
       for(int i = 0; i < this.upgradeBtns.Length; i++){
         // Loops over button slots; the bounds check uses the first shown index plus the slot
-        // number.
-        if(this.showingIndexFrom + i < this.ListBought.Length){
+        // number, and a hidden slot keeps a stale index, so it is skipped.
+        if(this.showingIndexFrom + i < this.ListBought.Length && this.upgradeBtns[i].gameObject.activeSelf){
           if(!this.ListBought[this.upgradeBtns[i].UpgradeIndex]){
             // An upgrade counts as buyable only if the pioneers cover its cost and the manager
             // says the spend is safe.
@@ -374,7 +374,8 @@ namespace WildWestSaga.Upgrades.TypesManager
     }
 
     /// <summary>
-    /// Buys the upgrades in order until one can't be afforded or isn't safe to spend on.
+    /// Buys the upgrades in order until one can't be afforded or isn't safe to spend on, at most
+    /// as many as the buttons show, which the quick-buy total counts.
     /// </summary>
     /// <param name="invMan"></param>
     public void BuyAllAvailable(PioneersManager invMan)
@@ -384,9 +385,10 @@ namespace WildWestSaga.Upgrades.TypesManager
       
       // Stops at the first unbought upgrade that is too dear or unsafe, so later cheaper ones are
       // not bought; bought entries are skipped.
-      for(int i = 0; i < this.ListBought.Length; i++)
+      for(int i = 0, shown = 0; i < this.ListBought.Length && shown < this.upgradeBtns.Length; i++)
       {
         if(!this.ListBought[i]){
+          shown++;
           // Pioneers are read again on each pass, so each purchase must lower the count through
           // the bought event before the next check.
           if(list[i].Cost <= invMan.CurrentData.CurrentPioneers.Amount)
