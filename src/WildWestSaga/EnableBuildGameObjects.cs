@@ -3,7 +3,7 @@ using UnityEngine;
 namespace WildWestSaga
 { 
     /// <summary>
-    /// Tooltips say build-only, but Awake applies the lists wherever it runs. Enabling happens
+    /// Awake applies the lists only outside of the editor, as the tooltips say. Enabling happens
     /// before disabling, so an object in both lists ends up inactive.
     /// </summary>
     public class EnableBuildGameObjects : MonoBehaviour
@@ -16,6 +16,7 @@ namespace WildWestSaga
 
         private void Awake()
         {
+#if !UNITY_EDITOR
             for (int i = 0; i < ToEnableInBuild.Length; i++)
             {
                 // A null slot in either list throws and stops the rest of Awake.
@@ -26,6 +27,7 @@ namespace WildWestSaga
             {
                 ToDisableInBuild[j].SetActive(false);
             }
+#endif
         }
     }
 }
