@@ -148,6 +148,15 @@ namespace Game.Tests
                 Assert.Equal("Female", GameObject.Find("Character").GetComponent<Image>().sprite.name);
                 Assert.Equal((int)Styles.Female, GameManager.Instance.progressData.style);
                 Play.NoErrors();
+
+                // The scene is loaded again: the button and portrait it unloaded are not told.
+                Image button = GameObject.Find("StyleButton").GetComponent<StyleButtonHandler>().Get<Image>("styleBtnImg");
+                Image portrait = GameObject.Find("Character").GetComponent<Image>();
+                Sprite buttonSprite = button.sprite;
+                Play.StartMain();
+                Send("StyleButton", "ChangeStyleState");
+                Assert.Equal("Female", portrait.sprite.name);
+                Assert.Same(buttonSprite, button.sprite);
             }
         }
 

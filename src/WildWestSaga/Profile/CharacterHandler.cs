@@ -29,6 +29,11 @@ namespace WildWestSaga.Profile
             updateStyle(StyleController.Instance.Style);
         }
 
+        private void OnDestroy()
+        {
+            StyleController.Instance.ChangedStyleEvent -= onChangedStyleEvent;
+        }
+
         private void onChangedStyleEvent(Styles newStyle)
         {
             updateStyle(newStyle);

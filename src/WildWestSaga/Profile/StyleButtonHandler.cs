@@ -24,6 +24,11 @@ namespace WildWestSaga.Profile
             updateStyleImageSprite(StyleController.Instance.Style);
         }
 
+        void OnDestroy()
+        {
+            StyleController.Instance.ChangedStyleEvent -= onChangedStyle;
+        }
+
         private void onChangedStyle(Styles newStyle)
         {
             updateStyleImageSprite(newStyle);
