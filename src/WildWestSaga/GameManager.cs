@@ -334,6 +334,15 @@ namespace WildWestSaga
             }
         }
 
+        /// <summary>
+        /// The style controller outlives the scene, so an unloaded game manager stops saving its
+        /// own progress on a style change.
+        /// </summary>
+        void OnDestroy()
+        {
+            StyleController.Instance.ChangedStyleEvent -= onChangedStyle;
+        }
+
         private void OnApplicationFocus(bool hasFocus)
         {
             // Skipped until a save has a timestamp, because a zero timestamp would make any
