@@ -30,8 +30,8 @@ namespace WildWestSaga.Tutorial.Conditions
         [SerializeField] private bool openWindow = true;
 
         /// <summary>
-        /// Subscribes to window events; nothing here unsubscribes, so each Init adds another pair
-        /// of handlers.
+        /// Subscribes to window events; a pair left by an earlier Init on the same window is
+        /// removed first, so each Init leaves one pair of handlers.
         /// </summary>
         public override void Init()
         {
@@ -43,6 +43,8 @@ namespace WildWestSaga.Tutorial.Conditions
             // as closed until its next show event.
             isOpen = false;
 
+            windowsHandler.HideWindowEvent -= onHiddenWindow;
+            windowsHandler.ShowWindowEvent -= onShownWindow;
             windowsHandler.HideWindowEvent += onHiddenWindow;
             windowsHandler.ShowWindowEvent += onShownWindow;
         }
