@@ -13,7 +13,7 @@ public class BelritiaUserController : MonoBehaviour
 {
     public static BelritiaUserController Instance;
 
-    private PlayerRequests pReqs;
+    private PlayerRequests playerRequests;
     public string userID
     {
         get
@@ -60,13 +60,13 @@ public class BelritiaUserController : MonoBehaviour
 
     public void Login(Action<bool, string> onComplete, bool callShowNoInternetPopUp, ObscuredString username, ObscuredString password)
     {
-        // Requests are fetched lazily from GameManager; if neither was set, pReqs stays null and
-        // the call below throws.
-        if (pReqs == null && GameManager.Instance != null)
+        // Requests are fetched lazily from GameManager; if neither was set, playerRequests stays null
+        // and the call below throws.
+        if (playerRequests == null && GameManager.Instance != null)
             SetPlayerRequests(GameManager.Instance.netReqs.RequestsPlayer);
 
         string message = string.Empty;
-        pReqs.BelritiaLogin((response) =>
+        playerRequests.BelritiaLogin((response) =>
         {
             bool success = false;
             // A returned id wins over an error; if the response has neither, onComplete gets false
@@ -103,11 +103,11 @@ public class BelritiaUserController : MonoBehaviour
             return;
         }
 
-        if (pReqs == null && GameManager.Instance != null)
+        if (playerRequests == null && GameManager.Instance != null)
             SetPlayerRequests(GameManager.Instance.netReqs.RequestsPlayer);
 
         string message = string.Empty;
-        pReqs.BelritiaRegister((response) =>
+        playerRequests.BelritiaRegister((response) =>
         {
             bool success = false;
             if (response["belritiaId"] != null)
@@ -126,11 +126,11 @@ public class BelritiaUserController : MonoBehaviour
 
     public void ForgotPassword(Action<bool, string> onComplete, bool callShowNoInternetPopUp, ObscuredString email)
     {
-        if (pReqs == null && GameManager.Instance != null)
+        if (playerRequests == null && GameManager.Instance != null)
             SetPlayerRequests(GameManager.Instance.netReqs.RequestsPlayer);
 
         string message = string.Empty;
-        pReqs.BelritiaForgotPassword((response) =>
+        playerRequests.BelritiaForgotPassword((response) =>
         {
             // Unlike login, success is assumed unless the response carries an error field.
             bool success = true;
@@ -145,6 +145,6 @@ public class BelritiaUserController : MonoBehaviour
 
     internal void SetPlayerRequests(PlayerRequests requestsPlayer)
     {
-        pReqs = requestsPlayer;
+        playerRequests = requestsPlayer;
     }
 }

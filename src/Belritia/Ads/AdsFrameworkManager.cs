@@ -45,7 +45,7 @@ namespace Belritia.Ads
             mediator = new AppodealFramework();
 
             mediator.RegisterWatchedAdCallback(() => onWatchedAd());
-            mediator.RegisterErrorWatchingAdCallback(() => onErrorWarchedAd());
+            mediator.RegisterErrorWatchingAdCallback(() => onErrorWatchedAd());
         }
 
         public void ReInitialise()
@@ -75,7 +75,7 @@ namespace Belritia.Ads
             HasAdReady();
         }
 
-        private void onErrorWarchedAd()
+        private void onErrorWatchedAd()
         {
             if (AdWatchErrorEvent != null)
             {

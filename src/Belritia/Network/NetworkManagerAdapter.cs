@@ -135,11 +135,11 @@ namespace Belritia.Network
         {
             // Showing the loading screen only to certain REST API requests that delay a lot.
 
-            int index = url.LastIndexOf("/");
+            int lastSlashIndex = url.LastIndexOf("/");
             // Searching back from just before the last slash finds the second-to-last one, so a
             // path ending in /api/player/reset yields "player/reset".
-            int psi = url.LastIndexOf("/", index - 1);
-            string lastEndPoint = url.Substring(psi + 1);
+            int previousSlashIndex = url.LastIndexOf("/", lastSlashIndex - 1);
+            string lastEndPoint = url.Substring(previousSlashIndex + 1);
 
             switch (lastEndPoint)
             {

@@ -41,12 +41,12 @@ namespace Belritia.Tools
                     {
                         VisibleStillEvent();
                     }
-                    updateNextStilShowingEvent();
+                    updateNextStillShowingEvent();
                 }
             }
         }
 
-        private void updateNextStilShowingEvent()
+        private void updateNextStillShowingEvent()
         {
             // 10,000,000 ticks make one second, so with a delay of 1 the next event is one second
             // ahead.
@@ -78,7 +78,7 @@ namespace Belritia.Tools
             {
                 IsShown = true;
                 VisibleStartTime = DateTime.UtcNow.Ticks;
-                updateNextStilShowingEvent();
+                updateNextStillShowingEvent();
                 
                 gameObject.SetActive(true);
                 // Clears any pending stop trigger and hide so a quick stop followed by a start

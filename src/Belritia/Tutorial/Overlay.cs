@@ -35,7 +35,7 @@ namespace Belritia.Tutorial {
         bool animate;
         Shape shape;
         Vector3 targetCachedPosition;
-        bool needeForOtherTutorialStep;
+        bool neededForOtherTutorialStep;
     
          public Canvas canvas {
             get { return _canvas; }
@@ -213,7 +213,7 @@ namespace Belritia.Tutorial {
          void UpdateLayout() {
             var topRectHeight = overlayRT.rect.height - containerRT.offsetMax.y;
             var bottomRectHeight = containerRT.offsetMin.y;
-            var rhs = GetCircleCenterRigthMargin();
+            var rhs = GetCircleCenterRightMargin();
             var lhs = GetCircleCenterLeftMargin();
             // Each dark band is made 100 units larger than its measured size so neighbouring bands
             // overlap rather than meet edge to edge.
@@ -228,7 +228,7 @@ namespace Belritia.Tutorial {
             leftRT.sizeDelta = new Vector2(lhs + fill, leftRT.sizeDelta.y);
         }
     
-         float GetCircleCenterRigthMargin() {
+         float GetCircleCenterRightMargin() {
             return overlayRT.rect.width - containerRT.anchoredPosition.x;
         }
     
@@ -326,7 +326,7 @@ namespace Belritia.Tutorial {
             gameObject.SetActive(true);
             // Set before any Poof still pending from an earlier Deactivate runs, so that Poof
             // leaves this step visible.
-            needeForOtherTutorialStep = true;
+            neededForOtherTutorialStep = true;
             TutOverlayCanvasGroup.alpha = 1;
             this.target = target;
             this.clickTarget = target;
@@ -375,7 +375,7 @@ namespace Belritia.Tutorial {
                 isBgActive = false;
                 arrowDirection = ArrowDirection.OFF;
                 arrow.SetActive(false);
-                needeForOtherTutorialStep = false;
+                neededForOtherTutorialStep = false;
                 // Poof runs when the 0.5 s tween completes; if Activate runs in between, its flag
                 // keeps the overlay shown.
                 LeanTween.value(0f, TutOverlayCanvasGroup.alpha, 0.5f).setEaseOutQuart().setOnComplete(Poof);
@@ -387,14 +387,14 @@ namespace Belritia.Tutorial {
                 isBgActive = false;
                 arrowDirection = ArrowDirection.OFF;
                 arrow.SetActive(false);
-                needeForOtherTutorialStep = false;
+                neededForOtherTutorialStep = false;
                 Poof();
             }
         }
     
          public void Poof(){
              // Hides only when no later Activate has claimed the overlay.
-             if(!needeForOtherTutorialStep)  gameObject.SetActive(false);
+             if(!neededForOtherTutorialStep)  gameObject.SetActive(false);
          }
     }
     
