@@ -24,7 +24,7 @@ namespace Achievements {
 		public int ClaimedStage;
 
 		public delegate void EventAction(IAchievementData self);
-		public delegate void EventTrophiesAction(AchievementIds achievementId, string achId, double achProgress);
+		public delegate void EventTrophiesAction(AchievementIds achievementId, string trophyType, double achProgress);
 
 		public event EventAction StageReachedEvent;
 		public event EventAction StageClaimedEvent;

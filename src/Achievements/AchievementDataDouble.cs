@@ -173,11 +173,11 @@ namespace Achievements
         public override List<TrophyInfo> GetTrophiesAll()
         {
             var trophyInfo = new List<TrophyInfo>(trophies.Count);
-            foreach (var goldReward in trophies)
+            foreach (var trophy in trophies)
             {
                 // A trophy counts as earned only once its stage index is below ClaimedStage, so
                 // reached but unclaimed stages are left out.
-                trophyInfo.Add(new TrophyInfo(Id, goldReward.Key, goldReward.Key < ClaimedStage, goldReward.Value));
+                trophyInfo.Add(new TrophyInfo(Id, trophy.Key, trophy.Key < ClaimedStage, trophy.Value));
             }
             return trophyInfo;
         }
@@ -185,10 +185,10 @@ namespace Achievements
         public override List<TrophyInfo> GetTrophiesReached()
         {
             var trophyInfo = new List<TrophyInfo>(trophies.Count);
-            foreach (var goldReward in trophies)
+            foreach (var trophy in trophies)
             {
-                if(goldReward.Key < ClaimedStage)
-                trophyInfo.Add(new TrophyInfo(Id, goldReward.Key, true, goldReward.Value));
+                if(trophy.Key < ClaimedStage)
+                trophyInfo.Add(new TrophyInfo(Id, trophy.Key, true, trophy.Value));
             }
             return trophyInfo;
         }

@@ -25,15 +25,15 @@ namespace Achievements
         /// Signature for the stage-reached and stage-claimed relays. The argument is the
         /// achievement whose stage changed or was claimed.
         /// </summary>
-        public delegate void ActionAchievement(IAchievementData achD);
+        public delegate void ActionAchievement(IAchievementData achievement);
         /// <summary>
-        /// Signature for the trophy relay. The middle string, named achId, receives the trophy name
+        /// Signature for the trophy relay. The middle string, trophyType, receives the trophy name
         /// that onTrophyEarned forwards (Bronze, Silver or Gold). Together with the first argument
         /// it indexes AchievementsID_Dict. For example,
         /// AchievementsID_Dict[AchievementIds.Piano_Player]["Silver"] gives
         /// "PLAY_GAMES_ACHIEVEMENT_ID_008".
         /// </summary>
-        public delegate void ActionTrophy(AchievementIds achievementId, string achId, double achProgress);
+        public delegate void ActionTrophy(AchievementIds achievementId, string trophyType, double achProgress);
 
         /// <summary>
         /// Raised after the totals have been recounted. These are plain delegate fields, not
@@ -195,11 +195,11 @@ namespace Achievements
         /// <summary>
         /// Called only from onStageReached, after the recount.
         /// </summary>
-        private void dispatchStageReached(IAchievementData achD)
+        private void dispatchStageReached(IAchievementData achievement)
         {
             if (StageChangedEvent != null)
             {
-                StageChangedEvent.Invoke(achD);
+                StageChangedEvent.Invoke(achievement);
             }
         }
 
@@ -1051,13 +1051,13 @@ namespace Achievements
         public void LoadAchievements(AchievementDataDouble[] newAchievements)
         {
             if (newAchievements != null) {
-                foreach (AchievementDataDouble achD in newAchievements)
+                foreach (AchievementDataDouble achievement in newAchievements)
                 {
                     // An Id outside the enum throws KeyNotFoundException, and a null element
                     // throws NullReferenceException. Either one stops the loop, so later entries
                     // are not restored and the recount below does not run. A repeated Id calls
                     // LoadProgress twice on the same object, in array order.
-                    AchievementsDict[achD.Id].LoadProgress(achD);
+                    AchievementsDict[achievement.Id].LoadProgress(achievement);
                 }
             }
             // Recount first so Perfectionist receives the restored claimed-stage total before

@@ -136,11 +136,11 @@ namespace HeroicDeeds
 		/// <summary>
 		/// Setups this instance with the achievement data.
 		/// </summary>
-		/// <param name="achD">Reference to the base achievement.</param>
-		public void SetUp(AchievementDataDouble achD, Sprite achSprite)
+		/// <param name="achievement">Reference to the base achievement.</param>
+		public void SetUp(AchievementDataDouble achievement, Sprite achSprite)
 		{
             //Update the UI
-            stagesControllers = new StageController[achD.GetStagesCount()];
+            stagesControllers = new StageController[achievement.GetStagesCount()];
 
             // Clears the stages from any earlier SetUp call, so calling it again does not stack
             // duplicates. Destroy takes effect at frame end, so old children linger until then.
@@ -163,7 +163,7 @@ namespace HeroicDeeds
             }
 
             //Setup the trophies among the stages of the achievement
-            foreach (KeyValuePair<int, string> trophy in achD.Trophies)
+            foreach (KeyValuePair<int, string> trophy in achievement.Trophies)
             {
                 // Each trophy key is a stage index and must be below the stage count, or this
                 // indexing throws.
@@ -171,7 +171,7 @@ namespace HeroicDeeds
             }
 
             // UpdateData needs stagesControllers, so it must run after they are built.
-            this.UpdateData(achD);
+            this.UpdateData(achievement);
 
             if (achSprite != null)
             {
@@ -203,19 +203,19 @@ namespace HeroicDeeds
         /// <summary>
         /// Updates the UI with the new data and reference of the achievement.
         /// </summary>
-        /// <param name="achD">New data and reference of the achievement.</param>
-        public void UpdateData(AchievementDataDouble achD)
+        /// <param name="achievement">New data and reference of the achievement.</param>
+        public void UpdateData(AchievementDataDouble achievement)
         {
-            AchievementRef = achD;
+            AchievementRef = achievement;
 
-            titleTxt.text = achD.GetCurrentTitle();
+            titleTxt.text = achievement.GetCurrentTitle();
 
             // Once every stage is reached, shows count/count. Before that it shows claimed stages,
             // not reached ones.
-            stageTxt.text = ((achD.TargetStage >= achD.GetStagesCount()) ? achD.GetStagesCount().ToString() : achD.ClaimedStage.ToString())
-                + "/" + achD.GetStagesCount().ToString();
+            stageTxt.text = ((achievement.TargetStage >= achievement.GetStagesCount()) ? achievement.GetStagesCount().ToString() : achievement.ClaimedStage.ToString())
+                + "/" + achievement.GetStagesCount().ToString();
 
-            InfiniteNumber currentProgress = new InfiniteNumber(achD.Progress);
+            InfiniteNumber currentProgress = new InfiniteNumber(achievement.Progress);
 
             if (this.CanClaimReward())
             {
@@ -233,12 +233,12 @@ namespace HeroicDeeds
             if (this.CanClaimReward())
             {
                 // Shows the goal of the next unclaimed stage as fully reached (goal / goal).
-                InfiniteNumber goal = new InfiniteNumber(achD.StageGoals[achD.ClaimedStage]);
+                InfiniteNumber goal = new InfiniteNumber(achievement.StageGoals[achievement.ClaimedStage]);
                 this.progressTxt.text = goal.ToStringMinimal("0.##", false, 3)
                     + " / " + goal.ToStringMinimal("0.##", false, 3);
                 this.progressSlider.value = 1.0f;
-                this.rewardTxt.text = achD.GetCurrentGoldReward().ToString();
-                this.descriptionTxt.text = achD.GetCurrentDescription();
+                this.rewardTxt.text = achievement.GetCurrentGoldReward().ToString();
+                this.descriptionTxt.text = achievement.GetCurrentDescription();
 
                 if (!this.claimBtn.gameObject.activeSelf)
                 {
@@ -250,10 +250,10 @@ namespace HeroicDeeds
                     this.completedImgGo.SetActive(false);
                 }
             }
-            else if (achD.IsCompleted())
+            else if (achievement.IsCompleted())
             {
                 // Reads the last goal, which requires StageGoals to be non-empty.
-                InfiniteNumber goal = new InfiniteNumber(achD.StageGoals[achD.StageGoals.Length - 1]);
+                InfiniteNumber goal = new InfiniteNumber(achievement.StageGoals[achievement.StageGoals.Length - 1]);
                 this.progressTxt.text = goal.ToStringMinimal("0.##", false, 3)
                     + " / " + goal.ToStringMinimal("0.##", false, 3);
                 this.progressSlider.value = 1.0f;
@@ -269,9 +269,9 @@ namespace HeroicDeeds
             {
                 // ClaimedStage must be a valid goal index here. The bar fills only the span
                 // between the previous goal, or 0, and the next one.
-                InfiniteNumber goal = new InfiniteNumber(achD.StageGoals[achD.ClaimedStage]);
-                InfiniteNumber lastGoal = achD.ClaimedStage > 0
-                    ? new InfiniteNumber(achD.StageGoals[achD.ClaimedStage - 1])
+                InfiniteNumber goal = new InfiniteNumber(achievement.StageGoals[achievement.ClaimedStage]);
+                InfiniteNumber lastGoal = achievement.ClaimedStage > 0
+                    ? new InfiniteNumber(achievement.StageGoals[achievement.ClaimedStage - 1])
                     : new InfiniteNumber(0d);
                 this.progressTxt.text = currentProgress.ToStringMinimal("0.##", false, 3)
                     + " / " + goal.ToStringMinimal("0.##", false, 3);
@@ -279,8 +279,8 @@ namespace HeroicDeeds
                 // (200-100)/(300-100) = 0.5. Equal goals would divide by zero.
                 this.progressSlider.value = (float)((currentProgress.Amount
                     - lastGoal.Amount) / (goal.Amount - lastGoal.Amount));
-                this.rewardTxt.text = achD.GetCurrentGoldReward().ToString();
-                this.descriptionTxt.text = achD.GetCurrentDescription();
+                this.rewardTxt.text = achievement.GetCurrentGoldReward().ToString();
+                this.descriptionTxt.text = achievement.GetCurrentDescription();
             }
 
             // An exact float compare; it matches the 1.0f values set in the branches above.
@@ -297,7 +297,7 @@ namespace HeroicDeeds
             for (byte i = 0; i < stagesControllers.Length; ++i)
             {
                 // Stages with an index below ClaimedStage are drawn as filled.
-                stagesControllers[i].SetComplete(i < achD.ClaimedStage);
+                stagesControllers[i].SetComplete(i < achievement.ClaimedStage);
             }
         }
 

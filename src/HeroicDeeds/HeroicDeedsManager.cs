@@ -142,7 +142,7 @@ namespace HeroicDeeds
         }
 
         /// <summary>
-        /// Registers als the event when a deed is earned, so we can provide the proper amount of gold in the window.
+        /// Registers also the event when a deed is earned, so we can provide the proper amount of gold in the window.
         /// </summary>
         /// <param name="gold">Amount of gold to grant to the player.</param>
         private void earnedReward(int gold)
@@ -218,8 +218,8 @@ namespace HeroicDeeds
         /// <summary>
         /// Handles any missions related tasks when the stage of an achievement changes.
         /// </summary>
-        /// <param name="achD"></param>
-        private void onStageChanged(IAchievementData achD)
+        /// <param name="achievement"></param>
+        private void onStageChanged(IAchievementData achievement)
         {
             //If any achievement can be claimed, then we update the state of the hero windows
             CheckIfHasUnlocked();
@@ -228,8 +228,8 @@ namespace HeroicDeeds
         /// <summary>
         /// Handles any missions related tasks when the stage of an achievement is claimed.
         /// </summary>
-        /// <param name="achd"></param>
-        private void onStageClaimed(IAchievementData achd)
+        /// <param name="achievement"></param>
+        private void onStageClaimed(IAchievementData achievement)
         {
             CheckIfHasUnlocked();
         }

@@ -30,7 +30,7 @@ namespace HeroicDeeds
         private GameObject trophyIncomplete;
 
         /// <summary>
-        /// Whether this is a thropy star or not.
+        /// Whether this is a trophy star or not.
         /// </summary>
         private bool isTrophy = false;
 
@@ -41,7 +41,7 @@ namespace HeroicDeeds
 		/// <summary>
         /// Setups whether this stage is a trophy or not.
         /// </summary>
-        /// <param name="newIsTrophy">New value for being a thropy or not.</param>
+        /// <param name="newIsTrophy">New value for being a trophy or not.</param>
 		public void SetAsTrophy(bool newIsTrophy)
         {
             isTrophy = newIsTrophy;

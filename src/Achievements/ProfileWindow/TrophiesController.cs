@@ -31,7 +31,7 @@ namespace Achievements.ProfileWindow
 			AchievementsManager.Instance.StageClaimedEvent -= onEarnedTrophy;
 		}
 
-		private void onEarnedTrophy(IAchievementData achD)
+		private void onEarnedTrophy(IAchievementData achievement)
 		{
 			UpdateTrophies();
 		}

@@ -7,11 +7,11 @@ namespace Achievements.ProfileWindow
 	{
 		public TrophyData[] AllIcons;
 
-		public Sprite GetIcon(AchievementIds getId, int stageIndex)
+		public Sprite GetIcon(AchievementIds id, int stageIndex)
 		{
 			for (byte i = 0; i < AllIcons.Length; ++i)
 			{
-				if (AllIcons[i].Id == getId)
+				if (AllIcons[i].Id == id)
 				{
 					// Only the first three stages are checked. Fewer entries throw, and further
 					// ones are ignored.
@@ -23,7 +23,7 @@ namespace Achievements.ProfileWindow
 			}
 
 			// The caller then assigns a null sprite to the slot.
-			Debug.LogError("Icon not found for " + getId + " in index " + stageIndex);
+			Debug.LogError("Icon not found for " + id + " in index " + stageIndex);
 			return null;
 		}
 	}
