@@ -153,7 +153,7 @@ namespace HeroicDeeds
             // forever.
             for (byte i = 0; i < stagesControllers.Length; ++i)
             {
-                GameObject stageGo = Instantiate(stagePrefab) as GameObject;
+                GameObject stageGo = Instantiate(stagePrefab);
                 stagesControllers[i] = stageGo.GetComponent<StageController>();
                 // The instance is parented after creation, so its scale and position are reset
                 // afterwards to sit cleanly inside the layout.

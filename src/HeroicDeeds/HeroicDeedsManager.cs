@@ -194,9 +194,9 @@ namespace HeroicDeeds
         {
             for (byte i = 0; i < deedsHandlers.Length; ++i)
             {
-                // Achievement ids 18 through 37 are shown only once they have some progress; all
+                // Business tycoon achievements are shown only once they have some progress; all
                 // others are always shown.
-                if ((int)deedsHandlers[i].AchievementRef.Id >= 18 && (int)deedsHandlers[i].AchievementRef.Id <= 37)
+                if (deedsHandlers[i].AchievementRef.Id >= AchievementIds.Businesses_First && deedsHandlers[i].AchievementRef.Id <= AchievementIds.Business_19_Tycoon)
                 {
                     deedsHandlers[i].gameObject.SetActive(deedsHandlers[i].AchievementRef.Progress > 0);
                 }
