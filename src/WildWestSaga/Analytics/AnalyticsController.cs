@@ -11,7 +11,7 @@ namespace WildWestSaga.Analytics {
     /// </summary>
     public class AnalyticsController : MonoBehaviour {
         int intervalMin = 2; // send playingTime analytic every 2min
-        long initTimeTics;
+        long initTimeTicks;
         long curTime;
         int playingTimeMin;
 
@@ -92,14 +92,14 @@ namespace WildWestSaga.Analytics {
         {
             int area = city / 60 + 1;
             int counter = GetPrefs("citiesAnalytics");
-            int[] targetsImportanceCities = TargetsImportantCities();
-            while (counter < targetsImportanceCities.Length && city >= targetsImportanceCities[counter])
+            int[] targetsImportantCities = TargetsImportantCities();
+            while (counter < targetsImportantCities.Length && city >= targetsImportantCities[counter])
             {
                 // Computed before the increment, so the label runs 1 to 10 and then wraps, e.g.
                 // counter 10 sends label 1 again.
-                int logic = (counter % 10) + 1;
+                int label = (counter % 10) + 1;
                 counter++;
-                SendEvent("3-A" + area.ToString("D2") + "C" + logic.ToString("D2") + " important city " + logic + " at area " + area);
+                SendEvent("3-A" + area.ToString("D2") + "C" + label.ToString("D2") + " important city " + label + " at area " + area);
                 SetPrefs("citiesAnalytics", counter);
             }
         }
@@ -295,7 +295,7 @@ namespace WildWestSaga.Analytics {
         {
             int daysFromInstall;
             long currentTime = DateTime.UtcNow.Ticks;
-            TimeSpan elapsedSpanFromInstall = new TimeSpan(currentTime - this.initTimeTics);
+            TimeSpan elapsedSpanFromInstall = new TimeSpan(currentTime - this.initTimeTicks);
             daysFromInstall = Mathf.CeilToInt((float)elapsedSpanFromInstall.TotalDays);
 
             Dictionary<string, object> analyticData = new Dictionary<string, object>();
@@ -313,7 +313,7 @@ namespace WildWestSaga.Analytics {
                 SetPrefs("initTimeAnalytics", DateTime.UtcNow.Ticks.ToString());
             }
             // The key is written just above when missing, so the parse reads a stored tick count.
-            this.initTimeTics = long.Parse(GetPrefsString("initTimeAnalytics"));
+            this.initTimeTicks = long.Parse(GetPrefsString("initTimeAnalytics"));
 
             // also get the total playing time
             if (!HasKey("playingTimeAnalytics"))

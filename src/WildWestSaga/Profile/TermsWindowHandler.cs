@@ -91,29 +91,29 @@ namespace WildWestSaga.Profile
 				// Truncates to the largest whole unit. 1 day 5 h shows "1 days left", 23 h 59 m
 				// shows "23 hours left", and a past deadline shows "0 seconds left".
 				TimeSpan remainingTime = GameManager.Instance.deleteAccountDateTime.Subtract(DateTime.UtcNow);
-				string reaminingTimeStr = string.Empty;
+				string remainingTimeStr = string.Empty;
 				if ((int)remainingTime.TotalDays > 0)
 				{
-					reaminingTimeStr = ((int)remainingTime.TotalDays).ToString() + " days left";
+					remainingTimeStr = ((int)remainingTime.TotalDays).ToString() + " days left";
 				}
 				else if ((int)remainingTime.TotalHours > 0)
 				{
-					reaminingTimeStr = ((int)remainingTime.TotalHours).ToString() + " hours left";
+					remainingTimeStr = ((int)remainingTime.TotalHours).ToString() + " hours left";
 				}
 				else if ((int)remainingTime.TotalMinutes > 0)
 				{
-					reaminingTimeStr = ((int)remainingTime.TotalMinutes).ToString() + " minutes left";
+					remainingTimeStr = ((int)remainingTime.TotalMinutes).ToString() + " minutes left";
 				}
 				else if ((int)remainingTime.TotalSeconds > 0)
 				{
-					reaminingTimeStr = ((int)remainingTime.TotalSeconds).ToString() + " seconds left";
+					remainingTimeStr = ((int)remainingTime.TotalSeconds).ToString() + " seconds left";
 				}
 				else
 				{
-					reaminingTimeStr = "0 seconds left";
+					remainingTimeStr = "0 seconds left";
 				}
 
-				deleteButtonText.text = "Cancel Account Deletion (" + reaminingTimeStr + ")";
+				deleteButtonText.text = "Cancel Account Deletion (" + remainingTimeStr + ")";
 			}
 			else
 			{

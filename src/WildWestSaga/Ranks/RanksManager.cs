@@ -94,7 +94,7 @@ namespace WildWestSaga.Ranks
 		/// </summary>
 		private List<bool> requestedTopTenLast;
 
-		private ScoreRequests storeNetwork;
+		private ScoreRequests scoreNetwork;
 
 		/// <summary>
 		/// Set while a fetch is in flight and cleared only after the layout frame in
@@ -258,9 +258,9 @@ namespace WildWestSaga.Ranks
 			}
 		}
 		
-        public void AssignScoreNetwork(ScoreRequests newStoreNetwork)
+        public void AssignScoreNetwork(ScoreRequests newScoreNetwork)
         {
-	        storeNetwork = newStoreNetwork;
+	        scoreNetwork = newScoreNetwork;
         }
 
 		public void OpenEditUsernamePopUp()
@@ -318,11 +318,11 @@ namespace WildWestSaga.Ranks
 			}
 			previousY = contentRT.anchoredPosition.y;
 
-			storeNetwork.FetchScoresByUsername(onFetchedUsernameScored, getActiveRankingType(), username, FETCH_SCORES_RANGE);
+			scoreNetwork.FetchScoresByUsername(onFetchedUsernameScores, getActiveRankingType(), username, FETCH_SCORES_RANGE);
 			requestPending = true;
 		}
 
-		private void requestRanks(int newTargetRank, int custom_scores_range)
+		private void requestRanks(int newTargetRank, int scoresRange)
 		{
 			activeRanks.LastTargetRank = newTargetRank;
 			previousHeights[(int)selectedRank] = contentRT.rect.height;
@@ -332,7 +332,7 @@ namespace WildWestSaga.Ranks
 			}
 			previousY = contentRT.anchoredPosition.y;
 
-			storeNetwork.FetchScoresByRank(onFetchedScores, getActiveRankingType(), newTargetRank, custom_scores_range);
+			scoreNetwork.FetchScoresByRank(onFetchedScores, getActiveRankingType(), newTargetRank, scoresRange);
 			requestPending = true;
 		}
 
@@ -401,7 +401,7 @@ namespace WildWestSaga.Ranks
 		/// A username lookup does not know its target rank in advance, so it takes it from the
 		/// response before merging the rows.
 		/// </summary>
-		private void onFetchedUsernameScored(JObject data)
+		private void onFetchedUsernameScores(JObject data)
 		{
 			activeRanks.LastTargetRank = (int)data["rankings"]["target"];
 			onFetchedScores(data);
@@ -423,7 +423,7 @@ namespace WildWestSaga.Ranks
 					}
 					else
 					{
-						rankItem = Instantiate(rankPrefab) as GameObject;
+						rankItem = Instantiate(rankPrefab);
 						rankItem.transform.SetParent(contentRT);
 						rankItem.transform.localScale = Vector3.one;
 						rankItem.transform.position = new Vector3(rankItem.transform.position.x,rankItem.transform.position.y,0);
@@ -469,7 +469,7 @@ namespace WildWestSaga.Ranks
 				}
 			}
 
-			//After the window requests all the data necesary after all information is processed, search the next part of the list
+			//After the window requests all the data necessary after all information is processed, search the next part of the list
 			if(searchingNewUsers && fetchedNewUsers && !requestingTopTen)
             {
 				// Example: RankMin 1, RankMax 21 gives 20, under 40, so the result is treated as a
@@ -553,14 +553,14 @@ namespace WildWestSaga.Ranks
 		#endregion
 
 		#region Buttons
-		public void ChangeActiveCategory(int categoryId, RanksCategoryHandler rch)
+		public void ChangeActiveCategory(int categoryId, RanksCategoryHandler categoryTab)
         {
 			if (canSwitchCurrentCategory)
 			{
 				canSwitchCurrentCategory = false;
 				selectedCategoryTab.anim.SetBool("selected", false);
 				selectedCategoryTab.anim.SetTrigger("playAnim");
-				selectedCategoryTab = rch;
+				selectedCategoryTab = categoryTab;
 				ChangeActiveRanks(categoryId);
 				selectedCategoryTab.anim.SetBool("selected", true);
 				selectedCategoryTab.anim.SetTrigger("playAnim");
@@ -594,7 +594,7 @@ namespace WildWestSaga.Ranks
 					break;
 			}
 
-			//trying to switch to RankingType.score which is the current player's type of ranks,ask for the rank acccording to the player's score
+			//trying to switch to RankingType.score which is the current player's type of ranks,ask for the rank according to the player's score
 			requestedOrientation = 2;
 			// Clearing this blocks paging on the new tab until its rows are laid out again.
 			fetchedUsersOnce[(int)selectedRank] = false;
