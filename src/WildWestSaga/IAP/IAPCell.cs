@@ -210,7 +210,7 @@ namespace WildWestSaga.IAP
                 // Integer division on purpose: minutes is still the full count here, so hours =
                 // total minutes / 60 before the next line keeps only the remainder.
                 minutes = Mathf.FloorToInt((float)(timeLeft / 60));
-                hours = Mathf.FloorToInt((float)(minutes / 60));
+                hours = Mathf.FloorToInt(minutes / 60);
                 minutes = minutes % 60;
                 seconds = (int)(timeLeft % 60);
 

@@ -34,8 +34,7 @@ namespace WildWestSaga.LogoScreen
         public void InitializeVideoLogo()
         {
             filename = "Belritia_logo_POST.mp4";
-			string _tempPath = Path.Combine (Application.streamingAssetsPath, filename);
-			videoPlayer.url = _tempPath;
+			videoPlayer.url = Path.Combine (Application.streamingAssetsPath, filename);
 
             // The logo video follows the saved music volume unless temporary mute is set, in which
             // case it is silent.
@@ -132,7 +131,7 @@ namespace WildWestSaga.LogoScreen
         private void loadLoadingScreen()
         {
             // The login scene sets this key, so returning players skip Login.
-            if(PlayerPrefs.HasKey("UserSelectedProgress"))
+            if(PlayerPrefs.HasKey(LoginScene.LoginSceneController.USER_SELECTED_PROGRESS_ID))
                 SceneManager.LoadScene("Loading");
             else
                 SceneManager.LoadScene("Login");

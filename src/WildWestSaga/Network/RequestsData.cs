@@ -51,7 +51,7 @@ namespace WildWestSaga.Network
 
             // ts is the current UTC time in ticks, and version is a constant sent as text.
             data.Add("ts", DateTime.UtcNow.Ticks.ToString());
-            data.Add("version", 16.ToString());
+            data.Add("version", GameManager.VERSION.ToString());
 
             if (GameManager.Instance != null)
             {
