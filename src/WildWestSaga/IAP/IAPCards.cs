@@ -79,7 +79,7 @@ namespace WildWestSaga.IAP
         [SerializeField]
         private PopUpPatentHandler patentBuyPopUp;
 
-        #endregion Reference Variables
+        #endregion Member Variables
 
 		#region Setups
         private void Awake()
@@ -99,14 +99,14 @@ namespace WildWestSaga.IAP
 			this.OnShowIAP();
 		}
 			
-        #endregion Setup
+        #endregion Setups
 
         #region IAP Events
 
         /// <summary>
         /// Show a pop up to tell the player that he doesn't have enough money.
         /// </summary>
-        /// <param name="missingGold">Amount of gold the play is missing.</param>
+        /// <param name="missingGold">Amount of gold the player is missing.</param>
         private void showNotEnoughGoldPopUp(int missingGold)
         {
             // The callback does nothing; the pop up only informs the player.
@@ -126,9 +126,9 @@ namespace WildWestSaga.IAP
         }
 
         /// <summary>
-        /// Show the specific cofirmation pop out when clicking any item to buy.
+        /// Show the specific confirmation pop out when clicking any item to buy.
         /// </summary>
-        ///  <param name="cell">Item pr pack to buy.</param>
+        ///  <param name="cell">Item or pack to buy.</param>
         private void OnBuyItem(IAPCell cell)
         {
             this.buyItem = cell.Item;
