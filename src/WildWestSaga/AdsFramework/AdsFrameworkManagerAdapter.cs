@@ -150,7 +150,7 @@ namespace WildWestSaga.AdsFramework
 		/// </summary>
 		private void showNotAvailableAdsPopUp()
 		{
-			PopUpManager.Instance.ShowPopUp(() => doNothing(), "There are no available ads for the moment :-( You can try again in a few minutes.");
+			PopUpManager.Instance.ShowPopUp(() => closePopUp(), "There are no available ads for the moment :-( You can try again in a few minutes.");
 			PopUpManager.Instance.HideNoButton();
 			PopUpManager.Instance.ChangeYesButtonText("OK!");
 		}
@@ -183,7 +183,7 @@ namespace WildWestSaga.AdsFramework
 		/// <summary>
 		/// The popup's only button closes it.
 		/// </summary>
-		private void doNothing()
+		private void closePopUp()
 		{
 			PopUpManager.Instance.ClosePopUp();
 		}
