@@ -138,7 +138,7 @@ namespace WildWestSaga.Ads
 			Data.BonusExpirationTs = DateTime.UtcNow.Ticks;
 			// An expiry of now means no boost is running. This call also runs CalculateAdBonus and
 			// the button setup. Its notification step does nothing until Start.
-			SetAdExprirationTimestamp(DateTime.UtcNow.Ticks);
+			SetAdExpirationTimestamp(DateTime.UtcNow.Ticks);
 			// Written to the field after the call above, so the start value is 1 without firing
 			// BonusChangedEvent or updating the text.
 			adBonus = 1;
@@ -222,9 +222,9 @@ namespace WildWestSaga.Ads
 			}
 
 			// Add 2 hours and check if they exceed 8 hours.
-			long twoHoursAddition = data.AdExpirationTs + 2 /*hours*/ * 3600/*seconds*/ * 10000000L /*ticks*/;
+			long newExpirationTs = data.AdExpirationTs + 2 /*hours*/ * 3600/*seconds*/ * 10000000L /*ticks*/;
 			// Ticks are 10,000,000 per second, so the 2 h added above is 72,000,000,000 ticks.
-			TimeSpan newTimeSpan = new TimeSpan(twoHoursAddition - DateTime.UtcNow.Ticks);
+			TimeSpan newTimeSpan = new TimeSpan(newExpirationTs - DateTime.UtcNow.Ticks);
 			// Capped at 8 h from now only while BonusExpirationTs has passed. With 7 h left a new
 			// ad gives 8 h, not 9 h. While bonus time from AddBonusTicks runs, the full extension
 			// is kept.
@@ -233,11 +233,11 @@ namespace WildWestSaga.Ads
 				if (data.BonusExpirationTs < DateTime.UtcNow.Ticks)
 				{
 					// Limit the advertising time to 8 hours.
-					twoHoursAddition = DateTime.UtcNow.Ticks + 8 /*hours*/ * 3600/*seconds*/ * 10000000L /*ticks*/;
+					newExpirationTs = DateTime.UtcNow.Ticks + 8 /*hours*/ * 3600/*seconds*/ * 10000000L /*ticks*/;
 				}
 			}
 
-			SetAdExprirationTimestamp(twoHoursAddition);
+			SetAdExpirationTimestamp(newExpirationTs);
 			CalculateAdBonus();
 			updateButtons();
 			updatePopUpText();
@@ -295,7 +295,7 @@ namespace WildWestSaga.Ads
 		/// Set the timestamp in ticks when the advertising expires.
 		/// </summary>
 		/// <param name="newTS">In ticks</param>
-		public void SetAdExprirationTimestamp(long newTS)
+		public void SetAdExpirationTimestamp(long newTS)
 		{
 			Data.AdExpirationTs = newTS;
 			CalculateAdBonus();
@@ -316,12 +316,12 @@ namespace WildWestSaga.Ads
 			{
 				// A running boost is extended by the same amount. Otherwise the boost starts from
 				// now.
-				SetAdExprirationTimestamp(data.AdExpirationTs + newTicks);
+				SetAdExpirationTimestamp(data.AdExpirationTs + newTicks);
 			}
 			// If the player is in empty boost (not currently repeating ad once finished, set the advertising timestamp to now).
 			else
 			{
-				SetAdExprirationTimestamp(DateTime.UtcNow.Ticks + newTicks);
+				SetAdExpirationTimestamp(DateTime.UtcNow.Ticks + newTicks);
 			}
 		}
 
@@ -530,9 +530,9 @@ namespace WildWestSaga.Ads
 			if (data.AdExpirationTs > DateTime.UtcNow.Ticks)
 			{
 				TimeSpan timeSpan = getExpirationTimespan();
-				string dateApiData = string.Format("{0:00}:{1:00}:{2:00}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
-				componentsRefs.TimeFrameText.text = dateApiData;
-				componentsRefs.TimePopUpText.text = dateApiData + " out of 08:00:00";
+				string timeText = string.Format("{0:00}:{1:00}:{2:00}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
+				componentsRefs.TimeFrameText.text = timeText;
+				componentsRefs.TimePopUpText.text = timeText + " out of 08:00:00";
 				// Fraction of the 8 h maximum: 6 h left gives 0.75.
 				componentsRefs.timeCooldownWindowFrame.value = componentsRefs.timeCooldownFrame.value = (float)(timeSpan.TotalHours / 8);
 				changeActiveState(true, false);
