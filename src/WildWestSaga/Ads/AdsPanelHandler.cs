@@ -228,7 +228,7 @@ namespace WildWestSaga.Ads
 			// Capped at 8 h from now only while BonusExpirationTs has passed. With 7 h left a new
 			// ad gives 8 h, not 9 h. While bonus time from AddBonusTicks runs, the full extension
 			// is kept.
-			if (newTimeSpan.TotalHours > 8)
+			if (newTimeSpan.TotalHours > MAX_AD_BONUS_DURATION)
 			{
 				if (data.BonusExpirationTs < DateTime.UtcNow.Ticks)
 				{
@@ -565,7 +565,7 @@ namespace WildWestSaga.Ads
 		{
 			componentsRefs.MultiplierText.text = "x" + adBonus;
 			// Preview of the next level, capped at 5: x3 shows x4, and x5 shows x5.
-			componentsRefs.BonusText.text = "x" + Math.Min(5, (int)adBonus + 1);
+			componentsRefs.BonusText.text = "x" + Math.Min(MAX_AD_BONUS, (int)adBonus + 1);
 		}
 
 		/// <summary>
