@@ -15,7 +15,7 @@ namespace WildWestSaga.Cards
     {
         private static CardsBoostManager _manager;
         private TextAsset numberData;
-        private TextAsset trippleData;
+        private TextAsset triplesData;
 
         private Dictionary<CardType, double> allBoosters = new Dictionary<CardType, double>();
         private Dictionary<CardType, double> allDiscounts = new Dictionary<CardType, double>();
@@ -351,42 +351,42 @@ namespace WildWestSaga.Cards
         public void CalculateAllBonuses()
         {
             ResetAllBoosters();
-            foreach (CardType idx in Enum.GetValues(typeof(CardType)))
+            foreach (CardType type in Enum.GetValues(typeof(CardType)))
             {
-                if (allCards.ContainsKey(idx))
+                if (allCards.ContainsKey(type))
                 {
-                    var cardOfType = allCards[idx];
-                    foreach (CardQuality idd in Enum.GetValues(typeof(CardQuality)))
+                    var cardOfType = allCards[type];
+                    foreach (CardQuality quality in Enum.GetValues(typeof(CardQuality)))
                     {
-                        if (cardOfType.ContainsKey(idd))
+                        if (cardOfType.ContainsKey(quality))
                         {
-                            if (cardOfType[idd].level > 0)
+                            if (cardOfType[quality].level > 0)
                             {
                                 // Only the Leader card recomputes its boost here; other qualities
                                 // use their stored boost value.
-                                if (idd == CardQuality.Leader)
+                                if (quality == CardQuality.Leader)
                                 {
-                                    cardOfType[idd].UpdateBoost();
+                                    cardOfType[quality].UpdateBoost();
                                 }
-                                ModifyBoost(idx, cardOfType[idd].boost);
+                                ModifyBoost(type, cardOfType[quality].boost);
                             }
                         }
                     }
                 }
 
-                if (allTripleCards.ContainsKey(idx))
+                if (allTripleCards.ContainsKey(type))
                 {
-                    var tripleOfType = allTripleCards[idx];
+                    var tripleOfType = allTripleCards[type];
                     TripleCardInfo tInfo;
                     // Slot 0 is never filled, so the loop effectively covers slots 1-10.
-                    for (int idd = 0; idd <= 10; idd++)
+                    for (int slot = 0; slot <= 10; slot++)
                     {
-                        if (tripleOfType.ContainsKey(idd))
+                        if (tripleOfType.ContainsKey(slot))
                         {
-                            tInfo = tripleOfType[idd];
+                            tInfo = tripleOfType[slot];
                             if (tInfo.level > 0)
                             {
-                                ModifyBoost(idx, tInfo.boost);
+                                ModifyBoost(type, tInfo.boost);
                                 // A triple card also boosts a second type and discounts a third,
                                 // each chosen per slot in EXPORT_TRIPLES.
                                 ModifyBoost(tInfo.secondType, tInfo.secondBoost);
@@ -408,8 +408,8 @@ namespace WildWestSaga.Cards
         {
             numberData = Resources.Load("EXPORT_NUMBERS") as TextAsset;
             fgCSVReader.LoadFromString(numberData.text, new fgCSVReader.ReadLineDelegate(ParseNumbersResource));
-            trippleData = Resources.Load("EXPORT_TRIPLES") as TextAsset;
-            fgCSVReader.LoadFromString(trippleData.text, new fgCSVReader.ReadLineDelegate(ParseTriplesResource));
+            triplesData = Resources.Load("EXPORT_TRIPLES") as TextAsset;
+            fgCSVReader.LoadFromString(triplesData.text, new fgCSVReader.ReadLineDelegate(ParseTriplesResource));
         }
 
 
