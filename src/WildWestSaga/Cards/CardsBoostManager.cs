@@ -143,8 +143,7 @@ namespace WildWestSaga.Cards
         {
             if (IsTripleCard(id))
             {
-                int slot = ((id - 1 - 168) % 10) + 1;
-                return slot;
+                return ((id - 1 - 168) % 10) + 1;
             }
             throw new Exception("Card isn't triple card. Id: " + id);
         }
