@@ -35,7 +35,7 @@ namespace WildWestSaga.CardsAd
         /// </summary>
         private void Awake()
         {
-            ChangeGold((int)ItemData.gold);
+            ChangeGold(ItemData.gold);
         }
 
         #region IAP

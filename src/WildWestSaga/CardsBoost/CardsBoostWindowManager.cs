@@ -81,15 +81,15 @@ namespace WildWestSaga.CardsBoost
             // obscured ids.
             if ((ObscuredString)id == keepMoreCardsData.id)
             {
-                return (int)keepMoreCardsData.gold;
+                return keepMoreCardsData.gold;
             }
             else if ((ObscuredString)id == showMoreCardsData.id)
             {
-                return (int)showMoreCardsData.gold;
+                return showMoreCardsData.gold;
             }
             else if ((ObscuredString)id == getRarerCardsData.id)
             {
-                return (int)getRarerCardsData.gold;
+                return getRarerCardsData.gold;
             }
             else
             {
