@@ -298,7 +298,7 @@ namespace WildWestSaga.CardsAd
             showCardsPopUp.Hide();
 
             //checks to turn on the extra card if the player has not bought it.
-            extraCardBonus.gameObject.SetActive(cardsKept == 1);
+            extraCardBonus.gameObject.SetActive(cardsKept == INIT_CARDS_KEPT);
         }
 
         /// <summary>
