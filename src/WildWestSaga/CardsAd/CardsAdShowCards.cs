@@ -41,7 +41,7 @@ namespace WildWestSaga.CardsAd
         {
             for (byte i = 0; i < cardsPreview.Length; i++)
             {
-                cardsPreview[i].SelectedCardEvent += onSelecteCard;
+                cardsPreview[i].SelectedCardEvent += onSelectedCard;
                 cardsPreview[i].ShowMoreInfoEvent += onShowMoreInfo;
             }
         }
@@ -63,7 +63,7 @@ namespace WildWestSaga.CardsAd
         /// Picks past the kept amount and a repeated pick of the same card (a tap while it still
         /// flips) do nothing.
         /// </summary>
-        private void onSelecteCard(CardPreview card)
+        private void onSelectedCard(CardPreview card)
         {
             if (cardsSelected.Count < cardsKeptAmount && !cardsSelected.Contains(card))
             {
