@@ -125,7 +125,7 @@ namespace WildWestSaga.CardsBoost
                 bool Mystery = false;
                 // A weighted roll: with chances {50,30,15,5}, a roll of 0-49 gives index 0, 50-79
                 // index 1, and so on. A total of zero makes rand.Next throw.
-                int raRescore = rand.Next(totalChances);
+                int roll = rand.Next(totalChances);
 
                 CardQualityType rarity = CardQualityType.Master;
                 int cumulative = 0;
@@ -133,7 +133,7 @@ namespace WildWestSaga.CardsBoost
                 for (; iChance < chances.Length; iChance++)
                 {
                     cumulative += chances[iChance];
-                    if (raRescore < cumulative)
+                    if (roll < cumulative)
                     {
                         // Chance index 4 stands for a mystery card taken from the dummy list;
                         // indexes 0-3 are cast straight to CardQualityType.
