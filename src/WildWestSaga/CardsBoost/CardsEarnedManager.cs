@@ -137,7 +137,7 @@ namespace WildWestSaga.CardsBoost
                     {
                         // Chance index 4 stands for a mystery card taken from the dummy list;
                         // indexes 0-3 are cast straight to CardQualityType.
-                        if (iChance == 4)
+                        if (iChance == (byte)CardQualityType.Multi)
                         {
                             Mystery = true;
                         }
