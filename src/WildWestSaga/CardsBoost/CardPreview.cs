@@ -210,19 +210,19 @@ namespace WildWestSaga.CardsBoost
                     switch (i)
                     {
                         case 0:
-                            Gain[i].text = MultiplierApearance(info.GetBoost(level,preview));
+                            Gain[i].text = MultiplierAppearance(info.GetBoost(level,preview));
                             break;
                         case 1:
-                            Gain[i].text = MultiplierApearance(info.GetSecondBoost(level));
+                            Gain[i].text = MultiplierAppearance(info.GetSecondBoost(level));
                             break;
                         case 2:
-                            Gain[i].text = DiscountApearance(info.GetDiscount(level));
+                            Gain[i].text = DiscountAppearance(info.GetDiscount(level));
                             break;
                     }
                 }
             }
             else
-                Gain[0].text = MultiplierApearance(cardInfo.GetBoost(level,preview));
+                Gain[0].text = MultiplierAppearance(cardInfo.GetBoost(level,preview));
         }
 
         /// <summary>
@@ -294,14 +294,14 @@ namespace WildWestSaga.CardsBoost
                 Debug.LogError("Not available description for card id: " + cardId);
         }
 
-        private string MultiplierApearance(float multiplier)
+        private string MultiplierAppearance(float multiplier)
         {
             // A boost multiplier becomes a percentage gain, e.g. 1.25 shows "25%" and 1.0 shows
             // "0%".
             return Mathf.Round((multiplier - 1) * 100).ToString() + "%";
         }
 
-        private string DiscountApearance(float multiplier)
+        private string DiscountAppearance(float multiplier)
         {
             // A discount multiplier becomes the percentage saved, e.g. 1.25 gives 100 - 80 = "20
             // ".
