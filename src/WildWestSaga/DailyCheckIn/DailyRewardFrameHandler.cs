@@ -128,33 +128,33 @@ namespace WildWestSaga.DailyCheckIn
 
         public void ChangeGiftIcon()
         {
-            DailyRewardsWindowHandler drwh = GameManager.Instance.dailyRewardsWindowHandler;
+            DailyRewardsWindowHandler rewardsWindow = GameManager.Instance.dailyRewardsWindowHandler;
             // Unused here; the texts below read Amount directly.
             InfiniteNumber amount = new InfiniteNumber(reward.Amount);	// get money amount
 
             // The frame's own icon is the default; Piano replaces it with the full sprite.
-            drwh.earnedRewardIcon.sprite = compRefs.IconImg.sprite;
+            rewardsWindow.earnedRewardIcon.sprite = compRefs.IconImg.sprite;
             string rewardLevelVal = string.Empty;
 
             switch (reward.Reward)
             {
                 case RewardType.Cash:
-                    drwh.rewardText.text = reward.Amount + " Hour Profit Boost is yours!";
+                    rewardsWindow.rewardText.text = reward.Amount + " Hour Profit Boost is yours!";
                     rewardLevelVal = "CASH";
                     break;
 
                 case RewardType.Gold:
-                    drwh.rewardText.text = reward.Amount + " Gold Coins are yours!";
+                    rewardsWindow.rewardText.text = reward.Amount + " Gold Coins are yours!";
                     rewardLevelVal = "GOLD";
                     break;
 
                 case RewardType.Dancer:
-                    drwh.rewardText.text = reward.Amount + " Hour Profit Boost is yours!";
+                    rewardsWindow.rewardText.text = reward.Amount + " Hour Profit Boost is yours!";
                     rewardLevelVal = "DANCER";
                     break;
                 case RewardType.Piano:
-                    drwh.rewardText.text = reward.Amount + " Hour Piano Boost is yours!";
-                    drwh.earnedRewardIcon.sprite = GameManager.Instance.dailyRewardsWindowHandler.PianoSpriteFull;
+                    rewardsWindow.rewardText.text = reward.Amount + " Hour Piano Boost is yours!";
+                    rewardsWindow.earnedRewardIcon.sprite = GameManager.Instance.dailyRewardsWindowHandler.PianoSpriteFull;
                     rewardLevelVal = "PIANO";
                     break;
 
@@ -169,7 +169,7 @@ namespace WildWestSaga.DailyCheckIn
                             reward.CardAmounts[(int)CardQualityType.Master]
                     };
 
-                    drwh.rewardText.text = string.Empty;
+                    rewardsWindow.rewardText.text = string.Empty;
                     rewardLevelVal = "PATENT";
                     for (int i = 0; i < 4; i++)
                     {
@@ -183,10 +183,10 @@ namespace WildWestSaga.DailyCheckIn
 
                     for (int i = 0; i < texts.Count; i++)
                     {
-                        drwh.rewardText.text += texts[i];
+                        rewardsWindow.rewardText.text += texts[i];
                         if (i != texts.Count - 1)
                         {
-                            drwh.rewardText.text += "\n";
+                            rewardsWindow.rewardText.text += "\n";
                         }
                     }
                     break;
@@ -198,7 +198,7 @@ namespace WildWestSaga.DailyCheckIn
             }
 
             // Level uses patentLevel, so the third Gold day reads "GOLD LEVEL 3".
-            drwh.rewardLevel.text = rewardLevelVal + " LEVEL " + patentLevel;
+            rewardsWindow.rewardLevel.text = rewardLevelVal + " LEVEL " + patentLevel;
         }
 
         public void SetStarEnabled(bool enabled)
