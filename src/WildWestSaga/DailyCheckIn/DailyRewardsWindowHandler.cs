@@ -81,23 +81,23 @@ namespace WildWestSaga.DailyCheckIn
             // Rewards must have at least as many entries as there are frames.
             for (int i = 0; i < frames.Length; i++)
             {
-                int v = (int)dailyRewards.Rewards[i].Reward;
-                prevTypesCount[v] += 1;
+                int rewardType = (int)dailyRewards.Rewards[i].Reward;
+                prevTypesCount[rewardType] += 1;
                 // Ends as the last frame of each type; those frames get the final level sprite
                 // below.
-                prevTypesFramesIndex[v] = i;
+                prevTypesFramesIndex[rewardType] = i;
 
                 int spriteRewardIndex = dailyRewards.Rewards[i].CardSpriteIndex;
-                Sprite icon = GetSpriteByRewardIndex(v, 0, spriteRewardIndex);
-                Sprite disabledLayerIcon = GetSpriteByRewardIndex(v, 1, spriteRewardIndex);
-                Sprite backgroundSprite = GetSpriteByRewardIndex(v, 2, spriteRewardIndex);
+                Sprite icon = GetSpriteByRewardIndex(rewardType, 0, spriteRewardIndex);
+                Sprite disabledLayerIcon = GetSpriteByRewardIndex(rewardType, 1, spriteRewardIndex);
+                Sprite backgroundSprite = GetSpriteByRewardIndex(rewardType, 2, spriteRewardIndex);
                 Sprite borderIcon = GetBorderByReward(dailyRewards.Rewards[i]);
                 // The nth day of a type shows level sprite n-1, so the third Cash day uses sprite
                 // 2.
-                Sprite patentLevel = patentLevelSprites.Sprites[prevTypesCount[v] - 1];
+                Sprite patentLevel = patentLevelSprites.Sprites[prevTypesCount[rewardType] - 1];
                 frames[i].UpdateDayRewardSprite(i + 1, dailyRewards.Rewards[i], icon, disabledLayerIcon, backgroundSprite, borderIcon, patentLevel);
 
-                frames[i].patentLevel = prevTypesCount[v];
+                frames[i].patentLevel = prevTypesCount[rewardType];
 
                 // Only streak tiers 0 to 2 are checked, so the list needs at least three entries.
                 for (int j = 2; j >= 0; j--)
@@ -159,11 +159,11 @@ namespace WildWestSaga.DailyCheckIn
             return hasInternet;
         }
 
-        private void SetCollectInteractable(bool isIt)
+        private void SetCollectInteractable(bool interactable)
         {
-            collectBtn.interactable = isIt;
-            collectBtnGlow.enabled = isIt;
-            if(isIt)
+            collectBtn.interactable = interactable;
+            collectBtnGlow.enabled = interactable;
+            if(interactable)
                 collectTimerLbl.text = "Collect within ";
             else
                 collectTimerLbl.text = "Next reward in";
@@ -234,9 +234,9 @@ namespace WildWestSaga.DailyCheckIn
             for (int i = 0; i < currentDay; i++)
             {
                 frames[i].SetDisabled(false);
-                DailyCheckInReward rewardType = dailyRewards.Rewards[i];
-                int rewardTypeIndex = (int)rewardType.Reward;
-                int cardSpriteIndex = rewardType.CardSpriteIndex;
+                DailyCheckInReward dayReward = dailyRewards.Rewards[i];
+                int rewardTypeIndex = (int)dayReward.Reward;
+                int cardSpriteIndex = dayReward.CardSpriteIndex;
 
                 // The return value is discarded; this only needs valid sprite indexes.
                 GetSpriteByRewardIndex(rewardTypeIndex, 0, cardSpriteIndex);
@@ -245,9 +245,9 @@ namespace WildWestSaga.DailyCheckIn
             for (int i = currentDay; i < frames.Length; i++)
             {
                 frames[i].SetDisabled(true);
-                DailyCheckInReward rewardType = dailyRewards.Rewards[i];
-                int rewardTypeIndex = (int)rewardType.Reward;
-                int cardSpriteIndex = rewardType.CardSpriteIndex;
+                DailyCheckInReward dayReward = dailyRewards.Rewards[i];
+                int rewardTypeIndex = (int)dayReward.Reward;
+                int cardSpriteIndex = dayReward.CardSpriteIndex;
 
                 GetSpriteByRewardIndex(rewardTypeIndex, 0, cardSpriteIndex);
             }
