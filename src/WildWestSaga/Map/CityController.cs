@@ -132,7 +132,7 @@ namespace WildWestSaga.Map {
             //Set supporters
             if (supporters <= 0) {
                 // Zero and negative counts both display as "0" rather than a formatted number.
-                supportersValue.text = '0'.ToString();
+                supportersValue.text = "0";
 
                 // cityIndex is a byte set by RegisterCityIndex; a current index above 255 can
                 // never match here.

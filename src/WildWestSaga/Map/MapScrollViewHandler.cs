@@ -215,7 +215,7 @@ namespace WildWestSaga.Map {
 
 
             // Getting index for the data provided by server info
-            int prefix = int.Parse((mapIndex + 1).ToString());
+            int prefix = mapIndex + 1;
 
             // Acquiring the resource map with prefix and concatenation
             StringBuilder refBuilder = new StringBuilder(string.Empty);
