@@ -192,11 +192,11 @@ namespace WildWestSaga.Map {
         /// <summary>
         /// Type codes follow the switch in UpdateCityInfo: 0 invisible, 1 city, 2 outlaw, 3 boss.
         /// </summary>
-        public CityInfo(int x, int y, int newType, float newSettlersPercentage, int newMutliplier, string newName = "city") {
+        public CityInfo(int x, int y, int newType, float newSettlersPercentage, int newMultiplier, string newName = "city") {
             Position = new Vector2(x, y);
             CityType = newType;
             SettlerPercent = newSettlersPercentage;
-            TargetMultiplier = newMutliplier;
+            TargetMultiplier = newMultiplier;
             CityName = newName;
         }
 
