@@ -98,7 +98,7 @@ namespace WildWestSaga.MapEditor {
             rtrans.anchoredPosition = new Vector2(nx, ny);
             // A pooled marker may still carry another city's tint.
             SetColor(Color.white);
-            if (color != string.Empty && color != string.Empty) {
+            if (color != string.Empty) {
                 Color cColor = new Color();
                 // The tint is saved by ToJson without the '#' that the parse needs.
                 ColorUtility.TryParseHtmlString("#" + color, out cColor);
