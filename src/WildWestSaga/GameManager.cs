@@ -1527,7 +1527,7 @@ namespace WildWestSaga
                 PopUp.PopUpManager.Instance.ChangeYesButtonText("OK!");
                 // The gold popup must be closed with its button, which is also what opens the card
                 // showcase.
-                PopUp.PopUpManager.Instance.DisableCloseOnInputOrInput();
+                PopUp.PopUpManager.Instance.DisableCloseOnInputOrFade();
             }
             else
             {

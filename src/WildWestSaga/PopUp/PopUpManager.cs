@@ -133,7 +133,7 @@ namespace WildWestSaga.PopUp
         /// Both the keyboard close and the click on the background fade are turned off; Hide turns
         /// them back on, so this holds for one showing only.
         /// </summary>
-        public void DisableCloseOnInputOrInput()
+        public void DisableCloseOnInputOrFade()
         {
             popUpHandler.GetComponent<WindowHandlerBase>().CheckKeyboardInput = false;
             popUpHandler.DisableClickOnFade();
