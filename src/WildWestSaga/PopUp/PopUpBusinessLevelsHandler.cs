@@ -117,7 +117,7 @@ namespace WildWestSaga.PopUp
                 }
                 // The value 20000 marks a bonus that applies to every business. Any other value is
                 // an index into the active business list, not a business id.
-                if (currentLvlBonus.LevelBonus.ReferencesBusiness == 20000) str.Append("All Businesses");
+                if (currentLvlBonus.LevelBonus.ReferencesBusiness == BusinessesManager.MASS_COLLECTOR_INDEX) str.Append("All Businesses");
                 else str.Append(businessNames.Names[GameProgressStatics.ActiveBusinessIds[currentLvlBonus.LevelBonus.ReferencesBusiness]]);
                 businessInfoTxt.text += str.ToString();
 
@@ -155,7 +155,7 @@ namespace WildWestSaga.PopUp
                 }
                 // Uses the same 20000 marker and active-list indexing as the single business bonus
                 // above.
-                if (currentLvlBonus.LevelBonus.ReferencesBusiness == 20000) str.Append("All Businesses");
+                if (currentLvlBonus.LevelBonus.ReferencesBusiness == BusinessesManager.MASS_COLLECTOR_INDEX) str.Append("All Businesses");
                 else str.Append(businessNames.Names[GameProgressStatics.ActiveBusinessIds[currentLvlBonus.LevelBonus.ReferencesBusiness]]);
                 allBusinessesInfoTxt.text += str.ToString();
 
