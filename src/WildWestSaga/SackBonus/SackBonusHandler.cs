@@ -214,17 +214,17 @@ namespace WildWestSaga.SackBonus
 
 			Achievements.AchievementsManager.Instance.GetAchievement (Achievements.AchievementIds.Town_Marshal).IncrementByOne ();
 
-			bool watchedAd = false;
-			// watchedAd here only decides whether an upgrade is offered: about 1 in 6 when an ad
+			bool offerUpgrade = false;
+			// offerUpgrade decides whether an upgrade is offered: about 1 in 6 when an ad
 			// is ready. Without ads it is 1 in 10, and never for Gold.
 			if (AdsFrameworkManagerAdapter.Instance.CanWatchAd ()) {
 				if (AdsFrameworkManagerAdapter.Instance.HasAdReady () && rnd.NextDouble () <= 0.1666) {
-					watchedAd = true;
+					offerUpgrade = true;
 				}
 			} else {
                 
 				if (BonusType != RandomBonusType.Gold && rnd.NextDouble () <= 0.1) {
-					watchedAd = true;
+					offerUpgrade = true;
 				}
 
 			}
@@ -235,7 +235,7 @@ namespace WildWestSaga.SackBonus
 			switch (BonusType) {
 			case RandomBonusType.Gold:
 
-				if (watchedAd) {
+				if (offerUpgrade) {
 					StringBuilder sb = new StringBuilder ("You received  ").Append (goldBonusAmount [0]).Append (" Gold Coin for stopping the cunning robber!");
 					// Extra gold offered is the upgraded amount minus the base amount. For
 					// example, 5 and 15 offers 10 more.
@@ -279,7 +279,7 @@ namespace WildWestSaga.SackBonus
 
 			case RandomBonusType.Boost:
 
-				if (watchedAd) {
+				if (offerUpgrade) {
 					StringBuilder sb = new StringBuilder ("Great job! Your profits will be increased x5 for ").Append (boostBonusDuration [0]).Append (" seconds!");
 					if (AdsFrameworkManagerAdapter.Instance.CanWatchAd ()) {
 
@@ -323,7 +323,7 @@ namespace WildWestSaga.SackBonus
 				InfiniteNumber timewarpNotAd = new InfiniteNumber ((ObscuredDouble)((double)moneyHandler.CityProfits / profitsDivisor [0]));
 				timewarpNotAd.SetAmount (Math.Max (Math.Round ((double)timewarpNotAd.Amount), 1));
 
-				if (watchedAd) {
+				if (offerUpgrade) {
 					InfiniteNumber timewarpAd = new InfiniteNumber ((ObscuredDouble)((double)moneyHandler.CityProfits / profitsDivisor [1]));
 					timewarpAd.SetAmount (Math.Max (Math.Round ((double)timewarpAd.Amount), 1));
 					StringBuilder sb = new StringBuilder ("You received a cash reward of ").Append (timewarpNotAd.ToStringMinimal ("n2", false, 3)).Append (" Wild Dollars as a token of our appreciation!");
