@@ -62,8 +62,7 @@ namespace WildWestSaga.PopUpReset
         {
             // The card reward is the pioneers' card count plus the reset booster stored in the
             // progress data.
-            int cardsEarned = pionMan.CalculateCardsEarnedForReset(
-                ) + GameManager.Instance.progressData.CardsResetEarnedBooster;
+            int cardsEarned = pionMan.CalculateCardsEarnedForReset() + GameManager.Instance.progressData.CardsResetEarnedBooster;
             cardsProgress.UpdateAmount(cardsEarned);
 
             // Current pioneers plus claimed pioneers, part of which turn into settlers on reset.
