@@ -50,7 +50,7 @@ namespace WildWestSaga.Ads
 		[SerializeField]
 		private WindowHandlerBase shopWindow;
 		/// <summary>
-		/// Referenece to shop manager to determine the current gold of the player.
+		/// Reference to shop manager to determine the current gold of the player.
 		/// </summary>
 		private ShopManager shop;
 		/// <summary>
@@ -124,7 +124,7 @@ namespace WildWestSaga.Ads
 		}
 
 		/// <summary>
-		/// Detemines whether the instance has ben initialised, so the schedule batch can initialise.
+		/// Determines whether the instance has been initialised, so the schedule batch can initialise.
 		/// </summary>
 		private bool instanceInitialised;
 
@@ -326,7 +326,7 @@ namespace WildWestSaga.Ads
 		}
 
 		/// <summary>
-		/// Shows an advertising rawvideo.
+		/// Shows an advertising video.
 		/// </summary>
 		public void ShowAd()
 		{
@@ -335,7 +335,7 @@ namespace WildWestSaga.Ads
 		}
 
 		/// <summary>
-		/// Buy the bonus adding an extra hours if the player has now enough gold, ehwise show a popup to buy premium currency.
+		/// Buy the bonus adding an extra hours if the player has now enough gold, otherwise show a popup to buy premium currency.
 		/// </summary>
 		public void BuyBonus()
 		{
@@ -391,7 +391,7 @@ namespace WildWestSaga.Ads
 				isBonusActive = isAdActive;
 				if (data.AdExpirationTs > DateTime.UtcNow.Ticks)
 				{
-					// If we have colmpleted time, hide the ad button since the empty boost cannot be refilled more.
+					// If we have completed time, hide the ad button since the empty boost cannot be refilled more.
 					if (adBonus > 4)
 					{
 						HideAdButton();

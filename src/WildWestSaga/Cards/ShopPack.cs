@@ -49,7 +49,7 @@ namespace WildWestSaga.Cards
         /// <summary>
         /// Return the description we can use for a card pack
         /// </summary>
-        /// <param name="pack">Pack we want to get the descritpion from.</param>
+        /// <param name="pack">Pack we want to get the description from.</param>
         public static string GetDescriptionFromCardPack(IntegerList[] chances, CardShopPack pack)
         {
             // Expects five percentages per pack in CardQualityType order: Master, Plain, Special,

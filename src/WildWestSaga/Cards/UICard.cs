@@ -18,7 +18,7 @@ namespace WildWestSaga.Cards
         public ParticleSystem particles;
 
         /// <summary>
-        /// Card GO preference card fliping.
+        /// Card GO reference for card flipping.
         /// </summary>
         public GameObject Card;
 

@@ -54,7 +54,7 @@ namespace WildWestSaga.CardsAd
             if (cardsSelected.Count == cardsKeptAmount)
             {
                 cardInfoWindow.ShowCard(id, false, true);
-                //this disable the bottow buttons in the info page because you could acceidently equip a card even if you've select the cards.
+                //this disable the bottom buttons in the info page because you could accidentally equip a card even if you've select the cards.
                 cardInfoWindow.ShowBottomButtons(false);
             }
         }

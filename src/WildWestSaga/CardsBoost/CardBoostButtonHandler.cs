@@ -110,7 +110,7 @@ namespace WildWestSaga.CardsBoost
             }
             else
             {
-                //turns the button active if it isnt interactable
+                //turns the button active if it isn't interactable
                 if(!selfBtn.IsInteractable())
                 {
                     selfBtn.interactable = true;

@@ -38,7 +38,7 @@ namespace WildWestSaga.CardsBoost
         }
 
         /// <summary>
-        /// Sets the costof the pack and updates the visuals accordingly.
+        /// Sets the cost of the pack and updates the visuals accordingly.
         /// </summary>
         /// <param name="newCost">New cost.</param>
         public void UpdateCost(int newCost)

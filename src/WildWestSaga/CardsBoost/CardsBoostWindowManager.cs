@@ -73,7 +73,7 @@ namespace WildWestSaga.CardsBoost
         }
 
         /// <summary>
-        /// Return the cen real value of buy pack items
+        /// Return the gold cost of buy pack items
         /// </summary>
         public int GetCost(string id)
         {
@@ -170,7 +170,7 @@ namespace WildWestSaga.CardsBoost
             // Needs RegisterShopManager to have run first, or shop is null here.
             if (cost > shop.CurrentGold)
             {
-                // If player doen't have gold, open shop window
+                // If player doesn't have gold, open shop window
                 PopUpManager.Instance.ShowPopUp(()=>{closeWindowOpenShop();}, "Not enough gold!", "You do not have enough gold. Would you like to visit the shop instead?");
             }
             else
@@ -229,7 +229,7 @@ namespace WildWestSaga.CardsBoost
             // replace it.
             if (buyItem.gold > shop.CurrentGold)
             {
-                // If player doen't have gold, open shop window
+                // If player doesn't have gold, open shop window
                 PopUpManager.Instance.ShowPopUp(()=>{closeWindowOpenShop();}, "Not enough gold!", "You do not have enough gold. Would you like to visit the shop instead?");
             }
             else

@@ -68,7 +68,7 @@ namespace WildWestSaga.Map {
         /// <summary>
         /// Initialising and adding required references
         /// </summary>
-        /// <param name="newPioneersManRef">Pioners manager reference</param>
+        /// <param name="newPioneersManRef">Pioneers manager reference</param>
         public void Initialise(PioneersManager newPioneersManRef) {
             areasTravelHandler.LoadMapEvent += loadMapFromAreasSelection;
             pioneersManRef = newPioneersManRef;
@@ -288,7 +288,7 @@ namespace WildWestSaga.Map {
         }
 
         /// <summary>
-        /// Shows the cities according to current data from Pioneeers Manager (Instance).
+        /// Shows the cities according to current data from Pioneers Manager (Instance).
         /// </summary>
         /// <param name="cityHandler">Reference to cities handler controller.</param>
         /// <param name="mapIndex">Current map index.</param>
@@ -301,7 +301,7 @@ namespace WildWestSaga.Map {
         /// <summary> Mouse position at start. </summary>
         private Vector2 mousePosStart;
         /// <summary>
-        /// Get Positions at the begining of the scrolling
+        /// Get Positions at the beginning of the scrolling
         /// </summary>
         private void calculateScrollStartPositions() {
             // Get start of mouse position

@@ -265,7 +265,7 @@ namespace WildWestSaga.PopUp
         }
         #endregion
 
-        #region Simple pup up
+        #region Simple pop up
         public SimplePopUpHandler ShowHelpPopUp(string newTxt)
         {
             simplePopUp.UpdateOnlyDescriptionText(newTxt);

@@ -10,7 +10,7 @@ namespace WildWestSaga.Tutorial.Conditions
     public class TutorialClaimPioneers : TutorialCondition, ITutorialCondition
     {
         /// <summary>
-        /// Amount of a value rquired for this condition.
+        /// Amount of a value required for this condition.
         /// </summary>
         [Tooltip("Amount of a value rquired for this condition.")]
         [SerializeField] private double amount;

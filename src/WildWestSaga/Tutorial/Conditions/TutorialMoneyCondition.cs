@@ -14,7 +14,7 @@ namespace WildWestSaga.Tutorial.Conditions
         [SerializeField] private CostType value;
 
         /// <summary>
-        /// Amount of a value rquired for this condition.
+        /// Amount of a value required for this condition.
         /// </summary>
         [Tooltip("Amount of a value rquired for this condition.")]
         [SerializeField] private double amount;
