@@ -446,7 +446,7 @@ namespace WildWestSaga
             }
 
             BusinessesManager colMan = GetCollectorsManager();
-            InfiniteNumber boughtProfits = new InfiniteNumber();
+            InfiniteNumber projectedProfits = new InfiniteNumber();
 
             TimeSpan duration;
             DateTime dt;
@@ -456,7 +456,7 @@ namespace WildWestSaga
             string title = "Wild West Saga";
 
             string bigMessage = "Your businesses miss you, your horse misses you and ";
-            string discordBotches = " Wild Dollars are waiting to jump into your pockets! Make a " +
+            string bigMessageEnd = " Wild Dollars are waiting to jump into your pockets! Make a " +
                     "strong comeback like a true legend of the West and collect those profits!";
 
             string smallMsg = "The town-business is going downhill without your financial wisdom. Make a strong comeback like a true legend of the West and make some dineros!";
@@ -466,11 +466,11 @@ namespace WildWestSaga
             // bonuses and activeBonuses are cleared and refilled for each duration, so a single
             // pair of collections is reused for all three reminders.
             updateScheduleProfits(duration, out dt, ref bonuses, ref activeBonuses);
-            boughtProfits.SetAmount(colMan.CalculateOfflineProfits(duration, DateTime.UtcNow.Ticks, colMan.GetCollectTimestamps(), bonuses, activeBonuses));
+            projectedProfits.SetAmount(colMan.CalculateOfflineProfits(duration, DateTime.UtcNow.Ticks, colMan.GetCollectTimestamps(), bonuses, activeBonuses));
 
-            if (boughtProfits.Amount > 0)
+            if (projectedProfits.Amount > 0)
             {
-                UTNotifications.Manager.Instance.ScheduleNotification((int)duration.TotalSeconds, title, bigMessage + boughtProfits.ToStringMinimal("n2", false, 3) + discordBotches, (int)NotificationType.GlobalReminder);
+                UTNotifications.Manager.Instance.ScheduleNotification((int)duration.TotalSeconds, title, bigMessage + projectedProfits.ToStringMinimal("n2", false, 3) + bigMessageEnd, (int)NotificationType.GlobalReminder);
             }
             else
             {
@@ -480,11 +480,11 @@ namespace WildWestSaga
             duration = new TimeSpan(10, 0, 0, 0);
 
             updateScheduleProfits(duration, out dt, ref bonuses, ref activeBonuses);
-            boughtProfits.SetAmount(colMan.CalculateOfflineProfits(duration, DateTime.UtcNow.Ticks, colMan.GetCollectTimestamps(), bonuses, activeBonuses));
+            projectedProfits.SetAmount(colMan.CalculateOfflineProfits(duration, DateTime.UtcNow.Ticks, colMan.GetCollectTimestamps(), bonuses, activeBonuses));
 
-            if (boughtProfits.Amount > 0)
+            if (projectedProfits.Amount > 0)
             {
-                UTNotifications.Manager.Instance.ScheduleNotification((int)duration.TotalSeconds, title, bigMessage + boughtProfits.ToStringMinimal("n2", false, 3) + discordBotches, (int)NotificationType.GlobalReminder1);
+                UTNotifications.Manager.Instance.ScheduleNotification((int)duration.TotalSeconds, title, bigMessage + projectedProfits.ToStringMinimal("n2", false, 3) + bigMessageEnd, (int)NotificationType.GlobalReminder1);
             }
             else
             {
@@ -494,11 +494,11 @@ namespace WildWestSaga
             duration = new TimeSpan(30, 0, 0, 0);
 
             updateScheduleProfits(duration, out dt, ref bonuses, ref activeBonuses);
-            boughtProfits.SetAmount(colMan.CalculateOfflineProfits(duration, DateTime.UtcNow.Ticks, colMan.GetCollectTimestamps(), bonuses, activeBonuses));
+            projectedProfits.SetAmount(colMan.CalculateOfflineProfits(duration, DateTime.UtcNow.Ticks, colMan.GetCollectTimestamps(), bonuses, activeBonuses));
 
-            if (boughtProfits.Amount > 0)
+            if (projectedProfits.Amount > 0)
             {
-                UTNotifications.Manager.Instance.ScheduleNotification((int)duration.TotalSeconds, title, bigMessage + boughtProfits.ToStringMinimal("n2", false, 3) + discordBotches, (int)NotificationType.GlobalReminder2);
+                UTNotifications.Manager.Instance.ScheduleNotification((int)duration.TotalSeconds, title, bigMessage + projectedProfits.ToStringMinimal("n2", false, 3) + bigMessageEnd, (int)NotificationType.GlobalReminder2);
             }
             else
             {
@@ -517,15 +517,15 @@ namespace WildWestSaga
             if (adsHandler.Data.AdExpirationTs > DateTime.UtcNow.Ticks)
             {
                 int adBonus = 2;
-                long temp = adsHandler.Data.AdExpirationTs;
+                long stepTs = adsHandler.Data.AdExpirationTs;
 
                 // Same stepped x2, x3 and so on, every 2 hours, as the offline calculation, but
                 // projected forward and capped at the reminder's end time instead of now.
-                while (temp > DateTime.UtcNow.Ticks && adBonus <= AdsPanelHandler.MAX_AD_BONUS)
+                while (stepTs > DateTime.UtcNow.Ticks && adBonus <= AdsPanelHandler.MAX_AD_BONUS)
                 {
-                    if (temp < (long)(endDt.Ticks))
+                    if (stepTs < (long)(endDt.Ticks))
                     {
-                        bonuses.Add(new TimestampBonus(temp, adBonus, "dancer"));
+                        bonuses.Add(new TimestampBonus(stepTs, adBonus, "dancer"));
                     }
                     else
                     {
@@ -533,7 +533,7 @@ namespace WildWestSaga
                     }
 
                     ++adBonus;
-                    temp -= TimeSpan.TicksPerHour * 2;
+                    stepTs -= TimeSpan.TicksPerHour * 2;
                 }
             }
 
@@ -608,22 +608,22 @@ namespace WildWestSaga
         {
             ((CardsManager)managers[cardIndex]).CardsChangedEvent += onCardsChanged;
 
-            BusinessesManager cm = (BusinessesManager)managers[businessesIndex];
-            cm.UpdatedLevelBonusesEvent += onUpdatedLevelBonuses;
+            BusinessesManager businessesMan = (BusinessesManager)managers[businessesIndex];
+            businessesMan.UpdatedLevelBonusesEvent += onUpdatedLevelBonuses;
 
-            Pioneers.PioneersManager pm = (Pioneers.PioneersManager)managers[pioneersIndex];
-            pm.OnPioneersChanged += onInvestorEffectivenessChanged;
+            Pioneers.PioneersManager pionMan = (Pioneers.PioneersManager)managers[pioneersIndex];
+            pionMan.OnPioneersChanged += onInvestorEffectivenessChanged;
 
-            UpgradesManager um = (UpgradesManager)managers[upgradesIndex];
-            um.CashUpgradeBoughtEvent += onCashUpgradeBought;
-            um.InvestorUpgradeBoughtEvent += onPioneerUpgradeBought;
+            UpgradesManager upgradesMan = (UpgradesManager)managers[upgradesIndex];
+            upgradesMan.CashUpgradeBoughtEvent += onCashUpgradeBought;
+            upgradesMan.InvestorUpgradeBoughtEvent += onPioneerUpgradeBought;
 
-            ShopManager sm = (ShopManager)managers[shopIndex];
-            sm.GoldBoughtEvent += onGoldBought;
+            ShopManager shopMan = (ShopManager)managers[shopIndex];
+            shopMan.GoldBoughtEvent += onGoldBought;
 
-            OutlawsManager om = (OutlawsManager)managers[outlawsIndex];
-            om.BoughtOutlawEvent += onEZUpgraderBought;
-            om.BoughtEvent += onManagerBought;
+            OutlawsManager outlawsMan = (OutlawsManager)managers[outlawsIndex];
+            outlawsMan.BoughtOutlawEvent += onEZUpgraderBought;
+            outlawsMan.BoughtEvent += onManagerBought;
 
             adsHandler.BonusChangedEvent += onAdBonusChanged;
             profitBooster.BoosterChangedEvent += onProfitBoosterChanged;
@@ -646,7 +646,7 @@ namespace WildWestSaga
             iapManager.BuyBoosterEvent += onBuyBooster;
             iapManager.CheckProgressEvent += onCheckProgress;
 
-            offlineProfitHandler.DoubleProfits += onOfflineProfitsProfitsDoubled;
+            offlineProfitHandler.DoubleProfits += onOfflineProfitsDoubled;
         }
 
         void onVoucherClaimed(string code)
@@ -1122,9 +1122,9 @@ namespace WildWestSaga
             return pickedId;
         }
 
-        public int GrantRandomCard(CardQualityType q)
+        public int GrantRandomCard(CardQualityType quality)
         {
-            List<int> cardIds = GameDataHandler.Instance.GetCardIds(q);
+            List<int> cardIds = GameDataHandler.Instance.GetCardIds(quality);
 
             int pickedId = cardIds[UnityEngine.Random.Range(0, cardIds.Count)];
 
@@ -1663,7 +1663,7 @@ namespace WildWestSaga
             ((Pioneers.PioneersManager)managers[pioneersIndex]).ForceCheckOnLoad();
         }
 
-        void onOfflineProfitsProfitsDoubled(InfiniteNumber profit)
+        void onOfflineProfitsDoubled(InfiniteNumber profit)
         {
             moneyHandler.AddCash(profit.Amount);
         }
@@ -1709,11 +1709,11 @@ namespace WildWestSaga
                 // exceeding MAX_AD_BONUS. For example, an expiry 5 h after lastTs gives steps at
                 // expiry, expiry-2h and expiry-4h with x2, x3 and x4. Any step later than now is
                 // capped at now.
-                for (long temp = progress.AdsData.AdExpirationTs; temp > lastTs && adBonus <= AdsPanelHandler.MAX_AD_BONUS; ++adBonus, temp -= TimeSpan.TicksPerHour * 2)
+                for (long stepTs = progress.AdsData.AdExpirationTs; stepTs > lastTs && adBonus <= AdsPanelHandler.MAX_AD_BONUS; ++adBonus, stepTs -= TimeSpan.TicksPerHour * 2)
                 {
-                    if (temp < (long)(DateTime.UtcNow.Ticks))
+                    if (stepTs < (long)(DateTime.UtcNow.Ticks))
                     {
-                        bonuses.Add(new TimestampBonus(temp, adBonus, "dancer"));
+                        bonuses.Add(new TimestampBonus(stepTs, adBonus, "dancer"));
                     }
                     else
                     {
@@ -2843,13 +2843,13 @@ namespace WildWestSaga
                         {
                             // Each child reset is worth GOLD_PER_FAMILY_RESET gold. For example, 3
                             // child resets grant 60 gold.
-                            int coldToGive = response["child_resets"].ToObject<int>() * GOLD_PER_FAMILY_RESET;
+                            int goldToGive = response["child_resets"].ToObject<int>() * GOLD_PER_FAMILY_RESET;
 
-                            tempChildrenEarnedGold = coldToGive;
+                            tempChildrenEarnedGold = goldToGive;
 
-                            if (coldToGive > 0)
+                            if (goldToGive > 0)
                             {                                
-                                ((ShopManager)managers[shopIndex]).GrantFreeGold(coldToGive);
+                                ((ShopManager)managers[shopIndex]).GrantFreeGold(goldToGive);
                             }
                         }
 
