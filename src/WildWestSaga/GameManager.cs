@@ -523,7 +523,7 @@ namespace WildWestSaga
                 // projected forward and capped at the reminder's end time instead of now.
                 while (stepTs > DateTime.UtcNow.Ticks && adBonus <= AdsPanelHandler.MAX_AD_BONUS)
                 {
-                    if (stepTs < (long)(endDt.Ticks))
+                    if (stepTs < endDt.Ticks)
                     {
                         bonuses.Add(new TimestampBonus(stepTs, adBonus, "dancer"));
                     }
@@ -542,7 +542,7 @@ namespace WildWestSaga
             // outlasts the window is left to the active bonus list below.
             if (profitBoosterExpiration.Ticks > DateTime.UtcNow.Ticks && profitBoosterExpiration.Ticks < endDt.Ticks)
             {
-                if (profitBoosterExpiration.Ticks < (long)(endDt.Ticks))
+                if (profitBoosterExpiration.Ticks < endDt.Ticks)
                 {
                     bonuses.Add(new TimestampBonus(profitBoosterExpiration.Ticks, 2.0f, "piano"));
                 }
@@ -911,12 +911,12 @@ namespace WildWestSaga
             {
                 case SackBonusHandler.RandomBonusType.Gold:
 
-                    ((ShopManager)managers[shopIndex]).GrantFreeGold((int)sackBonusHandler.BonusModifier);
+                    ((ShopManager)managers[shopIndex]).GrantFreeGold(sackBonusHandler.BonusModifier);
 
                     break;
                 case SackBonusHandler.RandomBonusType.Boost:
 
-                    ((BusinessesManager)managers[businessesIndex]).SetRandomBonusMultiplier((int)sackBonusHandler.BonusModifier);
+                    ((BusinessesManager)managers[businessesIndex]).SetRandomBonusMultiplier(sackBonusHandler.BonusModifier);
 
                     break;
 
@@ -1711,7 +1711,7 @@ namespace WildWestSaga
                 // capped at now.
                 for (long stepTs = progress.AdsData.AdExpirationTs; stepTs > lastTs && adBonus <= AdsPanelHandler.MAX_AD_BONUS; ++adBonus, stepTs -= TimeSpan.TicksPerHour * 2)
                 {
-                    if (stepTs < (long)(DateTime.UtcNow.Ticks))
+                    if (stepTs < DateTime.UtcNow.Ticks)
                     {
                         bonuses.Add(new TimestampBonus(stepTs, adBonus, "dancer"));
                     }
@@ -1727,7 +1727,7 @@ namespace WildWestSaga
             // capped at now, and it always uses x2.
             if (profitBoosterExpiration.Ticks > lastTs)
             {
-                if (profitBoosterExpiration.Ticks < (long)(DateTime.UtcNow.Ticks))
+                if (profitBoosterExpiration.Ticks < DateTime.UtcNow.Ticks)
                 {
                     bonuses.Add(new TimestampBonus(profitBoosterExpiration.Ticks, 2.0f, "piano"));
                 }
@@ -1740,7 +1740,7 @@ namespace WildWestSaga
             // The sack bonus follows the same capping rule but keeps its own multiplier.
             if (sackBonusHandler.ActiveBonusEndTs > lastTs)
             {
-                if (sackBonusHandler.ActiveBonusEndTs < (long)(DateTime.UtcNow.Ticks))
+                if (sackBonusHandler.ActiveBonusEndTs < DateTime.UtcNow.Ticks)
                 {
                     bonuses.Add(new TimestampBonus(sackBonusHandler.ActiveBonusEndTs, sackBonusHandler.BoostBonusMultiplier, "sack"));
                 }
