@@ -2941,7 +2941,7 @@ namespace WildWestSaga
 
                             GameDataHandler.Instance.SaveState();
 
-                            ((Pioneers.PioneersManager)managers[pioneersIndex]).CreateCitiesSupporters(GameDataHandler.Instance.GetMapsLength() * 15);
+                            ((Pioneers.PioneersManager)managers[pioneersIndex]).CreateCitiesSupporters(GameDataHandler.Instance.GetMapsLength() * GameProgressStatics.CITIES_PER_MAP);
 
                             saveToCloud(false);
                         });
