@@ -2932,9 +2932,7 @@ namespace WildWestSaga
 
                             if (response["deleteAccount"] != null)
                             {
-                                string dt = response["deleteAccount"].ToObject<string>();
-
-                                deleteAccountDateTime = DateTime.Parse(dt);
+                                deleteAccountDateTime = DateTime.Parse(response["deleteAccount"].ToObject<string>());
                                 userHasDeletedAccount = true;
                             }
                             

@@ -289,12 +289,11 @@ namespace WildWestSaga
 		}
 
 		/// <summary>
-		/// The cast to int drops any fraction of the shop's gold.
+		/// The cast reads the shop's obscured gold as a plain int.
 		/// </summary>
 		public int GetGoldAvailable()
 		{
-			int gold = (int)shopManager.CurrentGold;
-			return gold;
+			return (int)shopManager.CurrentGold;
 		}
 	}
 }
