@@ -231,20 +231,20 @@ namespace WildWestSaga
                 // only as far as the end of the previous pair; if none is found it starts at that
                 // search limit.
                 int keyStart = link.LastIndexOfAny(splitters, split, split - startIndex + 1) + 1;
-                int keyEnd = link.IndexOf('&', split);
+                int valueEnd = link.IndexOf('&', split);
 
                 // The last pair runs to the end of the string.
-                if (keyEnd == -1) { keyEnd = link.Length; }
+                if (valueEnd == -1) { valueEnd = link.Length; }
 
                 string key = link.Substring(keyStart, split - keyStart);
-                string value = link.Substring(split + 1, keyEnd - split - 1);
+                string value = link.Substring(split + 1, valueEnd - split - 1);
 
                 UnityEngine.Debug.Log(key+" | "+value);
 
                 // A key seen twice keeps its last value.
                 SetValue(key, value);
 
-                startIndex = keyEnd;
+                startIndex = valueEnd;
             }
 
             if(UpdatedEvent!=null) UpdatedEvent();

@@ -206,10 +206,10 @@ namespace WildWestSaga
             {
                 // Number z at the end. Needs new stuff.
                 int charI2 = charI1 - 1;
-                var first = true;
+                var searching = true;
                 // Walks left past trailing 'z' characters to find the first one that can be
                 // incremented. Everything to its right is reset to 'a'.
-                for (int i = charI2; i > -1 && first; --i)
+                for (int i = charI2; i > -1 && searching; --i)
                 {
                     char addChar = suffixes[lastSuffixI][i];
                     if (addChar == 'z')
@@ -223,7 +223,7 @@ namespace WildWestSaga
                                 newSuffix += 'a';
                             }
                             suffixes.Add(newSuffix);
-                            first = false;
+                            searching = false;
                         }
                         else
                             continue;
@@ -237,7 +237,7 @@ namespace WildWestSaga
                             newSuffix += 'a';
                         }
                         suffixes.Add(newSuffix);
-                        first = false;
+                        searching = false;
                     }
                 }
             }

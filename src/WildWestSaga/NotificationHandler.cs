@@ -39,9 +39,9 @@ namespace WildWestSaga
 			AchievementsManager.Instance.StageChangedEvent += onStageChanged;
 		}
 
-		void onStageChanged(IAchievementData achD)
+		void onStageChanged(IAchievementData achievementData)
 		{
-			Show ("Deed Unlocked! " + achD.GetPastTitle () + " stage " + achD.GetStagesReached (), achD.GetId());
+			Show ("Deed Unlocked! " + achievementData.GetPastTitle () + " stage " + achievementData.GetStagesReached (), achievementData.GetId());
 		}
 
 		/// <summary>

@@ -27,22 +27,22 @@ namespace WildWestSaga {
                 // (if the player does not collect the gathered cash from his businesses before resetting the area)
                 cashNow += colsMan.GetIncompleteProfitsFromRunningBussineses();
 
-                double elap = 0;
+                double secondsLeft = 0;
                 // In some rare area config, the first time calculation is costant '444'due to a blank
                 // procentage field in the bonus queue, this should NEVER happen, but just to be sure.
                 if (target == 0) {
-                    elap = (Math.Pow(444 * (nPio + oldPio), 2.2857) - Math.Pow(444 * (oldPio), 2.2857)) / pps;
+                    secondsLeft = (Math.Pow(444 * (nPio + oldPio), 2.2857) - Math.Pow(444 * (oldPio), 2.2857)) / pps;
                 }
                 else {
-                    elap = (target - cashNow) / pps;
+                    secondsLeft = (target - cashNow) / pps;
                 }
 
                 // A zero pps with a positive remaining amount gives infinity here rather than an
                 // exception.
-                if (double.IsPositiveInfinity(elap)) {
+                if (double.IsPositiveInfinity(secondsLeft)) {
                     showTimeTxt.text = "Infinity";
                 }
-                else if (elap <= 0) {
+                else if (secondsLeft <= 0) {
                     // Shows "Ready!" only when no more pioneers are needed, otherwise a zero
                     // clock.
                     if (nPio == 0) {
@@ -53,11 +53,11 @@ namespace WildWestSaga {
                     }
                 }
                 else {
-                    // TimeSpan.FromSeconds throws OverflowException when elap exceeds the TimeSpan
+                    // TimeSpan.FromSeconds throws OverflowException when secondsLeft exceeds the TimeSpan
                     // range and ArgumentException for NaN, which zero income with nothing left to
                     // earn produces, so both show "Infinity".
                     try {
-                        TimeSpan resetChrono = TimeSpan.FromSeconds(elap);
+                        TimeSpan resetChrono = TimeSpan.FromSeconds(secondsLeft);
                         if (resetChrono.TotalDays > 15) {
                             if (resetChrono.TotalDays < 270) {
                                 showTimeTxt.text = Math.Truncate(resetChrono.TotalDays) + " Days";
