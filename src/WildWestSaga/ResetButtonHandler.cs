@@ -21,7 +21,7 @@ namespace WildWestSaga
 			resetBtn.interactable = false;
 			for (int index = 0; index < collectorsToUnlock.Length; index++)
 			{
-				collectorsToUnlock[index].LevelUpEvent += new BusinessHandler.LevelUpAction(onCollectorLeveledUp);
+				collectorsToUnlock[index].LevelUpEvent += onCollectorLeveledUp;
 			}
 		}
 
