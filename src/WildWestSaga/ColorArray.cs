@@ -6,9 +6,6 @@ namespace WildWestSaga
     /// Paired primary and secondary colour lists edited as an asset.
     /// </summary>
     [CreateAssetMenu(menuName = "List/ColorArray")]
-    /// <summary>
-    /// Custom <see cref="ScriptableObject"/> for customisable <see cref="Color"/> arrays.
-    /// </summary>
     public class ColorArray : ScriptableObject
     {
         public Color[] Colors;
