@@ -50,7 +50,7 @@ namespace WildWestSaga
         }
 
         /// <summary>
-        /// Called when conversion data from AppsFlyer servers is recieved.
+        /// Called when conversion data from AppsFlyer servers is received.
         /// </summary>
         /// <param name="validateResult"><c>JsonString</c> containing conversion attribution as given by <code>onInstallConversionDataLoaded</code> callback.</param>
         public void onInstallConversionDataLoaded(string validateResult)
@@ -59,7 +59,7 @@ namespace WildWestSaga
         }
 
         /// <summary>
-        /// REads the given data in by using the <code>onAppOpenAttribution</code> callback.
+        /// Reads the given data in by using the <code>onAppOpenAttribution</code> callback.
         /// </summary>
         /// <param name="readData"><c>string</c> representation of the param.</param>
         /// <param name="linkData"><c>string</c> representing all the given params in the deep link.</param>

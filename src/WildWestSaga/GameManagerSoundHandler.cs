@@ -46,7 +46,7 @@ namespace WildWestSaga
         #endregion Member Variables
 
         /// <summary>
-        /// Notify that all popOpus of the game ar eclosed
+        /// Notify that all pop ups of the game are closed
         /// and we can show our initial sound confirmation pop up.
         /// </summary>
         public void ClosedPopUps()

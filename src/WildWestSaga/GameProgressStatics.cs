@@ -7,7 +7,7 @@ namespace WildWestSaga
 {
     /// <summary>
     /// Header with static variables containing the progress of the player in the game.
-    /// Dynamic variables are be loaded from the GameManager and not from here!!!
+    /// Dynamic variables are loaded from the GameManager and not from here!!!
     /// </summary>
     public class GameProgressStatics
     {
@@ -53,7 +53,7 @@ namespace WildWestSaga
         #region Generic Gets
 
         /// <summary>
-        /// Gets the cost in gold of reseting the game at a specific city.
+        /// Gets the cost in gold of resetting the game at a specific city.
         /// </summary>
         /// <param name="targetCityIndex">The city when the player wants to reset.</param>
         /// <returns>The required amount of gold to reset at that point.</returns>
@@ -92,7 +92,7 @@ namespace WildWestSaga
         /// <summary>
         /// Changes the area and the businesses active in this new area.
         /// </summary>
-        /// <param name="newArea">New are index.</param>
+        /// <param name="newArea">New area index.</param>
         /// <param name="newActiveBusinessIds">New Businesses active.</param>
         public static void ChangeAreaData(int newArea, int[] newActiveBusinessIds)
         {
@@ -112,7 +112,7 @@ namespace WildWestSaga
         #region Static Progress Handling
 
         /// <summary>
-        /// Gets the map index given the specifc city index.
+        /// Gets the map index given the specific city index.
         /// </summary>
         /// <param name="cityIndex">City to get the map from it.</param>
         /// <returns>Index of the map that contains the city.</returns>
@@ -125,7 +125,7 @@ namespace WildWestSaga
         /// <summary>
         /// Gets the city index actually in the map.
         /// </summary>
-        /// <param name="cityIndex">The city well is looking the index in the current map for.</param>
+        /// <param name="cityIndex">The city whose index in the current map is looked for.</param>
         /// <returns>The actual index of the city in the map.</returns>
         public static int GetCityIndexInMap(int cityIndex)
         {
@@ -137,7 +137,7 @@ namespace WildWestSaga
         /// <summary>
         /// Gets the city index actually in the area.
         /// </summary>
-        /// <param name="cityIndex">The city well is looking the index in the current area for.</param>
+        /// <param name="cityIndex">The city whose index in the current area is looked for.</param>
         /// <returns>The actual index of the city in the area.</returns>
         public static int GetCityIndexInArea(int cityIndex)
         {
@@ -147,7 +147,7 @@ namespace WildWestSaga
         }
 
         /// <summary>
-        /// Gets the area index given the specifc city index.
+        /// Gets the area index given the specific city index.
         /// </summary>
         /// <param name="cityIndex">City to get the map from it.</param>
         /// <returns>Index of the area that contains the city.</returns>

@@ -28,8 +28,8 @@ namespace WildWestSaga {
                 cashNow += colsMan.GetIncompleteProfitsFromRunningBussineses();
 
                 double secondsLeft = 0;
-                // In some rare area config, the first time calculation is costant '444'due to a blank
-                // procentage field in the bonus queue, this should NEVER happen, but just to be sure.
+                // In some rare area config, the first time calculation is constant '444' due to a blank
+                // percentage field in the bonus queue, this should NEVER happen, but just to be sure.
                 if (target == 0) {
                     secondsLeft = (Math.Pow(444 * (nPio + oldPio), 2.2857) - Math.Pow(444 * (oldPio), 2.2857)) / pps;
                 }
