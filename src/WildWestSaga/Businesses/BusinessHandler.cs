@@ -106,7 +106,7 @@ namespace WildWestSaga.Businesses
                     isWorking = value;
                     if (isWorking)
                     {
-                        disableClickyNotifaction();
+                        disableClickyNotification();
                     }
                     else
                     {
@@ -213,10 +213,10 @@ namespace WildWestSaga.Businesses
             componentsRefs.LevelsCostText.text = costAmountStr;
             componentsRefs.CostSuffixText.text = currentValues.Cost.GetSuffix();
 
-            Text name = componentsRefs.LockedPrice;
+            Text lockedPriceText = componentsRefs.LockedPrice;
             string unlockCostTxt = "$ " + costAmountStr + " " + currentValues.Cost.GetSuffix();
             componentsRefs.ToUnlockPrice.text = unlockCostTxt;
-            name.text = unlockCostTxt;
+            lockedPriceText.text = unlockCostTxt;
         }
         private void updateProfitsText()
         {
@@ -367,7 +367,7 @@ namespace WildWestSaga.Businesses
                 componentsRefs.ClickyGOHandler.Play();
             }
         }
-        private void disableClickyNotifaction()
+        private void disableClickyNotification()
         {
             if (Unlocked)
             {
@@ -471,7 +471,7 @@ namespace WildWestSaga.Businesses
             }
             if (isWorking)
             {
-                disableClickyNotifaction();
+                disableClickyNotification();
             }
             else
             {
@@ -880,13 +880,13 @@ namespace WildWestSaga.Businesses
             bool enoughMoney = false;
             double cardsDiscount = CardsBoostManager.manager.GetDiscount(BusinessesManager.GetCardTypeFromBusinessId(BusinessId + 1));
             double cost = getCostForLevel(LevelCount, cardsDiscount);
-            double freeCost = cost;
+            double affordableCost = cost;
             levelsEarnedBySet = 1;
             int count = 1;
             while (moneyAmount >= cost)
             {
                 enoughMoney = true;
-                freeCost = cost;
+                affordableCost = cost;
                 levelsEarnedBySet++;
                 cost += getCostForLevel(LevelCount + count, cardsDiscount);
                 count++;
@@ -897,7 +897,7 @@ namespace WildWestSaga.Businesses
                 levelsEarnedBySet--;
             }
 
-            setCurrentCost(freeCost);
+            setCurrentCost(affordableCost);
             updateLevelsText();
 
             return enoughMoney;
@@ -1055,7 +1055,7 @@ namespace WildWestSaga.Businesses
             }
 
         }
-        //called from levlup method of collectro
+        //called from levelup method of collector
         private void addLevelBonus(CollectorLevelBonus earnLvlBonus, bool dispatchEvent)
         {
             switch (earnLvlBonus.BonusType)
@@ -1098,9 +1098,9 @@ namespace WildWestSaga.Businesses
             LevelBonusesList = newUnlocks;
 
             //reset the icon in case change area
-            foreach (Transform go in componentsRefs.IconBg)
+            foreach (Transform child in componentsRefs.IconBg)
             {
-                Destroy(go.gameObject);
+                Destroy(child.gameObject);
             }
 
             GameObject icon = Instantiate(newIcon);
