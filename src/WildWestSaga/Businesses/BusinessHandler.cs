@@ -293,7 +293,7 @@ namespace WildWestSaga.Businesses
             {
                 if (Unlocked && iconAnimator != null)
                 {
-                    if (!iconAnimator.GetCurrentAnimatorStateInfo(0).IsName(("excite")))
+                    if (!iconAnimator.GetCurrentAnimatorStateInfo(0).IsName("excite"))
                     {
                         iconAnimator.SetTrigger(ICON_IDLE_ANIM_HASH);
                     }
@@ -399,7 +399,7 @@ namespace WildWestSaga.Businesses
                     }
                     else //reduce by levelup time in case user has already leveled up
                     {
-                        nextCollectTs -= 10000000 * REDUCE_COLLECT_TIME;
+                        nextCollectTs -= TimeSpan.TicksPerSecond * REDUCE_COLLECT_TIME;
                     }
                 }
                 else
@@ -643,7 +643,7 @@ namespace WildWestSaga.Businesses
 
         private void calculateProfit()
         {
-            currentValues.Profit = new InfiniteNumber((double)Math.Truncate(((double)baseValues.Profit) * pioneerEffectiveness * TotalLevels
+            currentValues.Profit = new InfiniteNumber(Math.Truncate(((double)baseValues.Profit) * pioneerEffectiveness * TotalLevels
                 * adProfitMultiplier * profitBoosterMultiplier * randomBonusMultiplier
                 * profitUpgradeMultiplier * levelBonusCollect * GameManager.Instance.dailyRewardsWindowHandler.GetStreakBonusValue()
                 * CardsBoostManager.manager.GetTotalBoost(BusinessesManager.GetCardTypeFromBusinessId(BusinessId + 1)))); //Active card multiplier
@@ -660,7 +660,7 @@ namespace WildWestSaga.Businesses
             double newDecimalOfTime = (float)currentValues.TimeToCollect * (multiplier);
 
             double valuePerSec = (double)currentValues.Profit.Amount / newDecimalOfTime;
-            valuePerSec = (double)valuePerSec * (multiplier);
+            valuePerSec = valuePerSec * (multiplier);
             ProfitPerSec.SetAmount(valuePerSec);
             ProfitPerSec.HandleInfinity();
         }
@@ -702,7 +702,7 @@ namespace WildWestSaga.Businesses
                 {
                     LevelUpEvent(this, TotalLevels, currentValues.Cost.Amount);
                     //Achievement for businesses net worth
-                    AchievementsManager.Instance.GetAchievement((AchievementIds)AchievementIds.Businesses_Net_Worth).AddToProgress((double)currentValues.Cost.Amount);
+                    AchievementsManager.Instance.GetAchievement(AchievementIds.Businesses_Net_Worth).AddToProgress((double)currentValues.Cost.Amount);
                 }
             }
 
@@ -809,7 +809,7 @@ namespace WildWestSaga.Businesses
 
         private double getCostForLevel(int lvl , double cardsDiscount)
         {
-            double newCost = Math.Truncate(((double)baseValues.Cost / cardsDiscount * ((double)(Math.Pow((double)baseValues.CostMultiplier, (double)lvl) * managerCostReduce)) * (long)areaCostMultiplier)); //POW2
+            double newCost = Math.Truncate(((double)baseValues.Cost / cardsDiscount * (Math.Pow((double)baseValues.CostMultiplier, lvl) * managerCostReduce) * (long)areaCostMultiplier)); //POW2
             // Reset cost to "infinity" if it overflows. This is to prevent business costs going below 0 and causing weird stuff.
             newCost = Math.Min(Double.MaxValue, newCost);
 

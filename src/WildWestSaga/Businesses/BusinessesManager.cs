@@ -108,7 +108,7 @@ namespace WildWestSaga.Businesses
       this.levelUpSetsHandlerRef.SetChangedEvent += this.onLevelUpSetChanged;
 
       this.nextTapTs = DateTime.UtcNow.Ticks;
-      this.durationForNextTap = (10000000/MAX_TAPS_PER_SECOND);
+      this.durationForNextTap = (TimeSpan.TicksPerSecond/MAX_TAPS_PER_SECOND);
     }
 
     private void Start()
@@ -803,7 +803,7 @@ namespace WildWestSaga.Businesses
       {
         if (businessSlot == BusinessesManager.MASS_COLLECTOR_INDEX)
         {
-          this.bonusAnimHandler.PlayAnimation(20, levelBonus.GetDescription());
+          this.bonusAnimHandler.PlayAnimation(BusinessLevelUpAnimHandler.MASS_COLLECTOR_INDEX, levelBonus.GetDescription());
         }
         else
         {
