@@ -148,39 +148,39 @@ namespace WildWestSaga.Businesses
 
     public BusinessLevelBonusInfo GetAllBusinessLevelBonusInfo()
     {
-      BusinessLevelBonusInfo mgr = new BusinessLevelBonusInfo();
+      BusinessLevelBonusInfo levelBonusInfo = new BusinessLevelBonusInfo();
 
       if (lastLevelIndex >= this.levelBonusesList.LevelBonuses.Length)
       {
-        mgr.prevLvl = 0;
-        mgr.nextLvl = this.levelBonusesList.LevelBonuses[this.levelBonusesList.LevelBonuses.Length - 1].Level;
-        mgr.LevelBonus = null;
+        levelBonusInfo.prevLvl = 0;
+        levelBonusInfo.nextLvl = this.levelBonusesList.LevelBonuses[this.levelBonusesList.LevelBonuses.Length - 1].Level;
+        levelBonusInfo.LevelBonus = null;
       }
       else
       {
         if (lastLevelIndex > 0)
         {
-          mgr.prevLvl = this.levelBonusesList.LevelBonuses[lastLevelIndex - 1].Level;
+          levelBonusInfo.prevLvl = this.levelBonusesList.LevelBonuses[lastLevelIndex - 1].Level;
         }
         else
         {
-          mgr.prevLvl = 0;
+          levelBonusInfo.prevLvl = 0;
         }
 
-        mgr.nextLvl = this.levelBonusesList.LevelBonuses[lastLevelIndex].Level;
-        mgr.LevelBonus = levelBonusesList.LevelBonuses[lastLevelIndex];
+        levelBonusInfo.nextLvl = this.levelBonusesList.LevelBonuses[lastLevelIndex].Level;
+        levelBonusInfo.LevelBonus = levelBonusesList.LevelBonuses[lastLevelIndex];
       }
-      mgr.curLvl = 0;
+      levelBonusInfo.curLvl = 0;
 
       for (byte i = 0; i < this.businesses.Length; i++)
       {
-        if (this.businesses[i].TotalLevels >= mgr.nextLvl)
+        if (this.businesses[i].TotalLevels >= levelBonusInfo.nextLvl)
         {
-          mgr.curLvl++;
+          levelBonusInfo.curLvl++;
         }
       }
 
-      return mgr;
+      return levelBonusInfo;
     }
 
     public int[] GetLevelBonusesCount()
@@ -190,9 +190,9 @@ namespace WildWestSaga.Businesses
 
       for (int i = 0; i < businesses.Length; i++)
       {
-        int[] x = businesses[i].GetLevelBonusCount();
-        nrBonusesEarned += x[0];
-        nrBonusesTotal += x[1];
+        int[] businessBonusCount = businesses[i].GetLevelBonusCount();
+        nrBonusesEarned += businessBonusCount[0];
+        nrBonusesTotal += businessBonusCount[1];
       }
 
       return new int[] { nrBonusesEarned, nrBonusesTotal };
@@ -827,19 +827,19 @@ namespace WildWestSaga.Businesses
     }
 
 
-    public void ManagerUnlocked(int minerIndex)
+    public void ManagerUnlocked(int businessIndex)
     {
-      this.businesses[minerIndex].ManagerUnlocked();
+      this.businesses[businessIndex].ManagerUnlocked();
     }
 
-    public void AccountantUnlocked(int minerIndex)
+    public void AccountantUnlocked(int businessIndex)
     {
-      this.businesses[minerIndex].AccountantUnlocked();
+      this.businesses[businessIndex].AccountantUnlocked();
     }
 
-    public void DiscountUnlocked(int minerIndex)
+    public void DiscountUnlocked(int businessIndex)
     {
-      this.businesses[minerIndex].DiscountUnlocked();
+      this.businesses[businessIndex].DiscountUnlocked();
     }
 
 
