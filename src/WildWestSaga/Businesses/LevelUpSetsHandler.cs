@@ -51,7 +51,7 @@ namespace WildWestSaga.Businesses
         /// <summary>
         /// Updates the set image.
         /// </summary>
-        private void updateText()
+        private void updateImage()
         {
             img.sprite = sprites.Sprites[(int)Set];
         }
@@ -91,7 +91,7 @@ namespace WildWestSaga.Businesses
             // Listeners are notified before the icon changes.
             if (SetChangedEvent != null)
                 SetChangedEvent(Set);
-            updateText();
+            updateImage();
         }
         public event SetChanged SetChangedEvent;
     }
