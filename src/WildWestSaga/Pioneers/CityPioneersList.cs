@@ -88,11 +88,11 @@ namespace WildWestSaga.Pioneers
             {
                 CityPioneers[] oldArray = originalArray;
                 originalArray = new CityPioneers[newArrayLength];
-                copyValuesToCollectorBonusArray(ref originalArray, oldArray);
+                copyValuesToCityPioneersArray(ref originalArray, oldArray);
             }
         }
 
-        private void copyValuesToCollectorBonusArray<T>(ref T[] newArray, T[] oldArray) where T : ICloneable
+        private void copyValuesToCityPioneersArray<T>(ref T[] newArray, T[] oldArray) where T : ICloneable
         {
             for (int i = 0; i < newArray.Length && i < oldArray.Length; i++)
             {

@@ -90,11 +90,11 @@ namespace WildWestSaga.Upgrades
             {
                 CashUpgrade[] oldArray = originalArray;
                 originalArray = new CashUpgrade[newArrayLength];
-                copyValuesToCollectorBonusArray(ref originalArray, oldArray);
+                copyValuesToCashUpgradeArray(ref originalArray, oldArray);
             }
         }
 
-        private void copyValuesToCollectorBonusArray(ref CashUpgrade[] newArray, CashUpgrade[] oldArray)
+        private void copyValuesToCashUpgradeArray(ref CashUpgrade[] newArray, CashUpgrade[] oldArray)
         {
             for (int i = 0; i < newArray.Length && i < oldArray.Length; i++)
             {

@@ -85,11 +85,11 @@ namespace WildWestSaga.Upgrades
             {
                 InvestorUpgrade[] oldArray = originalArray;
                 originalArray = new InvestorUpgrade[newArrayLength];
-                copyValuesToCollectorBonusArray(ref originalArray, oldArray);
+                copyValuesToInvestorUpgradeArray(ref originalArray, oldArray);
             }
         }
 
-        private void copyValuesToCollectorBonusArray( ref InvestorUpgrade[] newArray, InvestorUpgrade[] oldArray)
+        private void copyValuesToInvestorUpgradeArray( ref InvestorUpgrade[] newArray, InvestorUpgrade[] oldArray)
         {
             for (int i = 0; i < newArray.Length && i < oldArray.Length; i++)
             {
