@@ -93,20 +93,20 @@ namespace WildWestSaga.Upgrades
         /// </summary>
         private void Update()
         {
-            bool flag = false;
+            bool anyNeedsAttention = false;
 
             for (int i = 0; i < upgradeTypesManagers.Length; i++)
             {
                 upgradeTypesManagers[i].UpdateButtons(moneyHandler);
 
-                if (!flag && upgradeTypesManagers[i].RequiresAttention())
+                if (!anyNeedsAttention && upgradeTypesManagers[i].RequiresAttention())
                 {
-                    flag = true;
+                    anyNeedsAttention = true;
                 }
             }
 
             // True when any tab has something that needs attention.
-            this.HasUnlocked = flag;
+            this.HasUnlocked = anyNeedsAttention;
         }
 
         /// <summary>
@@ -117,11 +117,11 @@ namespace WildWestSaga.Upgrades
         {
             moneyHandler.InvestorsManager.CheckSafetyToSpendInvestors(upgradeRef.Cost, () =>
             {
-                onConfirmInvestorUpgradebuy(index);
+                onConfirmInvestorUpgradeBuy(index);
             });
         }
 
-        private void onConfirmInvestorUpgradebuy(int investorUpgradeIndex)
+        private void onConfirmInvestorUpgradeBuy(int investorUpgradeIndex)
         {
             // The confirm pop-up is closed before buying, so it is already gone when the buy
             // events fire.

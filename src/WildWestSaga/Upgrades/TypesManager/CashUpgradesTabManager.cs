@@ -205,18 +205,18 @@ namespace WildWestSaga.Upgrades.TypesManager
                 // UpgradeIndex.
                 if (showingIndexFrom + i < this.ListBought.Length && upgradeBtns[i].gameObject.activeSelf && !ListBought[upgradeBtns[i].UpgradeIndex])
                 {
-                    bool canbebought = upgradeBtns[i].CheckAvailability(budget);
+                    bool isAffordable = upgradeBtns[i].CheckAvailability(budget);
                     // Only slot 0, the first unbought upgrade, decides the return value and
                     // whether quick-buy counts as usable.
-                    if (i == 0) nextToBuyCanBeBought = canbebought;
+                    if (i == 0) nextToBuyCanBeBought = isAffordable;
 
-                    if (canbebought)
+                    if (isAffordable)
                         thereIsSomethingToBeBought = true;
                     // Attention is raised only when a slot turns affordable, not on every update
                     // while it stays affordable.
-                    if (canBeBought[i] != canbebought)
+                    if (canBeBought[i] != isAffordable)
                     {
-                        canBeBought[i] = canbebought;
+                        canBeBought[i] = isAffordable;
                         if (canBeBought[i])
                             needsAttention = true;
                     }

@@ -84,7 +84,7 @@ namespace WildWestSaga.Upgrades.TypesManager
       for(int i = 0; i < this.upgradeBtns.Length; i++){
         // Subscribed once here; calling Initialise again would add a second handler and raise the
         // buy-click event twice per click.
-        upgradeBtns[i].BuyEvent += onUpgradeBuyclicked;
+        upgradeBtns[i].BuyEvent += onUpgradeBuyClicked;
       }
     }
 
@@ -248,7 +248,7 @@ namespace WildWestSaga.Upgrades.TypesManager
       this.RefreshUpgrades();
     }
 
-    private void onUpgradeBuyclicked(InvestorUpgrade upgrade)
+    private void onUpgradeBuyClicked(InvestorUpgrade upgrade)
     {
       // The list is searched by reference so the listener gets the upgrade's index in the full
       // list, not its button slot.
@@ -311,7 +311,7 @@ namespace WildWestSaga.Upgrades.TypesManager
       // Running total of the upgrades quick buy would take, added in button order.
       InfiniteNumber estimateSum = new InfiniteNumber();
       bool cheapestCanBeBought = false;
-      bool canBeBoughtArr = false;
+      bool anyCanBeBought = false;
       bool summing = true;
       for(int i = 0; i < this.upgradeBtns.Length; i++){
         // Loops over button slots; the bounds check uses the first shown index plus the slot
@@ -328,7 +328,7 @@ namespace WildWestSaga.Upgrades.TypesManager
               cheapestCanBeBought = checkRes;
             }
             if(checkRes){
-              canBeBoughtArr = true;
+              anyCanBeBought = true;
             }
             // The badge only turns on when a slot changes to affordable, so it stays off after
             // being dismissed until something new becomes buyable.
@@ -358,7 +358,7 @@ namespace WildWestSaga.Upgrades.TypesManager
       }
       // When nothing is buyable the badge and attention flag are cleared even if the player never
       // opened the tab.
-      if(!canBeBoughtArr){
+      if(!anyCanBeBought){
         this.needsAttention = false;
         this.notificationGo.SetActive(false);
       }

@@ -29,17 +29,17 @@ namespace WildWestSaga.Upgrades.UpgradesHandler
 
         var rect = this.componentsRefs.UpgradeBtn.GetComponent<RectTransform>();
         var shadowRect = this.componentsRefs.UpgradeBtnShadow;
-        var par = Vector3.zero;
+        var targetPos = Vector3.zero;
         if(this.IsAvailable){
-          LeanTween.move(rect, par, CommonStatics.STANDARD_ANIMATION_TIME);
+          LeanTween.move(rect, targetPos, CommonStatics.STANDARD_ANIMATION_TIME);
 
           // The shadow moves faster than the button, so it settles first when the button slides
           // in.
           LeanTween.move(shadowRect, new Vector3(8.2f, 6.5f, 0f), CommonStatics.STANDARD_ANIMATION_TIME * 0.6f);
         }else{
           // Slides the button left by its own width, out of view.
-          par.x -= rect.sizeDelta.x;
-          LeanTween.move(rect, par, CommonStatics.STANDARD_ANIMATION_TIME);
+          targetPos.x -= rect.sizeDelta.x;
+          LeanTween.move(rect, targetPos, CommonStatics.STANDARD_ANIMATION_TIME);
 
           // When hiding, the shadow waits 40% of the time and then uses the last 60%, so it ends
           // together with the button.
