@@ -158,11 +158,7 @@ namespace WildWestSaga.Upgrades.TypesManager
       this.pioneersText.text = pioneers.ToStringMinimal("n2", false, 3);
 
       // True when the first shown upgrade is affordable, as for the cash tab.
-      bool res = false;
-
-      res = this.updateButtonsWithInvestors(moneyHandler.InvestorsManager);
-
-      return res;
+      return this.updateButtonsWithInvestors(moneyHandler.InvestorsManager);
     }
     #endregion
 
