@@ -2649,7 +2649,7 @@ namespace WildWestSaga
                 progressData.SetBusinessesLevels(collectorMan.GetBusinessesPaidLevels());
                 progressData.SetCollectorsTimestamps(collectorMan.GetCollectTimestamps());
                 progressData.SetManagers(managersBought);
-                progressData.SetCashManagers(cashUpgradesBought);
+                progressData.SetCashUpgrades(cashUpgradesBought);
                 progressData.SetInvestorUpgrades(investorUpgradesBought);
 
                 progressData.AdsData = adsHandler.Data;

@@ -229,7 +229,7 @@ namespace WildWestSaga.SaveLoadData
 			managers = toFlags(bought);
 		}
 
-		public void SetCashManagers(bool[] bought)
+		public void SetCashUpgrades(bool[] bought)
 		{
 			cashUpgrades = toFlags(bought);
 		}
