@@ -44,8 +44,6 @@ namespace WildWestSaga.ScriptManagers
 
         private const float UPDATE_DELAY = 1f;
 
-        private static Action<bool> vz;
-        
         /// <summary>
         /// Subscriptions come first so that a SetParent call below already reaches
         /// onPlayerSetParent.
