@@ -556,7 +556,7 @@ namespace WildWestSaga.Pioneers
                     OnPioneersChanged.Invoke();
             }
         }
-        #endregion SACRIFICINT PIONEERS
+        #endregion SACRIFICING INVESTORS
 
         #region GAME DATA
 
@@ -629,6 +629,6 @@ namespace WildWestSaga.Pioneers
                 currentData.CitiesSettlers = toFill;
             }
         }
-        #endregion GAME
+        #endregion GAME DATA
     }
 }
