@@ -101,26 +101,26 @@ namespace WildWestSaga.Unlockables
 
             int index = 0;
 
-            // Needs at least one row; current marks the end of the current business's tiles.
-            int current = unlockedList[index, 1];
+            // Needs at least one row; businessEnd marks the end of the current business's tiles.
+            int businessEnd = unlockedList[index, 1];
 
-            int cur = 0;
+            int businessStart = 0;
 
             for (int i = 0; i < handlers.Length; i++)
             {
-                while (i >= current)
+                while (i >= businessEnd)
                 {
                     index++;
-                    cur = current;
+                    businessStart = businessEnd;
                     // Moves to the next row once i passes the end of the previous business, past
-                    // any rows with no bonuses; cur becomes the start of the new one.
-                    current += unlockedList[index, 1];
+                    // any rows with no bonuses; businessStart becomes the start of the new one.
+                    businessEnd += unlockedList[index, 1];
                 }
 
 
                 // Within a business, the first tiles, up to the unlocked count, are unlocked;
                 // frames[1] is unlocked and frames[0] is locked.
-                if(i - cur < unlockedList[index, 0])
+                if(i - businessStart < unlockedList[index, 0])
                 {
                     handlers[i].SetFrame(false, frames[1]);
                 }
