@@ -211,8 +211,8 @@ namespace WildWestSaga.SaveLoadData
 
 				for (int k = 0; k < newData.Cities.Length; k++)
 				{
-					i = k / 15;
-					j = k % 15;
+					i = k / GameProgressStatics.CITIES_PER_MAP;
+					j = k % GameProgressStatics.CITIES_PER_MAP;
 
 					Cities[i, j].SetInitialData(newData.Cities[k].SupportersPercentage, newData.Cities[k].TargetPioneersMultiplier);
 				}
@@ -230,11 +230,11 @@ namespace WildWestSaga.SaveLoadData
 			{
 				if (Cities.GetLength(0) < newMapsLength)
 				{
-					CityInfo[,] newCities = new CityInfo[newMapsLength, 15];
+					CityInfo[,] newCities = new CityInfo[newMapsLength, GameProgressStatics.CITIES_PER_MAP];
 
 					for (int i = 0; i < newMapsLength && i < Cities.GetLength(0); i++)
 					{
-						for (int j = 0; j < 15; j++)
+						for (int j = 0; j < GameProgressStatics.CITIES_PER_MAP; j++)
 						{
 							newCities[i, j] = Cities[i, j];
 						}
@@ -247,7 +247,7 @@ namespace WildWestSaga.SaveLoadData
 			{
 				// First creation of the grid also raises the loaded notification. Later growth
 				// does not.
-				Cities = new CityInfo[newMapsLength, 15];
+				Cities = new CityInfo[newMapsLength, GameProgressStatics.CITIES_PER_MAP];
 				setLoaded();
 			}
 		}
@@ -311,7 +311,7 @@ namespace WildWestSaga.SaveLoadData
 			foreach (KeyValuePair<string, JToken> item in cities)
 			{
 				CityInfo city = item.Value.ToObject<CityInfo>();
-				Cities[mapIndex, int.Parse(item.Key) - 15 * mapIndex - 1] = city;
+				Cities[mapIndex, int.Parse(item.Key) - GameProgressStatics.CITIES_PER_MAP * mapIndex - 1] = city;
 			}
 		}
 
@@ -353,7 +353,7 @@ namespace WildWestSaga.SaveLoadData
                     JToken[] mapCities = gamedata["Cities"].Children().ToArray();
                     // Each saved row becomes one map of 15 slots. A row longer than 15 throws on
                     // assignment, and a shorter one leaves its trailing slots at their default.
-                    Cities = new CityInfo[mapCities.Length, 15];
+                    Cities = new CityInfo[mapCities.Length, GameProgressStatics.CITIES_PER_MAP];
 
                     for (int i = 0; i < mapCities.Length; i++)
                     {
