@@ -355,7 +355,7 @@ namespace Game.Tests
                 Assert.Equal("RESETS", Text("ScoreText"));
                 Send("RanksWindow", "SwitchCurrentRankMode");
                 Assert.Equal("YOUR RANK", Text("TopTenText"));
-                Play.Until(() => Text("RankRow(Clone)/nameTxt").StartsWith("1. "));
+                Play.Until(() => GameObject.Find("RankRow(Clone)") != null && Text("RankRow(Clone)/nameTxt").StartsWith("1. "));
                 Play.NoErrors();
             }
         }
