@@ -25,7 +25,7 @@ namespace WildWestSaga {
 
                 // This is added just to calculate the additionally gathered cash from running businesses
                 // (if the player does not collect the gathered cash from his businesses before resetting the area)
-                cashNow += colsMan.GetIncompleteProfitsFromRunningBussineses();
+                cashNow += colsMan.GetIncompleteProfitsFromRunningBusinesses();
 
                 double secondsLeft = 0;
                 // In some rare area config, the first time calculation is constant '444' due to a blank

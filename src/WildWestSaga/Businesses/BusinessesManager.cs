@@ -343,7 +343,7 @@ namespace WildWestSaga.Businesses
       return totalProfits;
     }
 
-    public double GetIncompleteProfitsFromRunningBussineses()
+    public double GetIncompleteProfitsFromRunningBusinesses()
     {
       double totalProfits = 0.0D;
 
