@@ -123,7 +123,7 @@ namespace Achievements {
 
 		public abstract void IncrementByOne();
 
-		public abstract void Fullfill();
+		public abstract void Fulfill();
 
 		public abstract int GetStagesReached();
 

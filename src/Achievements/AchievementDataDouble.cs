@@ -95,7 +95,7 @@ namespace Achievements
             checkStages();
         }
 
-        public override void Fullfill()
+        public override void Fulfill()
         {
             // Jumps straight to the final goal, so checkStages unlocks every remaining stage at
             // once and logs each one.

@@ -14,7 +14,7 @@ namespace Achievements
         void SetProgressIfGreater(object amount);
         void AddToProgress(object amount);
         void IncrementByOne();
-        void Fullfill();
+        void Fulfill();
         void LoadProgress(IAchievementData newData);
     }
 }

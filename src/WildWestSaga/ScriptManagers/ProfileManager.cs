@@ -233,7 +233,7 @@ namespace WildWestSaga.ScriptManagers
             visitUrl("https://www.facebook.com/WildWestSaga/");
 
             //Unlock the achievement
-            Achievements.AchievementsManager.Instance.GetAchievement(Achievements.AchievementIds.Facebook).Fullfill();
+            Achievements.AchievementsManager.Instance.GetAchievement(Achievements.AchievementIds.Facebook).Fulfill();
         }
 
         public void VisitFacebookBelritia()
@@ -241,7 +241,7 @@ namespace WildWestSaga.ScriptManagers
             visitUrl("https://www.facebook.com/Belritia/");
 
             //Unlock the achievement
-            Achievements.AchievementsManager.Instance.GetAchievement(Achievements.AchievementIds.Belritia_Like).Fullfill();
+            Achievements.AchievementsManager.Instance.GetAchievement(Achievements.AchievementIds.Belritia_Like).Fulfill();
         }
 
         public void VisitTwitter()
